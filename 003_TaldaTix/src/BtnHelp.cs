@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BtnHelp : MonoBehaviour {
+    public GameObject window_help;
+	void Start () {
+        EventTriggerListener_VR.Get(this.gameObject).onEnter = this.OnEnterMethod;
+    }
+
+    void OnEnterMethod(GameObject go) 
+    {
+        Circle.instantite.temp = go;
+        Circle.instantite.callBack = ButtonMethod;
+        EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+    }
+
+    /// <summary>
+    /// Only opens the help window, and nothing here closes it. With no window assigned it has no
+    /// effect.
+    /// </summary>
+    private void ButtonMethod(GameObject obj)
+    {
+        if (window_help != null)
+        {
+            window_help.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// 热点管理器Model层
+/// </summary>
+public class HotPointManager
+{
+
+    //当前
+    protected HotPointContex current;
+    //存储HotPointDetail
+    protected Dictionary<int, HotPointAbs> idToModel = new Dictionary<int, HotPointAbs>();
+    //存储全部热点上下文环境
+    protected Dictionary<int, HotPointContex> idToContexes = new Dictionary<int, HotPointContex>();
+    //存储全部热点上下文环境
+    protected Dictionary<string, HotPointContex> nameToContex = new Dictionary<string, HotPointContex>();
+    //分区后列表
+    protected Dictionary<int, List<HotPointAbs>> idToPart = new Dictionary<int, List<HotPointAbs>>();
+
+    //属性
+    public Dictionary<int, HotPointContex> IdToContexes
+    {
+        get { return idToContexes; }
+    }
+    public Dictionary<string, HotPointContex> NameToContex
+    {
+        get { return nameToContex; }
+    }
+    public Dictionary<int, HotPointAbs> IdToModel
+    {
+        get { return idToModel; }
+    }
+    public HotPointContex Current
+    {
+        get { return current; }
+    }
+
+    /// <summary>
+    /// 初始化
+    /// </summary>
+    public virtual void Init()
+    {
+
+    }
+
+    /// <summary>
+    /// 刷新
+    /// </summary>
+    public virtual void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// 显示大图
+    /// </summary>
+    /// <param name="hotName"></param>
+    public void ShowCG(string hotName)
+    {
+        HotPointContex contex = NameToContex[hotName];
+        IdToModel[(int)contex.ID].ShowCG();
+        current = contex;
+    }
+
+    /// <summary>
+    /// 关闭大图
+    /// </summary>
+    /// <param name="hotName"></param>
+    public void OffCG(string hotName)
+    {
+        HotPointContex contex = NameToContex[hotName];
+        IdToModel[(int)contex.ID].OffCG();
+    }
+
+    /// <summary>
+    /// 关闭当前大图
+    /// </summary>
+    public void OffCG()
+    {
+        IdToModel[(int)current.ID].OffCG();
+    }
+
+    /// <summary>
+    /// 获取目标部分的热点列表
+    /// </summary>
+    /// <param name="part"></param>
+    public List<HotPointAbs> GetHotPointList(int part)
+    {
+        if (idToPart.ContainsKey(part))
+        {
+            return idToPart[part];
+        }
+        else
+        {
+            List<HotPointAbs> ls = new List<HotPointAbs>();
+            foreach (KeyValuePair<int, HotPointContex> item in IdToContexes)
+            {
+                if (item.Value.part == part)
+                {
+                    ls.Add(idToModel[(int)item.Value.ID]);
+                }
+            }
+            idToPart[part] = ls;
+            return ls;
+        }
+    }
+
+    /// <summary>
+    /// 获取所有的热点显示
+    /// </summary>
+    /// <returns></returns>
+    public List<HotPointAbs> GetHotPointList()
+    {
+        return idToModel.Values.ToList();
+    }
+
+    /// <summary>
+    /// 设置目标部分热点显隐
+    /// </summary>
+    /// <param name="part"></param>
+    public void SetHotPointActive(int part, bool bol)
+    {
+        HotPointAbs[] hotPointList = GetHotPointList(part).ToArray();
+        for (int i = 0; i < hotPointList.Length; i++)
+        {
+            hotPointList[i].SetActive(bol);
+        }
+    }
+
+    /// <summary>
+    /// 设置所有热点显隐
+    /// </summary>
+    public void SetHotPointActive(bool bol)
+    {
+        HotPointAbs[] hotPointList = GetHotPointList().ToArray();
+        for (int i = 0; i < hotPointList.Length; i++)
+        {
+            hotPointList[i].SetActive(bol);
+        }
+    }
+
+    /// <summary>
+    /// 初始化所有HotPoint
+    /// </summary>
+    public void InitHotPoint()
+    {
+        HotPointAbs[] hotPointList = GetHotPointList().ToArray();
+        for (int i = 0; i < hotPointList.Length; i++)
+        {
+            hotPointList[i].Init();
+
+        }
+    }
+
+    /// <summary>
+    /// 刷新详情
+    /// </summary>
+    public void RefreshHotPoint()
+    {
+        HotPointAbs[] hotPointList = GetHotPointList().ToArray();
+        for (int i = 0; i < hotPointList.Length; i++)
+        {
+            hotPointList[i].Refresh();
+        }
+    }
+}

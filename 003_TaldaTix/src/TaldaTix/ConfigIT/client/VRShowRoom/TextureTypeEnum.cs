@@ -1,0 +1,13 @@
+namespace TaldaTix.ConfigIT.client.VRShowRoom
+{
+    /// <summary>
+    /// Members take values 0 to 3 in declaration order; reordering changes them.
+    /// </summary>
+    public enum TextureTypeEnum
+    {
+        BaseImage,
+        ColorImage,
+        Hub,
+        Window
+    }   
+}
