@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Remoting.Messaging;
 using UnityEngine;
-using QFramework;
 
 /// <summary>
 /// Fetches the nearby dealer list and owns the voice-call connection and the client that applies

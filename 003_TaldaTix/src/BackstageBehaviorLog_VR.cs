@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Remoting.Messaging;
 using UnityEngine;
-using QFramework;
 
 /// <summary>
 /// Sends visitor actions to the operation endpoint as one key/value pair, together with the

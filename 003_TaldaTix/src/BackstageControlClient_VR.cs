@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.UI;
-using QFramework;
-using libjingle_peerconnection_unity;
 using net.galdarel.apprtc;
 
 /// <summary>

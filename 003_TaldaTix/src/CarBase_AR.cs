@@ -60,7 +60,7 @@ public class CarBase_AR : CarBase
             GameObject go = GameObject.Find("AssetBundleManager");
             if (go != null)
             {
-                Destroy(go);
+                Object.Destroy(go);
                 yield return null;
             }
             else

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JsonFx.Json;
 public class ComGameUI : MonoBehaviour
 {
     public GameObject window_CG;

@@ -164,7 +164,7 @@ public class AgencyButton : MonoBehaviour
             // On iPhone and the macOS editor, online chat only shows a notice.
             if (PC == RuntimePlatform.IPhonePlayer || PC == RuntimePlatform.OSXEditor)
             {
-                AlertUI.Instance.SetAlert(string.Empty, "敬请期待");
+                AlertUI.Instance.SetAlert(string.Empty, "敬请期待", string.Empty);
             }
             else
             {
@@ -176,7 +176,7 @@ public class AgencyButton : MonoBehaviour
         {
             // 主要用于预约回访
             // 发语音留言
-            agencyCanvas.ControlRecordVoice(true);
+            agencyCanvas.ControlRecordVoice(true, true);
         }
     }
 }

@@ -149,8 +149,8 @@ public class ENV_VR : ENVBase
     {
         // Entries are set through the indexer, so a repeated call replaces each ButtonName key
         // instead of throwing on a duplicate.
-        BtnsDic[ButtonName.BtnHome_VR] = new BtnHome_VR(this, ButtonName.BtnHome_VR, MainMenuCanvas.transform.Find("btnHome").gameObject);
-        BtnsDic[ButtonName.BtnEnterCar_VR] = new BtnEnterCar_VR(this, ButtonName.BtnEnterCar_VR, MainMenuCanvas.transform.Find("btnEnterCar").gameObject);
+        BtnsDic[ButtonName.BtnHome_VR] = new BtnHome_VR(this, ButtonName.BtnHome_VR, MainMenuCanvas.transform.Find("btnHome").gameObject, null);
+        BtnsDic[ButtonName.BtnEnterCar_VR] = new BtnEnterCar_VR(this, ButtonName.BtnEnterCar_VR, MainMenuCanvas.transform.Find("btnEnterCar").gameObject, null);
         BtnsDic[ButtonName.BtnColor_VR] = new BtnColor_VR(this, ButtonName.BtnColor_VR, MainMenuCanvas.transform.Find("btnColor").gameObject, ModifyColorCanvas.gameObject);
         BtnsDic[ButtonName.BtnPrice_VR] = new BtnPrice_VR(this, ButtonName.BtnPrice_VR, MainMenuCanvas.transform.Find("btnPrice").gameObject, PriceCanvas.gameObject);
         BtnsDic[ButtonName.BtnAgency_VR] = new BtnAgency_VR(this, ButtonName.BtnAgency_VR, MainMenuCanvas.transform.Find("btnAgency").gameObject, AgencyCanvas.gameObject);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using AR.EffectsShowcase;
 
 /// <summary>
 /// Scene environment for the AR view. Init looks up its UI objects by name and registers the menu

@@ -45,7 +45,7 @@ public class LoadingCanvas : MonoBehaviour
             ENV_Carboard.gameObject.SetActive(true);
             LoadCanvas = ENV_Carboard.Find("Canvas/LoadingCanvas");
         }
-        else if (MySceneManager.Instance().currentScene.SceneName == MySceneName.MainScene_2D)
+        else if (MySceneManager.Instance().currentScene.SceneName == MySceneName.MainScene)
         {
             deltaX = 875f;
             ENV_2D.gameObject.SetActive(true);

@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Threading;
 using UnityEngine.UI;
 
-using JsonFx.Json;
 using LitJson;
 
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JsonFx.Json;
 using UnityEngine.UI;
-using VoiceInteraction;
 using System;
 
 /// <summary>

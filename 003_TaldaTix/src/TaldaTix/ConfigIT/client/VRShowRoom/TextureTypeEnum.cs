@@ -8,6 +8,7 @@ namespace TaldaTix.ConfigIT.client.VRShowRoom
         BaseImage,
         ColorImage,
         Hub,
-        Window
+        Window,
+        EmissionImage
     }   
 }
