@@ -23,6 +23,12 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            Debug.Log("AndroidJava static call " + className + "." + methodName);
+            return default(T);
+        }
+
         public T GetStatic<T>(string fieldName)
         {
             Debug.Log("AndroidJava get " + className + "." + fieldName);

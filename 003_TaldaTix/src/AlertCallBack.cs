@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when the user confirms an AlertUI dialog.
+/// </summary>
+public delegate void AlertCallBack();

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on the camera canvas that holds the gaze circle.
+/// </summary>
+public class CircleLoading : MonoBehaviour
+{
+    public Circle circle;
+
+    /// <summary>
+    /// Makes this canvas's circle the one the gaze buttons use, and empties it.
+    /// </summary>
+    public void Init()
+    {
+        Circle.instantite = circle;
+        circle.OnExitMethod(null);
+    }
+}

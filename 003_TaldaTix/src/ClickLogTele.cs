@@ -1,0 +1,7 @@
+/// <summary>
+/// Phone calls logged to the server.
+/// </summary>
+public enum ClickLogTele
+{
+    SELLERPHONECALL
+}

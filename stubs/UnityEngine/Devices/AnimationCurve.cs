@@ -1,0 +1,53 @@
+// Stand-in for Unity's AnimationCurve and Keyframe: a curve through keys, Hermite between them by
+// their tangents, held at the first and last key outside them. An empty curve is 0.
+using System;
+
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time;
+            this.value = value;
+            this.inTangent = inTangent;
+            this.outTangent = outTangent;
+        }
+
+        public float time { get; set; }
+        public float value { get; set; }
+        public float inTangent { get; set; }
+        public float outTangent { get; set; }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        readonly Keyframe[] keys;
+
+        public AnimationCurve() : this(new Keyframe[0]) { }
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = (Keyframe[])keys.Clone();
+            Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
+        }
+
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0f;
+            if (time <= keys[0].time) return keys[0].value;
+            Keyframe last = keys[keys.Length - 1];
+            if (time >= last.time) return last.value;
+            int i = 1;
+            while (keys[i].time < time) i++;
+            Keyframe k0 = keys[i - 1], k1 = keys[i];
+            float dt = k1.time - k0.time;
+            float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
+            return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * dt * k0.outTangent
+                + (-2 * s3 + 3 * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
+        }
+    }
+}
