@@ -1,6 +1,6 @@
 // Stand-in for Unity's Application: the platform this player runs on, its data folders (settings of Engine,
 // from the environment), the network as the machine sees it; opening a URL and quitting are logged.
-using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 
@@ -20,7 +20,15 @@ namespace UnityEngine
 
         public static string dataPath { get { return Engine.DataPath; } }
 
-        public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
+        // Unity makes this folder before the game runs.
+        public static string persistentDataPath
+        {
+            get
+            {
+                Directory.CreateDirectory(Engine.PersistentDataPath);
+                return Engine.PersistentDataPath;
+            }
+        }
 
         public static NetworkReachability internetReachability
         {

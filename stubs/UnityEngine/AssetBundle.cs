@@ -93,11 +93,6 @@ namespace UnityEngine
             return entries.Keys.Where(e => TypeOf(e) != typeof(SceneManagement.Scene)).Select(e => e.ToLowerInvariant()).ToArray();
         }
 
-        public string[] GetAllScenePaths()
-        {
-            return entries.Keys.Where(e => TypeOf(e) == typeof(SceneManagement.Scene)).ToArray();
-        }
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects)
@@ -143,8 +138,6 @@ namespace UnityEngine
         readonly uint u0, u1, u2, u3;
 
         public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3) { u0 = u32_0; u1 = u32_1; u2 = u32_2; u3 = u32_3; }
-
-        public bool isValid { get { return u0 != 0 || u1 != 0 || u2 != 0 || u3 != 0; } }
 
         public static Hash128 Parse(string hashString)
         {

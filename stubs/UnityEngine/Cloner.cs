@@ -21,15 +21,14 @@ namespace UnityEngine
             public int GetHashCode(object o) { return RuntimeHelpers.GetHashCode(o); }
         }
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Action<Transform> place = null)
+        internal static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(new RefComparer());
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
             {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, map);
+                Object copy = original.Copy();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -39,17 +38,6 @@ namespace UnityEngine
                 foreach (var pair in new List<KeyValuePair<object, object>>(map))
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
                 r.name = source.name + "(Clone)";
-                if (parent != null)
-                {
-                    r.transform.SetParent(parent, worldPositionStays);
-                    if (!worldPositionStays)
-                    {
-                        r.transform.localPosition = source.transform.localPosition;
-                        r.transform.localRotation = source.transform.localRotation;
-                        r.transform.localScale = source.transform.localScale;
-                    }
-                }
-                place?.Invoke(r.transform);
                 return r;
             });
             Engine.Sync(root);
@@ -61,7 +49,6 @@ namespace UnityEngine
             var go = new GameObject(src.name);
             map[src] = go;
             go.tag = src.tag;
-            go.layer = src.layer;
             go.SetActive(src.activeSelf);
             Transform st = src.transform, dt = go.transform;
             map[st] = dt;

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component and Behaviour: what is attached to a GameObject, and its enabled switch.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,23 +11,14 @@ namespace UnityEngine
 
         public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -49,8 +38,6 @@ namespace UnityEngine
 
         public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public enum Space { World, Self }
 }

@@ -46,30 +46,10 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal Func<bool> doneWhen;
         internal Func<float> progressOf;
-
-        public bool allowSceneActivation { get; set; } = true;
 
         public bool isDone { get { return doneWhen == null || doneWhen(); } }
 

@@ -62,6 +62,18 @@ namespace UnityEngine
             get { return objects.Where(go => !go.destroyed && !go.isAsset && go.transform.parent == null).ToArray(); }
         }
 
+        // The existing object at a path "Root/child/..." (inactive ones too), or null; nothing is created.
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Trim('/').Split('/');
+            foreach (GameObject root in Roots.Where(go => go.name == parts[0]))
+            {
+                Transform t = root.transform.FindExisting(parts, 1);
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
         // Runs one frame in Unity's order.
         public static void Frame()
         {
@@ -93,7 +105,7 @@ namespace UnityEngine
                 destroyQueue.RemoveAt(0);
                 DestroyNow(obj);
             }
-            Time.time += Time.deltaTime;
+            Time.elapsed += Time.deltaTime;
             Time.frameCount++;
         }
 
@@ -118,7 +130,7 @@ namespace UnityEngine
             SceneManager.pending.Clear();
             SceneManager.ActiveSceneName = "";
             PlayerPrefs.Forget();
-            Time.time = 0;
+            Time.elapsed = 0;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Time.deltaTime = FrameStep;
@@ -143,8 +155,9 @@ namespace UnityEngine
             {
                 string part = c.GetType().Name;
                 if (c is Behaviour b && !b.enabled) part += "(disabled)";
-                PropertyInfo text = c.GetType().GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
-                if (text != null && text.PropertyType == typeof(string) && text.CanRead)
+                PropertyInfo text = c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .FirstOrDefault(p => p.Name == "text" && p.PropertyType == typeof(string) && p.CanRead);
+                if (text != null)
                     part += " \"" + text.GetValue(c, null) + "\"";
                 parts.Add(part);
             }
@@ -168,19 +181,6 @@ namespace UnityEngine
             return go;
         }
 
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] types;
-                try { types = a.GetTypes(); }
-                catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                Type found = types.FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         // A component was added: the serializer's defaults, then Awake/OnEnable when its object is active.
         internal static void Added(Component c, bool wire = true)
         {
@@ -198,7 +198,8 @@ namespace UnityEngine
         }
 
         // Null serialized fields as the scene would have set them: a blank child named after the field holding
-        // the component (or being the GameObject), empty arrays and lists, empty strings.
+        // the component (or being the GameObject), empty arrays and lists, empty strings. Fields hidden from the
+        // inspector could not be set in a scene and stay as they are.
         static void Wire(Component c)
         {
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
@@ -206,12 +207,13 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || f.IsNotSerialized) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (f.IsDefined(typeof(HideInInspector), false)) continue;
                     if (f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(GameObject))
                         f.SetValue(c, c.transform.FindOrCreate(f.Name).gameObject);
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
-                        f.SetValue(c, c.transform.FindOrCreate(f.Name).gameObject.GetComponent(ft));
+                        f.SetValue(c, c.transform.FindOrCreate(f.Name).gameObject.GetOrAdd(ft));
                     else if (ft.IsArray)
                         f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))

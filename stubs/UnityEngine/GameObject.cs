@@ -1,9 +1,9 @@
-// Stand-in for Unity's GameObject: components, active state, tag and layer, Find by name or path. Scenes are not
-// written here, so Find creates a missing path as blank objects and GetComponent adds a missing component type.
+// Stand-in for Unity's GameObject: components, active state, tag, Find by name or path. Scenes are not written
+// here, so Find creates a missing path as blank objects and GetComponent adds a missing component type. Every
+// object's transform is a RectTransform, as UI objects need it and nothing tells them apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -27,16 +27,10 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components) AddComponent(type);
-        }
-
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
 
         public string tag { get { return objectTag; } set { objectTag = value; } }
-        public int layer { get; set; }
 
         public bool CompareTag(string tag) { return objectTag == tag; }
 
@@ -60,11 +54,9 @@ namespace UnityEngine
             Engine.Sync(this);
         }
 
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transform.root.gameObject.sceneName); } }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return transform;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -89,21 +81,14 @@ namespace UnityEngine
             return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public T GetComponent<T>() { return (T)(object)GetOrAdd(typeof(T)); }
 
-        public Component GetComponent(Type type)
+        // The scene would have held the component: a missing one of a type that can be added is added.
+        internal Component GetOrAdd(Type type)
         {
             Component c = Find(type);
             if (c == null && CanAdd(type)) c = AddComponent(type);
             return c;
-        }
-
-        public Component GetComponent(string type)
-        {
-            Component c = components.FirstOrDefault(x => x.GetType().Name == type);
-            if (c != null) return c;
-            Type t = Engine.FindType(type);
-            return t != null ? GetComponent(t) : null;
         }
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
@@ -128,27 +113,12 @@ namespace UnityEngine
             foreach (Transform child in t.children.ToArray()) Collect(child, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.components.OfType<T>().FirstOrDefault();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToArray())
                 received |= Engine.Message(mb, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
         // Finds an active object by name, or by path "a/b" ("/a/b" from a root); a missing path is created.
@@ -157,7 +127,8 @@ namespace UnityEngine
             bool fromRoot = name.StartsWith("/");
             string[] parts = name.Trim('/').Split('/');
             List<GameObject> starts = Engine.AllObjects()
-                .Where(go => go.name == parts[0] && (!fromRoot || go.transform.parent == null)).ToList();
+                .Where(go => go.name == parts[0] && (!fromRoot || go.transform.parent == null))
+                .OrderBy(go => go.transform.parent == null ? 0 : 1).ToList();
             foreach (GameObject start in starts.Where(go => go.activeInHierarchy))
             {
                 Transform t = start.transform.FindExisting(parts, 1);
@@ -165,15 +136,10 @@ namespace UnityEngine
             }
             foreach (GameObject start in starts)
                 if (start.transform.FindExisting(parts, 1) != null) return null;
-            GameObject first = starts.FirstOrDefault(go => go.activeInHierarchy) ?? new GameObject(parts[0]);
+            GameObject first = starts.FirstOrDefault(go => go.activeInHierarchy) ?? starts.FirstOrDefault() ?? new GameObject(parts[0]);
             Transform found = first.transform;
             for (int i = 1; i < parts.Length; i++) found = found.FindOrCreate(parts[i]);
             return found.gameObject.activeInHierarchy ? found.gameObject : null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.AllObjects().FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);
         }
     }
 }

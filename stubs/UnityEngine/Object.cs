@@ -9,13 +9,19 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int instanceId = ++nextId;
+        int instanceId = ++nextId;
         string objectName = "";
         internal bool destroyed;
 
         public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
 
-        public int GetInstanceID() { return instanceId; }
+        // An asset's copy (Instantiate of what is no GameObject or Component).
+        internal Object Copy()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy.instanceId = ++nextId;
+            return copy;
+        }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -53,52 +59,15 @@ namespace UnityEngine
             go.transform.root.gameObject.sceneName = SceneManagement.SceneManager.DontDestroyScene;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, true); }
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            return Cloner.Clone(original, parent, worldPositionStays);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Instantiate(original, position, rotation, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, t => { t.position = position; t.rotation = rotation; });
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static Object FindObjectOfType(Type type) { return FindObjects(type).FirstOrDefault(); }
 
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjects(typeof(T)).Cast<T>().ToArray(); }
 
-        public static Object[] FindObjectsOfType(Type type)
+        static Object[] FindObjects(Type type)
         {
             var found = new List<Object>();
             foreach (GameObject go in Engine.AllObjects())

@@ -45,12 +45,10 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-        public static string GetString(string key) { return GetString(key, ""); }
-
-        public static string GetString(string key, string defaultValue)
+        public static string GetString(string key)
         {
             string v;
-            return Values.TryGetValue(key, out v) ? v : defaultValue;
+            return Values.TryGetValue(key, out v) ? v : "";
         }
 
         public static void SetString(string key, string value)

@@ -3,10 +3,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        internal static double elapsed;
+
+        public static float time { get { return (float)elapsed; } }
         public static float deltaTime { get; internal set; } = Engine.FrameStep;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
     }
 }

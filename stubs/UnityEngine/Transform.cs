@@ -75,15 +75,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
         public void Rotate(Vector3 eulers, Space relativeTo)
@@ -178,16 +169,7 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
 
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-                if (t == p) return true;
-            return false;
-        }
 
         public Transform Find(string n)
         {

@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
 
         public bool isLoaded { get { return sceneName != null && SceneManager.loaded.Contains(sceneName); } }
 
-        public bool IsValid() { return isLoaded; }
-
         public GameObject[] GetRootGameObjects()
         {
             string n = sceneName;
@@ -37,21 +35,12 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetSceneByName(string name) { return new Scene(loaded.Contains(name) ? name : null); }
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            ActiveSceneName = scene.name;
-            return true;
-        }
-
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             pending.Add(new KeyValuePair<string, LoadSceneMode>(sceneName, mode));
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
