@@ -18,6 +18,7 @@ namespace Player
         {
             foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static))
                 Engine.SceneBuilders[m.Name] = (Action)Delegate.CreateDelegate(typeof(Action), m);
+            Engine.NotInScenes = name => name == "AssetBundleManager" || name.EndsWith("Prefab");
             SceneManager.LoadScene(pico ? "MainScene_PICO" : "MainScene");
             Engine.Frame();
         }

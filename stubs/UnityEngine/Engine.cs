@@ -36,6 +36,9 @@ namespace UnityEngine
         // Builders of the scenes' root objects by scene name, run when SceneManager loads that scene.
         public static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
 
+        // Names of root objects that no scene holds (the code makes them itself): GameObject.Find does not create them.
+        public static Func<string, bool> NotInScenes = name => false;
+
         // The data folder (Application.dataPath; Resources/ is read under it).
         public static string DataPath
         {
@@ -45,7 +48,7 @@ namespace UnityEngine
 
         public static string PersistentDataPath
         {
-            get { return persistentDataPath ?? (persistentDataPath = FromEnvironment("UNITY_PERSISTENT_DATA_PATH", "PersistentData")); }
+            get { return persistentDataPath ?? (persistentDataPath = Directory.CreateDirectory(FromEnvironment("UNITY_PERSISTENT_DATA_PATH", "PersistentData")).FullName); }
             set { persistentDataPath = value; PlayerPrefs.Forget(); }
         }
 

@@ -136,6 +136,7 @@ namespace UnityEngine
             }
             foreach (GameObject start in starts)
                 if (start.transform.FindExisting(parts, 1) != null) return null;
+            if (starts.Count == 0 && Engine.NotInScenes(parts[0])) return null;
             GameObject first = starts.FirstOrDefault(go => go.activeInHierarchy) ?? starts.FirstOrDefault() ?? new GameObject(parts[0]);
             Transform found = first.transform;
             for (int i = 1; i < parts.Length; i++) found = found.FindOrCreate(parts[i]);
