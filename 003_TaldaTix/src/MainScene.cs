@@ -25,6 +25,7 @@ public class MainScene : SceneBase
         // InitMain must come before the GetComponent call on the next line.
         NetInteractionManager.Instance().InitMain();
         NetInteractionManager.Instance().GetComponent<BackstageBaseOperation>().SceneDownloadOrEnterOut(SceneName + ":1");
+        NetInteractionManager.Instance().GetComponent<BackstageBaseOperation>().GetTokenInfoFromBackstage();
 
         Tool.Instance().StartCustomCoroutine(wait());       
     }
