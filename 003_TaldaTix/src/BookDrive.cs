@@ -48,11 +48,11 @@ public class BookDrive : FormUI
     void CartypeCallBack(int value)
     {
         // Value 0 is the "请选择车型" placeholder added in FillCarType.
-        if (value <= 0 ||   value >= cars.Length)
+        if (value <= 0 ||   value > cars.Length)
         {
             return;
         }
-        GlobalControl.choiceCarID = cars[Mathf.Clamp(value, 1, cars.Length - 1)].id;
+        GlobalControl.choiceCarID = cars[value - 1].id;
     }
 
     protected override void CloseOnClick(GameObject go)

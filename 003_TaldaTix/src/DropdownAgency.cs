@@ -25,14 +25,14 @@ public class DropdownAgency : Dropdown
         for (int i = 0; i < dItems.Length; i++)
         {
             Transform t = dItems[i].transform;
-            // Row 0 is the placeholder and gets no address. Row i shows allAgency[i - 1], so
-            // allAgency needs at least one fewer entry than rows.
+            // Row 0 is the placeholder and gets no address. Row i shows allAgency[i], the dealer
+            // of option i.
             if (i == 0)
             {
                 t.Find("Address").GetComponent<Text>().text = string.Empty;
                 continue;
             }
-            t.Find("Address").GetComponent<Text>().text = allAgency[i - 1].address;
+            t.Find("Address").GetComponent<Text>().text = allAgency[i].address;
         }
     }
 }

@@ -31,7 +31,7 @@ public abstract class FormUI : MonoBehaviour
     /// </summary>
     public virtual void OpenPage()
     {
-        if (provinces == null || provinces.Length == 0)
+        if (provinces != null && provinces.Length == 0)
         {
             NetInteractionManager.Instance().GetComponent<BackstageBillForm>().GetLogProvinces(FillProvince, 5);
         }
@@ -66,11 +66,7 @@ public abstract class FormUI : MonoBehaviour
     void FillProvince(JsonToObj jto)
     {
         ClearDropdown(provinceDropdown, "请选择省");
-        provinces = jto.JsonToCarInfo();
-        if (provinces == null)
-        {
-            return;
-        }
+        provinces = jto.JsonToCarInfo() ?? new CarInfo[0];
         for (int i = 0; i < provinces.Length; i++)
         {
             provinceDropdown.options.Add(new Dropdown.OptionData(provinces[i].name));

@@ -26,6 +26,7 @@ namespace TaldaTix.Tests
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             });
+            server.BeginOutputReadLine();
             var watch = Stopwatch.StartNew();
             while (true)
             {

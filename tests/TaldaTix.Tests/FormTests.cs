@@ -1,0 +1,107 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace TaldaTix.Tests
+{
+    [Collection("game")]
+    public class FormTests
+    {
+        const string Canvas = "Environment_Main/Canvas2D/";
+        const string Login = Canvas + "LoginCanvas/";
+        const string Form = Canvas + "BookDriveCanvas/";
+        const string Alert = Canvas + "WindowAlert";
+
+        // Logs in with the code the server sends, then opens the test-drive form from the select canvas.
+        static void OpenBookDrive()
+        {
+            Game.Boot();
+            Assert.True(Game.RunUntil(() => Game.Find(Login) != null && Game.Find(Login).activeSelf));
+            Game.Do("type " + Login + "phoneInputField 13800000000");
+            Game.Do("click " + Login + "getCodeButton");
+            Assert.True(Game.RunUntil(() => !string.IsNullOrEmpty(GlobalControl.code)));
+            Game.Do("type " + Login + "codeInputField " + GlobalControl.code);
+            Game.Do("click " + Login + "loginButton");
+            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine));
+            Game.Do("click " + Canvas + "SelectCanvas/SelectMask/Grid/BookDrive/Yes");
+            Assert.True(Game.Find(Form).activeSelf);
+            Loaded("provinceDropdown", "请选择省", "北京", "河北");
+        }
+
+        static void Loaded(string dropdown, params string[] options)
+        {
+            Dropdown d = Game.Find(Form + dropdown).GetComponent<Dropdown>();
+            Assert.True(Game.RunUntil(() => d.options.Count == options.Length));
+            Assert.Equal(options, d.options.Select(o => o.text));
+        }
+
+        static void Choose(string dropdown, int option)
+        {
+            Game.Do("choose " + Form + dropdown + " " + option);
+        }
+
+        // Confirms the form and reads the alert's text, then closes the alert.
+        static string Confirm()
+        {
+            Game.Do("click " + Form + "confirmButton");
+            Assert.True(Game.RunUntil(() => Game.Find(Alert).activeSelf));
+            string text = Game.Find(Alert + "/content").GetComponent<Text>().text;
+            Game.Do("click " + Alert + "/btnYes");
+            return text;
+        }
+
+        static string Doc(string key)
+        {
+            return GlobalControl.DocumentDic[key].Content;
+        }
+
+        [Fact]
+        public void BookDriveIsBookedWithTheChosenDealerAndCar()
+        {
+            OpenBookDrive();
+            Choose("provinceDropdown", 1);
+            Loaded("cityDropdown", "请选择市", "北京市");
+            Choose("cityDropdown", 1);
+            Loaded("dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Game.Do("click " + Form + "dealerDropdown");
+            Assert.Equal("北京市东城区东直门外大街18号",
+                Game.Find(Form + "dealerDropdown/Dropdown List/Item 1: 北京东城塔尔达4S店/Address").GetComponent<Text>().text);
+            Game.Do("click " + Form + "dealerDropdown");
+            Choose("dealerDropdown", 1);
+            Loaded("carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");
+            Choose("carTypeDropdown", 2);
+            Game.Do("type " + Form + "nameInputfield 张三");
+            Game.Do("type " + Form + "phoneInputField 13912345678");
+
+            Assert.Equal(Doc("BookSuccess"), Confirm());
+            Assert.False(Game.Find(Form).activeSelf);
+            Assert.Equal("101", GlobalControl.agencyID);
+            Assert.Equal("car02", GlobalControl.choiceCarID);
+        }
+
+        [Fact]
+        public void BookDriveShowsTheHintOfEachMissingField()
+        {
+            OpenBookDrive();
+            Assert.Equal(Doc("InputName"), Confirm());
+            Game.Do("type " + Form + "nameInputfield 张三");
+            Game.Do("type " + Form + "phoneInputField 1391234567");
+            Assert.Equal(Doc("InputTele"), Confirm());
+            Game.Do("type " + Form + "phoneInputField 23912345678");
+            Assert.Equal(Doc("InputTele"), Confirm());
+            Game.Do("type " + Form + "phoneInputField 13912345678");
+            Assert.Equal(Doc("InputProvince"), Confirm());
+            Choose("provinceDropdown", 1);
+            Loaded("cityDropdown", "请选择市", "北京市");
+            Assert.Equal(Doc("InputCity"), Confirm());
+            Choose("cityDropdown", 1);
+            Loaded("dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Assert.Equal(Doc("InputAgency"), Confirm());
+            Choose("dealerDropdown", 2);
+            Loaded("carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 X5");
+            Assert.Equal(Doc("InputCarType"), Confirm());
+            Assert.True(Game.Find(Form).activeSelf);
+        }
+    }
+}
