@@ -66,14 +66,14 @@ public class AlertUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets netType only. alertType and alertCallback keep the values from any earlier call.
+    /// Sets alertType and netType. alertCallback keeps the value from any earlier call.
     /// </summary>
     public void SetAlert(string headstr, string contentstr, string _netType)
     {
         this.gameObject.SetActive(true);
         head.text = headstr;
         content.text = contentstr;
-        netType = _netType;
+        alertType = netType = _netType;
         // Turns the current environment's EventSystem on so the dialog buttons can be used.
         ENVManager.Instance().CurrentManager.EventSystem.SetActive(true);
     }

@@ -18,6 +18,7 @@
 //   api/form/book, api/form/enquiry, api/form/bill  POST name,phone,...  -> kept; {"ok":"1"} when name and phone are given, else {"ok":"0"}
 //   api/voicemsg        POST multipart file,car_id,uid,token,dealer -> file written under STORE/voicemsg/DEALER/; {"ok":"1"} ({"ok":"0"} without file)
 //   interface/common/qrcode/create  POST type,scene_str,timestamp,echostr,signature -> {"ok":"1","ticket":T,"url":U,"scene_str":S}
+//   bundles/PLATFORM/...  GET  the asset bundles and their manifest (see Bundles)
 // DEALER is {"id","name","address","call","distance","status","discount","stock"}: distance in km from loc ("" without it),
 // status "1" when online in the data or a salesperson is in its RTC room, stock the count of carid at that dealer.
 using System;
@@ -49,6 +50,7 @@ namespace Server
         readonly List<Dealer> dealers;
         readonly List<CarType> carTypes;
         readonly string storeDir;
+        readonly Bundles bundles;
 
         readonly object gate = new object();
         readonly Random random = new Random();
@@ -59,13 +61,14 @@ namespace Server
         readonly Dictionary<string, List<Dictionary<string, string>>> records = new Dictionary<string, List<Dictionary<string, string>>>();
         int nextUid = 10001;
 
-        public Backend(string dataDir, string storeDir)
+        public Backend(string dataDir, string storeDir, Bundles bundles)
         {
             provinces = Load<Province>(dataDir, "provinces.json");
             cities = Load<City>(dataDir, "cities.json");
             dealers = Load<Dealer>(dataDir, "dealers.json");
             carTypes = Load<CarType>(dataDir, "cartypes.json");
             this.storeDir = storeDir;
+            this.bundles = bundles;
         }
 
         static List<T> Load<T>(string dir, string name)
@@ -76,15 +79,16 @@ namespace Server
         public void Serve(HttpRequestEventArgs e)
         {
             Request q = new Request(e.Request);
-            string reply = Answer(q);
+            byte[] bundle = bundles.Answer(q.Path);
+            string reply = bundle != null ? bundle.Length + " bytes" : Answer(q);
             Console.WriteLine(q.Method + " /" + q.Path + " " + JsonConvert.SerializeObject(q.Fields) + " -> " + (reply ?? "404"));
             if (reply == null)
             {
                 e.Response.StatusCode = 404;
                 reply = "not found: /" + q.Path;
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(reply);
-            e.Response.ContentType = "application/json; charset=utf-8";
+            byte[] bytes = bundle ?? Encoding.UTF8.GetBytes(reply);
+            e.Response.ContentType = bundle != null ? "application/octet-stream" : "application/json; charset=utf-8";
             e.Response.ContentLength64 = bytes.Length;
             e.Response.OutputStream.Write(bytes, 0, bytes.Length);
             e.Response.Close();
@@ -113,8 +117,6 @@ namespace Server
                 case "api/voicemsg": return VoiceMessage(q);
                 case "interface/common/qrcode/create": return QrCode(q);
             }
-            // Asset bundles (the manifest and the zipped bundles per platform under GlobalControl.UrlAll) are
-            // answered here by a later task.
             return null;
         }
 

@@ -1,10 +1,11 @@
 // Stand-in for the app's backend (a plain sign-in and app server), not the real one: one program on 127.0.0.1.
 //
-//   mono Server.exe [--http PORT] [--udp PORT] [--data DIR] [--store DIR] [--voice INTENT:OBJECT]
+//   mono Server.exe [--http PORT] [--udp PORT] [--data DIR] [--content DIR] [--store DIR] [--voice INTENT:OBJECT]
 //
 //   --http   HTTP and WebSocket port (default 80); the app's hosts app.example and wxtest.carmaker.example map here.
 //   --udp    voice-recognition UDP port (default 9005).
 //   --data   folder of provinces.json, cities.json, dealers.json, cartypes.json (default: data beside the program).
+//   --content folder of the asset bundles' content, one folder per bundle (default: content beside the program; see Bundles).
 //   --store  folder where uploads (voice messages) are written (default: ./store).
 //   --voice  the command answered to every utterance heard on UDP, e.g. carPos:enter (default: none, no answer).
 //
@@ -26,6 +27,7 @@ namespace Server
             int httpPort = 80;
             int udpPort = 9005;
             string dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+            string contentDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "content");
             string storeDir = Path.Combine(Environment.CurrentDirectory, "store");
             string voice = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -35,6 +37,7 @@ namespace Server
                     case "--http": httpPort = int.Parse(args[i + 1]); break;
                     case "--udp": udpPort = int.Parse(args[i + 1]); break;
                     case "--data": dataDir = args[i + 1]; break;
+                    case "--content": contentDir = args[i + 1]; break;
                     case "--store": storeDir = args[i + 1]; break;
                     case "--voice": voice = args[i + 1]; break;
                     default: return Usage();
@@ -45,7 +48,7 @@ namespace Server
                 return Usage();
             }
 
-            Backend backend = new Backend(dataDir, storeDir);
+            Backend backend = new Backend(dataDir, storeDir, new Bundles(contentDir));
             HttpServer http = new HttpServer(IPAddress.Loopback, httpPort);
             http.OnGet += (sender, e) => backend.Serve(e);
             http.OnPost += (sender, e) => backend.Serve(e);
@@ -61,7 +64,7 @@ namespace Server
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: Server.exe [--http PORT] [--udp PORT] [--data DIR] [--store DIR] [--voice INTENT:OBJECT]");
+            Console.Error.WriteLine("usage: Server.exe [--http PORT] [--udp PORT] [--data DIR] [--content DIR] [--store DIR] [--voice INTENT:OBJECT]");
             return 2;
         }
     }

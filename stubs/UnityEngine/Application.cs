@@ -34,6 +34,7 @@ namespace UnityEngine
         {
             get
             {
+                if (Engine.Reachability.HasValue) return Engine.Reachability.Value;
                 bool up = NetworkInterface.GetAllNetworkInterfaces().Any(n =>
                     n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
                 return up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;

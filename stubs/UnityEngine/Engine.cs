@@ -46,6 +46,9 @@ namespace UnityEngine
             set { dataPath = value; }
         }
 
+        // The network as the app sees it (Application.internetReachability); null: as the machine's interfaces tell.
+        public static NetworkReachability? Reachability;
+
         public static string PersistentDataPath
         {
             get { return persistentDataPath ?? (persistentDataPath = Directory.CreateDirectory(FromEnvironment("UNITY_PERSISTENT_DATA_PATH", "PersistentData")).FullName); }

@@ -95,7 +95,12 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        // None under the object: the scene would have held one, so it is added to the object itself.
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            return found != null ? found : (T)(object)GetOrAdd(typeof(T));
+        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 

@@ -74,6 +74,7 @@ namespace UnityEngine
 
         public static string EscapeURL(string s)
         {
+            if (s == null) return null;
             var sb = new StringBuilder();
             foreach (byte b in Encoding.UTF8.GetBytes(s))
             {

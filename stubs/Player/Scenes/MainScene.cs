@@ -12,6 +12,8 @@ namespace Player
             var start = new GameObject("SDKStart");
             start.AddComponent<Tool>();
             start.AddComponent<SDKStart>();
+            start.AddComponent<SceneSelect>();
+            new GameObject("BGMusicManager").AddComponent<BGMusicManager>();
             GameObject.Find("Environment_Main/EventSystem").AddComponent<EventSystem>();
             GameObject.Find("Environment_Main/Canvas2D/WindowAlert").AddComponent<AlertUI>();
         }

@@ -89,7 +89,12 @@ namespace UnityEngine.EventSystems
                 Behaviour b = c as Behaviour;
                 if (c is T && (b == null || b.isActiveAndEnabled)) handlers.Add(c as T);
             }
-            foreach (T h in handlers) call(h);
+            foreach (T h in handlers)
+            {
+                // As Unity does, an exception in a handler is logged and the input goes on.
+                try { call(h); }
+                catch (Exception e) { Debug.LogError(e); }
+            }
             return handlers.Count > 0;
         }
 
