@@ -36,7 +36,7 @@ public class CarInOutChangeSeatComponent : BaseComponent
         env = ENV_VR.Instance();
         loadSource = LoadSourceManager.Instance().CurrentLoadSource as LoadSource_VR;
         changeSeat = env.CarInMenuCanvas.GetComponent<ChangeSeat_VR>();
-        music = env.CarInMenuCanvas.Find("Music/OpenMusicList").GetComponent<BtnChangeMusic>();
+        music = env.InCar.Find("Music/OpenMusicList").GetComponent<BtnChangeMusic>();
     }
 
     /// <summary>

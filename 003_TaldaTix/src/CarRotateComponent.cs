@@ -3,7 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Turns the VR car by stepping texOrder through the turntable pictures; every CarTexture under
-/// ENV_VR.CarTexBase shows frame texOrder. Frame i of n faces i * 360 / n degrees.
+/// ENV_VR.CarTexBase shows frame texOrder. Frame i of n faces i * 360 / n degrees. Left alone, the
+/// car turns by itself one frame per autoStepTime, as long as ViewRotate calls RotateCarByTime(0)
+/// each frame.
 /// </summary>
 public class CarRotateComponent : BaseComponent
 {
@@ -12,10 +14,12 @@ public class CarRotateComponent : BaseComponent
     private CarTexture[] carTextures;
     private CarTexture colorTex;
     private int direction;
-    private int targetOrder;
+    private int targetOrder = -1;
     private bool isAutoRotate;
     private bool isRotating;
     private float stepTime = 0.05f;
+    private float autoStepTime = 0.2f;
+    private float autoTime;
     // The driver's door, on the car's left: the 9 o'clock position, (12 - 9) * 30 degrees.
     private float doorDegree = 90f;
 
@@ -25,7 +29,8 @@ public class CarRotateComponent : BaseComponent
     }
 
     /// <summary>
-    /// True while the car turns by itself to a set angle (AutoRotateToDoor, RotateToAnyDegree).
+    /// True while the car turns on a command: held by the gaze (RotateCarByTime(1 or -1)) or to a
+    /// set angle (AutoRotateToDoor, RotateToAnyDegree). The car does not turn by itself meanwhile.
     /// </summary>
     public bool IsAutoRotate
     {
@@ -44,12 +49,23 @@ public class CarRotateComponent : BaseComponent
     }
 
     /// <summary>
-    /// 1 and -1 turn the car one frame per stepTime until told otherwise; 0 stops it. Any call ends
-    /// a turn to a set angle.
+    /// 1 and -1 turn the car one frame per stepTime until told otherwise. 0 ends such a turn or a
+    /// turn to a set angle; with none running it is the car's own turn for this frame's time.
     /// </summary>
     public void RotateCarByTime(int dir)
     {
-        isAutoRotate = false;
+        if (dir == 0 && !isAutoRotate)
+        {
+            autoTime += Time.deltaTime;
+            if (autoTime >= autoStepTime && colorTex.carTexs.Length > 0)
+            {
+                autoTime = 0;
+                Step(1);
+            }
+            return;
+        }
+        isAutoRotate = dir != 0;
+        targetOrder = -1;
         direction = dir;
         StartRotate();
     }
@@ -90,13 +106,8 @@ public class CarRotateComponent : BaseComponent
         isRotating = true;
         while (direction != 0 && colorTex.carTexs.Length > 0)
         {
-            int count = colorTex.carTexs.Length;
-            texOrder = (texOrder + direction + count) % count;
-            for (int i = 0; i < carTextures.Length; i++)
-            {
-                carTextures[i].RotateChangeTexture();
-            }
-            if (isAutoRotate && texOrder == targetOrder)
+            Step(direction);
+            if (targetOrder >= 0 && texOrder == targetOrder)
             {
                 direction = 0;
                 isAutoRotate = false;
@@ -104,5 +115,15 @@ public class CarRotateComponent : BaseComponent
             yield return new WaitForSeconds(stepTime);
         }
         isRotating = false;
+    }
+
+    private void Step(int dir)
+    {
+        int count = colorTex.carTexs.Length;
+        texOrder = (texOrder + dir + count) % count;
+        for (int i = 0; i < carTextures.Length; i++)
+        {
+            carTextures[i].RotateChangeTexture();
+        }
     }
 }

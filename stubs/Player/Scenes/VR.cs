@@ -13,6 +13,7 @@ namespace Player
             colors.Find("back");
             colors.Find("white");
             colors.Find("red");
+            VRShowroom();
         }
     }
 }
