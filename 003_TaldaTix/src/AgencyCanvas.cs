@@ -22,7 +22,7 @@ public class AgencyCanvas : MonoBehaviour
 
     public List<AgencyBarData> AgencyBarDataList;
 
-    int pageNum;
+    public int pageNum;
     int currentMaxPage;
     int maxPage = 3;
     int maxRowContent = 5;

@@ -97,11 +97,11 @@ public class AgencyButton : MonoBehaviour
 
     private void ButtonMethod(GameObject go)
     {
-        // Expects Online/Offline under OnlineState, under a bar, under a page. For example, with
-        // MaxRowContent 5, page 2 and row 3, the entry is 13.
+        // Expects Online/Offline under OnlineState, under a bar, under a row. For example, with
+        // MaxRowContent 5, page 1, row 1 and bar 2, the entry is 17.
         int agencyId = go.transform.parent.parent.GetSiblingIndex();
         int pageId = go.transform.parent.parent.parent.GetSiblingIndex();
-        agencyCanvas.dealerId = agencyCanvas.AgencyBarDataList[pageId * agencyCanvas.MaxRowContent + agencyId].id;
+        agencyCanvas.dealerId = agencyCanvas.AgencyBarDataList[(agencyCanvas.pageNum * 2 + pageId) * agencyCanvas.MaxRowContent + agencyId].id;
 
         // Both buttons call Communicate; the path is chosen by isConnect, not by which button was
         // pressed.

@@ -103,7 +103,7 @@ public class VoiceRec : MonoBehaviour
             }
             else if (_o=="OtherStyles")
             {
-                ENV_VR.Instance().MainMenuCanvas.Find("mainmenu").Find("zhixiang").GetComponent<BtnPrice_VR>().ButtonMethod(null);
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnPrice_VR].ButtonMethod(null);
             }
             else if (_o == "ParameterList")
             {

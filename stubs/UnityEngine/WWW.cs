@@ -129,8 +129,8 @@ namespace UnityEngine
                 var response = e.Response as HttpWebResponse;
                 if (response != null)
                 {
-                    using (response) body = ReadBody(response);
                     err = (int)response.StatusCode + " " + response.StatusDescription;
+                    using (response) body = ReadBody(response);
                 }
                 else err = e.Message;
             }

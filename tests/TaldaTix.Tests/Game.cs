@@ -21,7 +21,7 @@ namespace TaldaTix.Tests
         public ServerFixture()
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
-            server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --store \"" + Store + "\"")
+            server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --voice open:OtherStyles --store \"" + Store + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -14,6 +14,7 @@ namespace Player
             colors.Find("white");
             colors.Find("red");
             VRShowroom();
+            VRDealers();
         }
     }
 }
