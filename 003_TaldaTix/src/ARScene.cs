@@ -25,8 +25,6 @@ public class ARScene : SceneBase
         // 更改环境
         ENVManager.Instance().ChangeEnv(ENV_AR.Instance());
 
-        MyCarManager_AR.Instance().ChangeCar(GlobalControl.CAR_ID);
-
         // Reads newDown before it is reset to false two lines below.
         ENV_AR.Instance().Newbieguide.SetActive(GlobalControl.newDown);
 

@@ -62,7 +62,7 @@ public class CarSelect : MonoBehaviour
         testMediaID = GlobalControl.appId;
         // The back button is enabled only after both ids have been accepted.
         GameObject.Find("ButtonBacktoapp").GetComponent<Button>().enabled = true;
-        (LoadSourceManager.Instance().CurrentLoadSource as LoadSource_AR).Init();
+        LoadCar();
         Debug.Log("车辆ID：" + GlobalControl.CAR_ID + " ，媒体ID：" + GlobalControl.appId);
     }
 

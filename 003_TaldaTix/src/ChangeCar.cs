@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,31 +39,20 @@ public class ChangeCar : MonoBehaviour
         {
             return;
         }
-        // Runs on Tool, since closing the menu hides this list.
-        Tool.Instance().StartCustomCoroutine(Change(go.name));
+        Change(go.name);
     }
 
     /// <summary>
     /// The menu stays locked until the new car's modify menus are built. The new bundle loads
-    /// through CarSelect as from the host app; the car is set up once LoadAssets has finished.
+    /// through CarSelect as from the host app, and LoadAssets sets the car up.
     /// </summary>
-    private IEnumerator Change(string carId)
+    private void Change(string carId)
     {
         MainMenu.canClick = false;
         ENV_AR.Instance().RecoverUI();
         Single<ARHotPointManager>.Clear();
         MyCarManager_AR.Instance().CurrentCar.DestoryCar();
         GlobalControl.CAR_ID = carId;
-        LoadState loadState = LoadSourceManager.Instance().CurrentLoadSource.loadState;
         CarSelect.Instance.GetCarMethod(carId);
-        while (loadState.isFinishLoad)
-        {
-            yield return null;
-        }
-        while (!loadState.isFinishLoad)
-        {
-            yield return null;
-        }
-        MyCarManager_AR.Instance().ChangeCar(carId);
     }
 }

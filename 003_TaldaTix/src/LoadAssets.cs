@@ -5,7 +5,7 @@ using AssetBundles;
 /// <summary>
 /// Loads a car: its XOR'd bundle (carId.bytes under the bundle root url) is fetched and decrypted
 /// by the AR load source's bundle tool, and the car prefab in it is placed in the scene under its
-/// own name, where ModelComponent finds it.
+/// own name, where ModelComponent finds it; then the car is set up.
 /// </summary>
 public class LoadAssets : MonoBehaviour
 {
@@ -27,5 +27,6 @@ public class LoadAssets : MonoBehaviour
         GameObject car = Instantiate(loadSource.lsTool_ByAB.GetAB().LoadAsset<GameObject>(prefabName));
         car.name = prefabName;
         loadSource.loadState.FinishLoad("car");
+        MyCarManager_AR.Instance().ChangeCar(carId);
     }
 }

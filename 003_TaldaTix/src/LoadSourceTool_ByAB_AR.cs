@@ -5,7 +5,7 @@ using AssetBundles;
 
 public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
 {
-    private bool isCarNeedRefesh = false;
+    private bool isCarNeedRefesh = true;
     private bool isSceneNeedRefesh = false;
 
     public Dictionary<string, string> carVersion;

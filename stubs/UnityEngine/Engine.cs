@@ -36,6 +36,9 @@ namespace UnityEngine
         // Builders of the scenes' root objects by scene name, run when SceneManager loads that scene.
         public static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
 
+        // Builds a loaded prefab's parts (prefabs are not written either), on the asset before its first copy.
+        public static Action<GameObject> PrefabBuilder;
+
         // Names of root objects that no scene holds (the code makes them itself): GameObject.Find does not create them.
         public static Func<string, bool> NotInScenes = name => false;
 
@@ -184,6 +187,7 @@ namespace UnityEngine
         {
             var go = new GameObject(name);
             go.isAsset = true;
+            if (PrefabBuilder != null) PrefabBuilder(go);
             return go;
         }
 
