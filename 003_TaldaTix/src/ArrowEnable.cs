@@ -43,14 +43,14 @@ public class ArrowEnable : MonoBehaviour {
     public void Off()
     {
         // The arrow must hold at least two Images; only the first two found are toggled.
-        Image[] images = arrow.GetComponentsInChildren<Image>();
+        Image[] images = arrow.GetComponentsInChildren<Image>(true);
         images[0].enabled = false;
         images[1].enabled = false;
     }
     public void Open()
     {
         active = true;
-        Image[] images = arrow.GetComponentsInChildren<Image>();
+        Image[] images = arrow.GetComponentsInChildren<Image>(true);
         images[0].enabled = true;
         images[1].enabled = true;
     }

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Requests of the booking and dealer forms. Every reply arrives in BackstageEventCallBack, which
-/// hands it to the request's own Callback.
+/// Requests of the booking, enquiry and dealer forms. Every reply arrives in
+/// BackstageEventCallBack, which hands it to the request's own Callback.
 /// </summary>
 public class BackstageBillForm : BackstageInteractionBase
 {
@@ -61,6 +61,10 @@ public class BackstageBillForm : BackstageInteractionBase
         {
             PostLogBookDrive(myEvent.Callback, repetNum);
         }
+        else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.enquiryURL)
+        {
+            PostLogEnquiry(myEvent.Callback, repetNum);
+        }
     }
 
     private Dictionary<string, string> UserInfo()
@@ -111,15 +115,27 @@ public class BackstageBillForm : BackstageInteractionBase
         Send(GlobalControl.carTypeURL, dic, callback, repetNum, false);
     }
 
-    //预约试驾
-    public void PostLogBookDrive(JTOCallback callback, int repetNum)
+    // The filled form: name, phone, dealer and car type.
+    private Dictionary<string, string> FormInfo()
     {
         Dictionary<string, string> dic = UserInfo();
         dic.Add("name", GlobalControl.userName);
         dic.Add("phone", GlobalControl.formTele);
         dic.Add("dealer_id", GlobalControl.agencyID);
         dic.Add("carid", GlobalControl.choiceCarID);
-        Send(GlobalControl.bookTestDriveURL, dic, callback, repetNum, true);
+        return dic;
+    }
+
+    //预约试驾
+    public void PostLogBookDrive(JTOCallback callback, int repetNum)
+    {
+        Send(GlobalControl.bookTestDriveURL, FormInfo(), callback, repetNum, true);
+    }
+
+    //询价
+    public void PostLogEnquiry(JTOCallback callback, int repetNum)
+    {
+        Send(GlobalControl.enquiryURL, FormInfo(), callback, repetNum, true);
     }
 
     //记录拨打经销商电话，不重试

@@ -19,7 +19,7 @@ public class DealerUI : FormUI
     {
         base.OpenPage();
         // Without agency permission the Coming hint is shown and the page stays shut. Closing the
-        // hint clears the BookDrive button highlight.
+        // hint clears the Agency button highlight.
         if (!CheckPermission()) {
             HintManager.Instance.Show(new HintMode(GlobalControl.DocumentDic["Coming"].Content,CancelBtnBookDriveChoice));
             return;
@@ -122,7 +122,7 @@ public class DealerUI : FormUI
 
     private void CancelBtnBookDriveChoice()
     {
-        Transform t = ENV_AR.Instance().BtnsDic[ButtonName.BtnBookDrive].btnGO.transform;
+        Transform t = ENV_AR.Instance().BtnsDic[ButtonName.BtnAgency].btnGO.transform;
         t.Find("Select").gameObject.SetActive(false);
         t.Find("Text").GetComponent<Text>().color = new Color(1, 1, 1, 0.5f);
         t.Find("Icon").GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);

@@ -29,13 +29,10 @@ public class EnquiryUI : TryDriveUI
         if (CheckInput())
         {
 
-            // Stored globally, and success is shown directly here. SubmitCallback gives its own
-            // hints from a server reply.
+            // Stored globally for the request; SubmitCallback shows the server's reply.
             GlobalControl.formTele = phoneInputField.text;
             GlobalControl.userName = nameInputfield.text;
-            HintManager.Instance.Show(new HintMode(GlobalControl.DocumentDic["EnquirySucess"].Content));
-            // CloseOnClick ignores its argument, so null is passed.
-            CloseOnClick(null);
+            NetInteractionManager.Instance().GetComponent<BackstageBillForm>().PostLogEnquiry(SubmitCallback, 5);
         }
     }
 

@@ -11,13 +11,10 @@ namespace TaldaTix.Tests
     public class ARTests : IDisposable
     {
         const string Canvas = "Environment_Main/Canvas2D/";
-        const string Login = Canvas + "LoginCanvas/";
-        const string Grid = Canvas + "SelectCanvas/SelectMask/Grid/";
         const string Menu = "MainCanvas/MainMenu/";
         const string Modify = Menu + "btnModify/ModifyMenu/";
         const string Car = "car01Prefab/";
         const string Body = Car + "CarModels/Body/";
-        const string SetID = "send CarSelect SetID {\"carid\":\"car01\",\"appid\":\"taldatix\",\"username\":\"u\",\"userphone\":\"13800000000\"}";
 
         public ARTests()
         {
@@ -29,12 +26,6 @@ namespace TaldaTix.Tests
             Engine.Reachability = null;
         }
 
-        static bool Shown(string path)
-        {
-            GameObject go = Game.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
         static void Click(string path)
         {
             Assert.Equal("", Game.Do("click " + path));
@@ -44,33 +35,10 @@ namespace TaldaTix.Tests
         // Logs in, downloads AR, enters it (the AR scene with CarSelect is loaded), then the host app sends the ids.
         static void GetCar()
         {
-            Game.Boot();
-            Assert.True(Game.RunUntil(() => Shown(Login)));
-            Game.Do("type " + Login + "phoneInputField 13800000000");
-            Game.Do("click " + Login + "getCodeButton");
-            Assert.True(Game.RunUntil(() => !string.IsNullOrEmpty(GlobalControl.code)));
-            Game.Do("type " + Login + "codeInputField " + GlobalControl.code);
-            Game.Do("click " + Login + "loginButton");
-            Assert.True(Game.RunUntil(() => Shown(Grid + "AR/DownLoad")));
-            Game.Do("click " + Grid + "AR/DownLoad");
-            Assert.True(Game.RunUntil(() => Shown(Canvas + "WindowAlert")));
-            Game.Do("click " + Canvas + "WindowAlert/btnYes");
-            Assert.True(Game.RunUntil(() => Shown(Grid + "AR/Yes"), 20));
-            Game.Do("click " + Grid + "AR/Yes");
-            Assert.True(Game.RunUntil(() => Game.Find("CarSelect") != null, 20));
+            Game.EnterAR();
             Assert.False(Game.Find("Canvas_SDK/ButtonBacktoapp").GetComponent<Button>().enabled);
             Assert.Null(MyCarManager_AR.Instance().CurrentCar);
-            Game.Do(SetID);
-            Assert.True(Game.RunUntil(() => MainMenu.canClick, 20));
-            Game.Do("wait 1");
-        }
-
-        // The replies of one kind of backend request the app gets from now on.
-        static List<BackstageEvent> Replies(InteractionType type)
-        {
-            var replies = new List<BackstageEvent>();
-            EventManager.Instance().AddListener<BackstageEvent>(type.ToString(), e => replies.Add((BackstageEvent)e));
-            return replies;
+            Game.SendCarIds();
         }
 
         [Fact]
@@ -96,7 +64,7 @@ namespace TaldaTix.Tests
             GetCar();
             CarBase_AR car = MyCarManager_AR.Instance().CurrentCar;
             Game.Do("send CarSelect SetID {\"carid\":\"\",\"appid\":\"taldatix\"}");
-            Assert.True(Shown("Canvas_SDK/WindowAlert"));
+            Assert.True(Game.Shown("Canvas_SDK/WindowAlert"));
             Assert.Equal("资源找不到啦！", Game.Find("Canvas_SDK/WindowAlert/head").GetComponent<Text>().text);
             Game.Do("wait 2");
             Assert.Same(car, MyCarManager_AR.Instance().CurrentCar);
@@ -109,13 +77,13 @@ namespace TaldaTix.Tests
             GetCar();
             Material body = Game.Find(Car).GetComponent<AllResources>().carBody;
             Assert.Equal(Color.red, body.color);
-            List<BackstageEvent> logs = Replies(InteractionType.BackstageBehaviorLog_AR);
+            List<BackstageEvent> logs = Game.Replies(InteractionType.BackstageBehaviorLog_AR);
             Click(Menu + "btnModify");
             Click(Modify + "btnSecondColor");
-            Assert.False(Shown("MainCanvas/Color/SliderList/Mask/Grid/white/Select"));
+            Assert.False(Game.Shown("MainCanvas/Color/SliderList/Mask/Grid/white/Select"));
             Click("MainCanvas/Color/SliderList/Mask/Grid/white");
             Assert.Equal(Color.white, body.color);
-            Assert.True(Shown("MainCanvas/Color/SliderList/Mask/Grid/white/Select"));
+            Assert.True(Game.Shown("MainCanvas/Color/SliderList/Mask/Grid/white/Select"));
             Assert.True(Game.RunUntil(() => logs.Count == 1));
             Assert.True(logs[0].IsSuccess);
         }
@@ -124,12 +92,12 @@ namespace TaldaTix.Tests
         public void HubOptionShowsItsWheelsAndLogsTheHub()
         {
             GetCar();
-            List<BackstageEvent> logs = Replies(InteractionType.BackstageBehaviorLog_AR);
+            List<BackstageEvent> logs = Game.Replies(InteractionType.BackstageBehaviorLog_AR);
             Click(Menu + "btnModify");
             Click(Modify + "btnSecondHub");
             Click("MainCanvas/Hub/SliderList/Mask/Grid/Hub1");
-            Assert.True(Shown(Body + "Hub1"));
-            Assert.False(Shown(Body + "Hub0"));
+            Assert.True(Game.Shown(Body + "Hub1"));
+            Assert.False(Game.Shown(Body + "Hub0"));
             Assert.True(Game.RunUntil(() => logs.Count == 1));
             Assert.True(logs[0].IsSuccess);
         }
@@ -138,13 +106,13 @@ namespace TaldaTix.Tests
         public void ShareShowsThePanelsWithTheQrCodeFromTheServer()
         {
             GetCar();
-            List<BackstageEvent> replies = Replies(InteractionType.BaseOperation);
+            List<BackstageEvent> replies = Game.Replies(InteractionType.BaseOperation);
             Click(Menu + "btnShare");
             Assert.True(Game.RunUntil(() => replies.Exists(e => e.Url.StartsWith("http://wxtest.carmaker.example/"))));
             BackstageEvent qr = replies.Find(e => e.Url.StartsWith("http://wxtest.carmaker.example/"));
             Assert.Contains("\"ticket\"", qr.Info);
-            Assert.True(Shown("Share/objShare"));
-            Assert.True(Shown("Share/objFace"));
+            Assert.True(Game.Shown("Share/objShare"));
+            Assert.True(Game.Shown("Share/objFace"));
         }
 
         [Fact]
@@ -152,18 +120,18 @@ namespace TaldaTix.Tests
         {
             GetCar();
             Click(Menu + "btnEvaluate");
-            Assert.True(Shown("MainCanvas/BillUI"));
+            Assert.True(Game.Shown("MainCanvas/BillUI"));
             Assert.Equal("1280人参与", Game.Find("MainCanvas/BillUI/people").GetComponent<Text>().text);
             Assert.Equal(0.9f, Game.Find("MainCanvas/BillUI/ScrollView/Viewport/Content/mask").GetComponent<Image>().fillAmount, 3);
             Click(Menu + "btnPrice");
-            Assert.False(Shown("MainCanvas/BillUI"));
+            Assert.False(Game.Shown("MainCanvas/BillUI"));
             Assert.Equal("2.0T 豪华版", Game.Find("MainCanvas/PriceList/Mask/Grid/1/Detail").GetComponent<Text>().text);
         }
 
         static void OpenDoor()
         {
             Click(Body + "CarShell/Door_FrontLeft/Ani_DoorFL");
-            Assert.True(Game.RunUntil(() => Shown(Body + "CARItem/CarCanvas/btn_intmain")));
+            Assert.True(Game.RunUntil(() => Game.Shown(Body + "CARItem/CarCanvas/btn_intmain")));
         }
 
         [Fact]
@@ -172,7 +140,7 @@ namespace TaldaTix.Tests
             GetCar();
             OpenDoor();
             Click(Body + "CarShell/Door_FrontLeft/Ani_DoorFL");
-            Assert.False(Shown(Body + "CARItem/CarCanvas/btn_intmain"));
+            Assert.False(Game.Shown(Body + "CARItem/CarCanvas/btn_intmain"));
         }
 
         [Fact]
@@ -181,10 +149,10 @@ namespace TaldaTix.Tests
             GetCar();
             Material front = AllResources.Instance.frontMat;
             Click(Body + "CarShell/Shell_LightFL");
-            Assert.True(Shown(Body + "CarLights"));
+            Assert.True(Game.Shown(Body + "CarLights"));
             Assert.Equal(Color.white, front.GetColor("_EmissionColor"));
             Click(Body + "CarShell/Shell_LightFL");
-            Assert.False(Shown(Body + "CarLights"));
+            Assert.False(Game.Shown(Body + "CarLights"));
             Assert.Equal(Color.black, front.GetColor("_EmissionColor"));
         }
 
@@ -195,11 +163,11 @@ namespace TaldaTix.Tests
             OpenDoor();
             Click(Body + "CARItem/CarCanvas/btn_intmain");
             Assert.True(GlobalControl.InCar);
-            Assert.True(Shown(Car + "InCarBall/InCarCanvas/HotPoint/Main/engine"));
+            Assert.True(Game.Shown(Car + "InCarBall/InCarCanvas/HotPoint/Main/engine"));
             Assert.Equal("car01_main", Game.Find(Car + "InCarBall").GetComponent<Renderer>().material.mainTexture.name);
             Click(Car + "InCarBall/Canvas/outcar");
             Assert.False(GlobalControl.InCar);
-            Assert.False(Shown(Car + "InCarBall"));
+            Assert.False(Game.Shown(Car + "InCarBall"));
         }
 
         [Fact]
@@ -208,7 +176,7 @@ namespace TaldaTix.Tests
             GetCar();
             OpenDoor();
             Click(Body + "CARItem/CarCanvas/btn_intmain");
-            List<BackstageEvent> logs = Replies(InteractionType.BackstageBehaviorLog_AR);
+            List<BackstageEvent> logs = Game.Replies(InteractionType.BackstageBehaviorLog_AR);
             Click(Car + "InCarBall/InCarCanvas/HotPoint/Main/engine");
             Assert.Equal("2.0T\u00A0涡轮增压发动机，最大功率\u00A0165kW。", Game.Find("imgCanvas(Clone)/textHotpoint/Content").GetComponent<Text>().text);
             Game.Do("wait 2");
@@ -223,7 +191,7 @@ namespace TaldaTix.Tests
             GetCar();
             Click(Menu + "btnSelectCar");
             Assert.Equal("塔尔达 S3", Game.Find("MainCanvas/CarList/Mask/Grid/car02/Text").GetComponent<Text>().text);
-            Assert.True(Shown("MainCanvas/CarList/Mask/Grid/car01/Select"));
+            Assert.True(Game.Shown("MainCanvas/CarList/Mask/Grid/car01/Select"));
             CarBase_AR first = MyCarManager_AR.Instance().CurrentCar;
             Click("MainCanvas/CarList/Mask/Grid/car02");
             Assert.True(Game.RunUntil(() => MyCarManager_AR.Instance().CurrentCar.CarId == "car02" && MainMenu.canClick, 20));
@@ -239,9 +207,9 @@ namespace TaldaTix.Tests
             Click(Menu + "btnModify");
             Click("MainCanvas/btnRecover");
             Assert.Null(ENV_AR.Instance().CurrentFirstButton);
-            Assert.False(Shown("MainCanvas/Addcar"));
+            Assert.False(Game.Shown("MainCanvas/Addcar"));
             Click("MainCanvas/btnRecover");
-            Assert.True(Shown("MainCanvas/Addcar"));
+            Assert.True(Game.Shown("MainCanvas/Addcar"));
         }
 
         [Fact]

@@ -13,8 +13,6 @@ namespace TaldaTix.Tests
     [Collection("game")]
     public class DealerTests : IDisposable
     {
-        const string Canvas = "Environment_Main/Canvas2D/";
-        const string Grid = Canvas + "SelectCanvas/SelectMask/Grid/";
         const string Dealers = "MainCanvas/AgencyCanvas/";
         const string Record = Dealers + "RecordVoice/";
         readonly ServerFixture server;
@@ -33,54 +31,17 @@ namespace TaldaTix.Tests
             File.Delete(wav);
         }
 
-        static bool Shown(string path)
-        {
-            GameObject go = Game.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
-        static void Gaze(string path)
-        {
-            Assert.True(Shown(path), path);
-            Game.Do("enter " + path);
-            Game.Do("wait 2.1");
-        }
-
-        // Logs in, downloads VR and enters it.
-        static void EnterVR()
-        {
-            Game.Boot();
-            Assert.True(Game.RunUntil(() => Shown(Canvas + "LoginCanvas")));
-            Game.Do("type " + Canvas + "LoginCanvas/phoneInputField 13800000000");
-            Game.Do("click " + Canvas + "LoginCanvas/getCodeButton");
-            Assert.True(Game.RunUntil(() => !string.IsNullOrEmpty(GlobalControl.code)));
-            Game.Do("type " + Canvas + "LoginCanvas/codeInputField " + GlobalControl.code);
-            Game.Do("click " + Canvas + "LoginCanvas/loginButton");
-            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine && Shown(Grid + "VR/DownLoad")));
-            Game.Do("click " + Grid + "VR/DownLoad");
-            Assert.True(Game.RunUntil(() => Shown(Canvas + "WindowAlert")));
-            Game.Do("click " + Canvas + "WindowAlert/btnYes");
-            Assert.True(Game.RunUntil(() => Shown(Grid + "VR/Yes"), 20));
-            Game.Do("click " + Grid + "VR/Yes");
-            Assert.True(Game.RunUntil(() => Shown("Environment_Exhi/EventSystem") && Shown("MainCanvas/MainMenuCanvas/btnAgency"), 20));
-        }
-
         // Opens the dealer list from the main menu and waits for its first page.
         static void OpenDealers()
         {
-            Gaze("MainCanvas/MainMenuCanvas/btnAgency");
-            Assert.True(Game.RunUntil(() => Shown(Bar(0))));
+            Game.Gaze("MainCanvas/MainMenuCanvas/btnAgency");
+            Assert.True(Game.RunUntil(() => Game.Shown(Bar(0))));
         }
 
         // Slot 0..9 of the page: two rows of five bars.
         static string Bar(int slot)
         {
             return Dealers + "Agency/middle/Row_" + (slot / 5 + 1) + "/item_" + slot % 5;
-        }
-
-        static string Text(string path)
-        {
-            return Game.Find(path).GetComponent<Text>().text;
         }
 
         // A 1 kHz tone of one second after the given silence, then silence.
@@ -132,55 +93,55 @@ namespace TaldaTix.Tests
         // Calls the nearest online dealer (101, the second) and lets its salesperson answer.
         static void Call(Saler saler)
         {
-            Gaze(Bar(1) + "/OnlineState/Online");
-            Assert.True(Shown(Dealers + "ReminderAndWaitting/Waitting"));
+            Game.Gaze(Bar(1) + "/OnlineState/Online");
+            Assert.True(Game.Shown(Dealers + "ReminderAndWaitting/Waitting"));
             Assert.True(Game.RunUntil(() => saler.Got("ello") != null, 50));
             Assert.Equal(int.Parse(GlobalControl.userID), (int)saler.Got("ello")["sdpMLineIndex"]);
             saler.Say(new { type = "ello", sdp = "王经理", sdpMLineIndex = 7, sdpMid = "saler" });
-            Assert.True(Game.RunUntil(() => Shown(Dealers + "Chatting")));
-            Assert.False(Shown(Dealers + "ReminderAndWaitting"));
+            Assert.True(Game.RunUntil(() => Game.Shown(Dealers + "Chatting")));
+            Assert.False(Game.Shown(Dealers + "ReminderAndWaitting"));
         }
 
         [Fact]
         public void DealerListPagesShowOnlineStateAndShortNames()
         {
-            EnterVR();
+            Game.EnterVR();
             OpenDealers();
-            Assert.False(Shown("MainCanvas/MainMenuCanvas"));
-            Assert.Equal("1/2", Text(Dealers + "Agency/bottom/PageNum"));
-            Assert.True(Enumerable.Range(0, 10).All(i => Shown(Bar(i))));
-            Assert.Equal("北京海淀塔尔达4S店", Text(Bar(0) + "/ShopName"));
-            Assert.False(Shown(Bar(0) + "/OnlineState/Online"));
-            Assert.True(Shown(Bar(0) + "/OnlineState/Offline"));
-            Assert.True(Shown(Bar(1) + "/OnlineState/Online"));
-            Assert.Equal("保定塔尔达汽车销售服务有限公司莲···", Text(Bar(7) + "/ShopName"));
+            Assert.False(Game.Shown("MainCanvas/MainMenuCanvas"));
+            Assert.Equal("1/2", Game.Text(Dealers + "Agency/bottom/PageNum"));
+            Assert.True(Enumerable.Range(0, 10).All(i => Game.Shown(Bar(i))));
+            Assert.Equal("北京海淀塔尔达4S店", Game.Text(Bar(0) + "/ShopName"));
+            Assert.False(Game.Shown(Bar(0) + "/OnlineState/Online"));
+            Assert.True(Game.Shown(Bar(0) + "/OnlineState/Offline"));
+            Assert.True(Game.Shown(Bar(1) + "/OnlineState/Online"));
+            Assert.Equal("保定塔尔达汽车销售服务有限公司莲···", Game.Text(Bar(7) + "/ShopName"));
 
-            Gaze(Dealers + "Agency/bottom/Next");
-            Assert.Equal("2/2", Text(Dealers + "Agency/bottom/PageNum"));
-            Assert.Equal("石家庄裕华塔尔达4S店", Text(Bar(0) + "/ShopName"));
-            Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(i => Shown(Bar(i))));
+            Game.Gaze(Dealers + "Agency/bottom/Next");
+            Assert.Equal("2/2", Game.Text(Dealers + "Agency/bottom/PageNum"));
+            Assert.Equal("石家庄裕华塔尔达4S店", Game.Text(Bar(0) + "/ShopName"));
+            Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(i => Game.Shown(Bar(i))));
             Assert.Equal(Color.red, Game.Find(Dealers + "Agency/bottom/Pages/Page_2").GetComponent<Image>().color);
-            Gaze(Dealers + "Agency/bottom/Next");
-            Assert.Equal("2/2", Text(Dealers + "Agency/bottom/PageNum"));
-            Gaze(Dealers + "Agency/bottom/Last");
-            Assert.Equal("北京海淀塔尔达4S店", Text(Bar(0) + "/ShopName"));
+            Game.Gaze(Dealers + "Agency/bottom/Next");
+            Assert.Equal("2/2", Game.Text(Dealers + "Agency/bottom/PageNum"));
+            Game.Gaze(Dealers + "Agency/bottom/Last");
+            Assert.Equal("北京海淀塔尔达4S店", Game.Text(Bar(0) + "/ShopName"));
 
-            Gaze(Dealers + "Agency/Close");
-            Assert.False(Shown(Dealers + "Agency"));
-            Assert.True(Shown("MainCanvas/MainMenuCanvas"));
+            Game.Gaze(Dealers + "Agency/Close");
+            Assert.False(Game.Shown(Dealers + "Agency"));
+            Assert.True(Game.Shown("MainCanvas/MainMenuCanvas"));
         }
 
         [Fact]
         public void DealerListThatFailsToLoadLeavesThePanelEmpty()
         {
-            EnterVR();
+            Game.EnterVR();
             GlobalControl.ssssInfoURL_VR = "api/dealer/missing";
-            Gaze("MainCanvas/MainMenuCanvas/btnAgency");
+            Game.Gaze("MainCanvas/MainMenuCanvas/btnAgency");
             Game.Do("wait 2");
-            Assert.True(Shown(Dealers + "Agency"));
-            Assert.False(Enumerable.Range(0, 10).Any(i => Shown(Bar(i))));
-            Gaze(Dealers + "Agency/Close");
-            Assert.True(Shown("MainCanvas/MainMenuCanvas"));
+            Assert.True(Game.Shown(Dealers + "Agency"));
+            Assert.False(Enumerable.Range(0, 10).Any(i => Game.Shown(Bar(i))));
+            Game.Gaze(Dealers + "Agency/Close");
+            Assert.True(Game.Shown("MainCanvas/MainMenuCanvas"));
         }
 
         [Fact]
@@ -188,7 +149,7 @@ namespace TaldaTix.Tests
         {
             using (var saler = new Saler("101"))
             {
-                EnterVR();
+                Game.EnterVR();
                 OpenDealers();
                 Call(saler);
 
@@ -197,13 +158,13 @@ namespace TaldaTix.Tests
                 saler.Say(new { action = "1" });
                 Assert.True(Game.RunUntil(() => GlobalControl.InCar));
                 saler.Say(new { transforminout = "RF" });
-                var seats = MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>();
+                var seats = Game.Car.GetComponent<CarInOutChangeSeatComponent>();
                 Assert.True(Game.RunUntil(() => seats.CurrentSeat == "second"));
 
-                Gaze(Dealers + "Chatting/Close");
+                Game.Gaze(Dealers + "Chatting/Close");
                 Assert.True(Game.RunUntil(() => saler.Got("bye") != null));
-                Assert.False(Shown(Dealers + "Chatting"));
-                Assert.True(Shown(Dealers + "ReminderAndWaitting/Over"));
+                Assert.False(Game.Shown(Dealers + "Chatting"));
+                Assert.True(Game.Shown(Dealers + "ReminderAndWaitting/Over"));
                 Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
             }
         }
@@ -213,13 +174,13 @@ namespace TaldaTix.Tests
         {
             using (var saler = new Saler("101"))
             {
-                EnterVR();
+                Game.EnterVR();
                 OpenDealers();
                 Call(saler);
                 saler.Say(new { type = "bye" });
                 saler.Dispose();
-                Assert.True(Game.RunUntil(() => Shown(Dealers + "ReminderAndWaitting/Over")));
-                Assert.False(Shown(Dealers + "Chatting"));
+                Assert.True(Game.RunUntil(() => Game.Shown(Dealers + "ReminderAndWaitting/Over")));
+                Assert.False(Game.Shown(Dealers + "Chatting"));
                 Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
             }
         }
@@ -227,16 +188,16 @@ namespace TaldaTix.Tests
         [Fact]
         public void VoiceMessageToAnOfflineDealerIsStoredForIt()
         {
-            EnterVR();
+            Game.EnterVR();
             SpeakFromWav(0);
             OpenDealers();
-            Gaze(Dealers + "Agency/bottom/Next");
-            Assert.Equal("石家庄裕华塔尔达4S店", Text(Bar(0) + "/ShopName"));
-            Gaze(Bar(0) + "/OnlineState/Offline");
-            Assert.True(Shown(Record + "Text"));
-            Gaze(Record + "Start");
-            Assert.True(Shown(Record + "Send"));
-            Gaze(Record + "Send");
+            Game.Gaze(Dealers + "Agency/bottom/Next");
+            Assert.Equal("石家庄裕华塔尔达4S店", Game.Text(Bar(0) + "/ShopName"));
+            Game.Gaze(Bar(0) + "/OnlineState/Offline");
+            Assert.True(Game.Shown(Record + "Text"));
+            Game.Gaze(Record + "Start");
+            Assert.True(Game.Shown(Record + "Send"));
+            Game.Gaze(Record + "Send");
             string dir = Path.Combine(server.Store, "voicemsg", "204");
             Assert.True(Game.RunUntil(() => Directory.Exists(dir) && Directory.GetFiles(dir).Length == 1));
             byte[] voice = File.ReadAllBytes(Directory.GetFiles(dir)[0]);
@@ -248,7 +209,7 @@ namespace TaldaTix.Tests
         public void VoiceCommandPressesTheMenuButton()
         {
             SpeakFromWav(6);
-            EnterVR();
+            Game.EnterVR();
             Transform price = ENV_VR.Instance().PriceCanvas;
             Assert.Equal(0, price.localScale.x);
             Assert.True(Game.RunUntil(() => price.localScale.x == 1, 15));

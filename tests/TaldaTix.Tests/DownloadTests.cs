@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace TaldaTix.Tests
@@ -90,45 +89,13 @@ namespace TaldaTix.Tests
             Engine.Reachability = null;
         }
 
-        static bool Shown(string path)
-        {
-            GameObject go = Game.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
-        // Logs in with the code the server sends and waits for the select canvas.
-        static void LogIn()
-        {
-            Game.Boot();
-            Assert.True(Game.RunUntil(() => Shown(Canvas + "LoginCanvas")));
-            Game.Do("type " + Canvas + "LoginCanvas/phoneInputField 13800000000");
-            Game.Do("click " + Canvas + "LoginCanvas/getCodeButton");
-            Assert.True(Game.RunUntil(() => !string.IsNullOrEmpty(GlobalControl.code)));
-            Game.Do("type " + Canvas + "LoginCanvas/codeInputField " + GlobalControl.code);
-            Game.Do("click " + Canvas + "LoginCanvas/loginButton");
-            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine && Shown(Grid + "VR/DownLoad")));
-        }
-
         // Starts the app again on the same persistent folder: the login is kept, and so are the downloads.
         static void Restart()
         {
             string persistent = Engine.PersistentDataPath;
             Game.Boot();
             Engine.PersistentDataPath = persistent;
-            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine && Shown(Grid + "VR/Yes")));
-        }
-
-        // Downloads an item of the select canvas: its download prompt is answered Yes, its bar shows progress, and
-        // the item turns to Yes.
-        static void Download(string item)
-        {
-            Game.Do("click " + Grid + item + "/DownLoad");
-            Assert.True(Game.RunUntil(() => Shown(Alert)));
-            Assert.Equal(GlobalControl.DocumentDic["NeedRefresh"].Head, Game.Find(Alert + "/head").GetComponent<Text>().text);
-            Game.Do("click " + Alert + "/btnYes");
-            Image bar = Game.Find(Grid + item + "/SliderProcess/Fill/Slider").GetComponent<Image>();
-            float progress = 0;
-            Assert.True(Game.RunUntil(() => (progress = Math.Max(progress, bar.fillAmount)) > 0 && Shown(Grid + item + "/Yes"), 20));
+            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine && Game.Shown(Grid + "VR/Yes")));
         }
 
         // Enters a downloaded item; false when a prompt shows on the way.
@@ -136,13 +103,8 @@ namespace TaldaTix.Tests
         {
             bool prompted = false;
             Game.Do("click " + Grid + item + "/Yes");
-            Assert.True(Game.RunUntil(() => (prompted |= Shown(Alert)) || entered(), 20));
+            Assert.True(Game.RunUntil(() => (prompted |= Game.Shown(Alert)) || entered(), 20));
             return !prompted;
-        }
-
-        static bool InVR()
-        {
-            return MySceneManager.Instance().currentScene is VRScene && SceneManager.GetSceneByName("VR").isLoaded;
         }
 
         static LoadSource_VR VRSource
@@ -153,14 +115,14 @@ namespace TaldaTix.Tests
         [Fact]
         public void FirstVREntryDownloadsWithProgressThenEnters()
         {
-            LogIn();
-            Download("VR");
+            Game.LogIn();
+            Game.Download("VR");
             Assert.Contains("VR\t1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "SceneSelect.txt")).Split('\n'));
 
             const string percent = "Loading/ENV_2D/Canvas2D/LoadingCanvas/TextPercent";
             Game.Do("click " + Grid + "VR/Yes");
-            Assert.True(Game.RunUntil(() => Shown(percent) && Game.Find(percent).GetComponent<Text>().text.Trim('%') != "0"));
-            Assert.True(Game.RunUntil(InVR, 20));
+            Assert.True(Game.RunUntil(() => Game.Shown(percent) && Game.Text(percent).Trim('%') != "0"));
+            Assert.True(Game.RunUntil(Game.InVR, 20));
             Assert.Equal(GlobalControl.CAR_ID, TableManager.Instance().CarTypeDic[GlobalControl.CAR_ID].CarId);
             Assert.Equal(4, VRSource.CarColorTex["white"].Count);
             Assert.True(VRSource.InteriorTex.ContainsKey(GlobalControl.CAR_ID + "_main"));
@@ -170,10 +132,10 @@ namespace TaldaTix.Tests
         [Fact]
         public void SecondVREntryUsesTheCacheWithoutPrompt()
         {
-            LogIn();
-            Download("VR");
+            Game.LogIn();
+            Game.Download("VR");
             Restart();
-            Assert.True(Enter("VR", InVR));
+            Assert.True(Enter("VR", Game.InVR));
             LoadSourceTool_ByAB tool = VRSource.loadSourceTool_ByAB;
             Assert.Same(tool.bundleManifest_Local, tool.bundleManifest);
         }
@@ -181,18 +143,18 @@ namespace TaldaTix.Tests
         [Fact]
         public void ChangedBundleAsksToRefreshAndNoKeepsTheOldOne()
         {
-            LogIn();
-            Download("VR");
+            Game.LogIn();
+            Game.Download("VR");
             byte[] manifest = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "VR", "Android"));
             string added = Path.Combine(server.Content, "car01/vr/color/color.unity3d/car01_blue_01.png");
             File.WriteAllBytes(added, new byte[0]);
             try
             {
                 Restart();
-                Assert.False(Enter("VR", InVR));
-                Assert.Equal(GlobalControl.DocumentDic["NeedRefresh"].Head, Game.Find(Alert + "/head").GetComponent<Text>().text);
+                Assert.False(Enter("VR", Game.InVR));
+                Assert.Equal(GlobalControl.DocumentDic["NeedRefresh"].Head, Game.Text(Alert + "/head"));
                 Game.Do("click " + Alert + "/btnNo");
-                Assert.True(Game.RunUntil(InVR, 20));
+                Assert.True(Game.RunUntil(Game.InVR, 20));
                 Assert.False(VRSource.CarColorTex.ContainsKey("blue"));
                 Assert.True(VRSource.CarColorTex.ContainsKey("white"));
                 Assert.Equal(manifest, File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "VR", "Android")));
@@ -206,26 +168,26 @@ namespace TaldaTix.Tests
         [Fact]
         public void MoviePlaysTheDriveMovieAndBackReturnsToMain()
         {
-            LogIn();
-            Download("Movie_1");
+            Game.LogIn();
+            Game.Download("Movie_1");
             Assert.True(Enter("Movie_1", () => VideoPlayerControl.instance != null && VideoPlayerControl.instance.videoPlayer.isPlaying));
             string movie = Path.Combine(Application.persistentDataPath, GlobalControl.DriveMovieBundlePath + GlobalControl.DriveMovieName + ".mp4");
             Assert.Equal(movie, VideoPlayerControl.instance.videoPlayer.url);
             Assert.True(File.Exists(movie));
 
             Game.Do("enter MainCanvas/BtnBack");
-            Assert.True(Game.RunUntil(() => MySceneManager.Instance().currentScene is MainScene && Shown(Grid + "Movie_1/Yes")));
+            Assert.True(Game.RunUntil(() => MySceneManager.Instance().currentScene is MainScene && Game.Shown(Grid + "Movie_1/Yes")));
             Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
         public void WithoutNetworkTheLocalFilesAreUsed()
         {
-            LogIn();
-            Download("VR");
+            Game.LogIn();
+            Game.Download("VR");
             server.Stop();
             Engine.Reachability = NetworkReachability.NotReachable;
-            Assert.True(Enter("VR", InVR));
+            Assert.True(Enter("VR", Game.InVR));
             Assert.Equal(0, GlobalControl.NetSelect);
             Assert.Null(VRSource.loadSourceTool_ByAB.bundleManifest_Net);
             Assert.Equal(4, VRSource.CarColorTex["white"].Count);

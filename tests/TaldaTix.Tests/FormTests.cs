@@ -9,21 +9,13 @@ namespace TaldaTix.Tests
     public class FormTests
     {
         const string Canvas = "Environment_Main/Canvas2D/";
-        const string Login = Canvas + "LoginCanvas/";
         const string Form = Canvas + "BookDriveCanvas/";
         const string Alert = Canvas + "WindowAlert";
 
         // Logs in with the code the server sends, then opens the test-drive form from the select canvas.
         static void OpenBookDrive()
         {
-            Game.Boot();
-            Assert.True(Game.RunUntil(() => Game.Find(Login) != null && Game.Find(Login).activeSelf));
-            Game.Do("type " + Login + "phoneInputField 13800000000");
-            Game.Do("click " + Login + "getCodeButton");
-            Assert.True(Game.RunUntil(() => !string.IsNullOrEmpty(GlobalControl.code)));
-            Game.Do("type " + Login + "codeInputField " + GlobalControl.code);
-            Game.Do("click " + Login + "loginButton");
-            Assert.True(Game.RunUntil(() => GlobalControl.isOnLine));
+            Game.LogIn();
             Game.Do("click " + Canvas + "SelectCanvas/SelectMask/Grid/BookDrive/Yes");
             Assert.True(Game.Find(Form).activeSelf);
             Loaded("provinceDropdown", "请选择省", "北京", "河北");
@@ -46,7 +38,7 @@ namespace TaldaTix.Tests
         {
             Game.Do("click " + Form + "confirmButton");
             Assert.True(Game.RunUntil(() => Game.Find(Alert).activeSelf));
-            string text = Game.Find(Alert + "/content").GetComponent<Text>().text;
+            string text = Game.Text(Alert + "/content");
             Game.Do("click " + Alert + "/btnYes");
             return text;
         }
@@ -66,7 +58,7 @@ namespace TaldaTix.Tests
             Loaded("dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
             Game.Do("click " + Form + "dealerDropdown");
             Assert.Equal("北京市东城区东直门外大街18号",
-                Game.Find(Form + "dealerDropdown/Dropdown List/Item 1: 北京东城塔尔达4S店/Address").GetComponent<Text>().text);
+                Game.Text(Form + "dealerDropdown/Dropdown List/Item 1: 北京东城塔尔达4S店/Address"));
             Game.Do("click " + Form + "dealerDropdown");
             Choose("dealerDropdown", 1);
             Loaded("carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");

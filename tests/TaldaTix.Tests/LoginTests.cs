@@ -12,11 +12,6 @@ namespace TaldaTix.Tests
         const string Alert = Canvas + "/WindowAlert";
         const string Phone = "13800138000";
 
-        static string Text(string path)
-        {
-            return Game.Find(path).GetComponent<Text>().text;
-        }
-
         static bool Portrait()
         {
             return Game.Find(Canvas).GetComponent<CanvasScaler>().referenceResolution == new Vector2(1242f, 2208f);
@@ -31,20 +26,6 @@ namespace TaldaTix.Tests
         {
             Game.Boot();
             Assert.True(Game.RunUntil(Portrait));
-        }
-
-        // Asks for the code; the server's reply carries it (the SMS of this stand-in) and the app keeps it.
-        static void GetCode(string phone)
-        {
-            Game.Do("type " + Login + "phoneInputField " + phone);
-            Game.Do("click " + Login + "getCodeButton");
-            Assert.True(Game.RunUntil(() => GlobalControl.code != null));
-        }
-
-        static void LogIn(string code)
-        {
-            Game.Do("type " + Login + "codeInputField " + code);
-            Game.Do("click " + Login + "loginButton");
         }
 
         [Fact]
@@ -62,8 +43,8 @@ namespace TaldaTix.Tests
         public void GetCodeStartsTheCountdownAndTheServerSendsTheCode()
         {
             Start();
-            GetCode(Phone);
-            Assert.Matches(@"^\d\ds$", Text(Login + "codeText"));
+            Game.GetCode(Phone);
+            Assert.Matches(@"^\d\ds$", Game.Text(Login + "codeText"));
             Assert.Matches(@"^\d{6}$", GlobalControl.code);
             Assert.False(Game.Find(Alert).activeSelf);
         }
@@ -75,17 +56,17 @@ namespace TaldaTix.Tests
             Game.Do("type " + Login + "phoneInputField 1380013800");
             Game.Do("click " + Login + "getCodeButton");
             Assert.True(Game.Find(Alert).activeSelf);
-            Assert.Equal("手机号输入有误", Text(Alert + "/head"));
+            Assert.Equal("手机号输入有误", Game.Text(Alert + "/head"));
             Assert.False(Game.RunUntil(() => GlobalControl.code != null, 1));
-            Assert.Equal("", Text(Login + "codeText"));
+            Assert.Equal("", Game.Text(Login + "codeText"));
         }
 
         [Fact]
         public void LoginWithTheCodeOpensTheSelectCanvas()
         {
             Start();
-            GetCode(Phone);
-            LogIn(GlobalControl.code);
+            Game.GetCode(Phone);
+            Game.EnterCode(GlobalControl.code);
             Assert.True(Game.RunUntil(() => GlobalControl.isOnLine));
             Assert.False(Game.Find(Login).activeSelf);
             Assert.True(SelectShown());
@@ -100,10 +81,10 @@ namespace TaldaTix.Tests
         public void WrongCodeShowsTheAlertAndKeepsTheLoginPage()
         {
             Start();
-            GetCode(Phone);
-            LogIn(GlobalControl.code == "000000" ? "000001" : "000000");
+            Game.GetCode(Phone);
+            Game.EnterCode(GlobalControl.code == "000000" ? "000001" : "000000");
             Assert.True(Game.Find(Alert).activeSelf);
-            Assert.Equal("验证码输入有误", Text(Alert + "/head"));
+            Assert.Equal("验证码输入有误", Game.Text(Alert + "/head"));
             Assert.False(Game.RunUntil(() => GlobalControl.isOnLine, 1));
             Assert.True(Game.Find(Login).activeSelf);
             Assert.Equal("", PlayerPrefs.GetString("token"));
@@ -115,8 +96,8 @@ namespace TaldaTix.Tests
         public void NextStartLogsInWithTheSavedToken()
         {
             Start();
-            GetCode(Phone);
-            LogIn(GlobalControl.code);
+            Game.GetCode(Phone);
+            Game.EnterCode(GlobalControl.code);
             Assert.True(Game.RunUntil(() => GlobalControl.isOnLine));
             string folder = Engine.PersistentDataPath, token = GlobalControl.token;
 

@@ -23,60 +23,28 @@ namespace TaldaTix.Tests
             Engine.Reachability = null;
         }
 
-        static bool Shown(string path)
-        {
-            GameObject go = Game.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
-        static void StartPico()
-        {
-            Game.Boot(pico: true);
-            Assert.True(Game.RunUntil(() => Shown(Grid + "VR/DownLoad") && Shown(Grid + "Movie_1/DownLoad")));
-        }
-
-        // The gaze enters the object and dwells past the circle's two seconds.
-        static void Gaze(string path)
-        {
-            Game.Do("enter " + path);
-            Game.Do("wait 2.1");
-        }
-
-        // Gazes at the item's DownLoad (its progress shows), agrees to the download in the alert, then gazes at its Yes.
-        static void DownloadAndEnter(string item)
-        {
-            Gaze(Grid + item + "/DownLoad");
-            Assert.True(Shown(Grid + item + "/SliderProcess"));
-            Assert.False(Shown(Grid + item + "/DownLoad"));
-            Assert.True(Game.RunUntil(() => Shown("Canvas/WindowAlert")));
-            Gaze("Canvas/WindowAlert/btnYes");
-            Assert.True(Game.RunUntil(() => Shown(Grid + item + "/Yes"), 20));
-            Gaze(Grid + item + "/Yes");
-        }
-
         [Fact]
         public void StartOnPicoOffersVrAndMovie()
         {
-            StartPico();
+            Game.StartPico();
             Assert.IsType<MainScene_PICO>(MySceneManager.Instance().currentScene);
             Assert.Same(ENV_PICOSDK.Instance(), ENVManager.Instance().CurrentManager);
-            Assert.True(Shown("Environment_MainPICO/EventSystem"));
+            Assert.True(Game.Shown("Environment_MainPICO/EventSystem"));
         }
 
         [Fact]
         public void SelectVrByGazeThenEnterVr()
         {
-            StartPico();
-            DownloadAndEnter("VR");
-            Assert.True(Game.RunUntil(() => MySceneManager.Instance().currentScene is VRScene
-                && SceneManager.GetSceneByName("VR").isLoaded && !SceneManager.GetSceneByName("Loading").isLoaded, 20));
+            Game.StartPico();
+            Game.GazeDownloadAndEnter("VR");
+            Assert.True(Game.RunUntil(() => Game.InVR() && !SceneManager.GetSceneByName("Loading").isLoaded, 20));
         }
 
         [Fact]
         public void SelectMovieByGazeThenPlayIt()
         {
-            StartPico();
-            DownloadAndEnter("Movie_1");
+            Game.StartPico();
+            Game.GazeDownloadAndEnter("Movie_1");
             Assert.True(Game.RunUntil(() => MySceneManager.Instance().currentScene is MovieScene
                 && UnityEngine.Object.FindObjectOfType<VideoPlayer>() != null
                 && UnityEngine.Object.FindObjectOfType<VideoPlayer>().isPlaying, 20));
@@ -88,7 +56,7 @@ namespace TaldaTix.Tests
         [Fact]
         public void GazeMustDwellOnOneItem()
         {
-            StartPico();
+            Game.StartPico();
             Game.Do("enter " + Grid + "VR/DownLoad");
             Game.Do("wait 1.5");
             Game.Do("exit " + Grid + "VR/DownLoad");
@@ -100,7 +68,7 @@ namespace TaldaTix.Tests
             Assert.Null(LoadSourceManager.Instance().CurrentLoadSource);
             Game.Do("wait 0.6");
             Assert.Equal("Movie", GlobalControl.AppMode);
-            Assert.True(Shown(Grid + "VR/DownLoad"));
+            Assert.True(Game.Shown(Grid + "VR/DownLoad"));
         }
     }
 }

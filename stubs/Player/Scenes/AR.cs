@@ -1,9 +1,10 @@
 // Stand-in for Unity's scenes: the AR showroom scene (loaded beside Loading from its scene bundle). Made here: what
 // the code reaches through a static instance (the host app's receiver CarSelect, the back-to-app button with its
 // click, off until the host's ids come, the SDK canvas's alert, the sound manager, the hint panel, the share
-// window's FaceManager), the scene's EventSystem, the test-drive form (EnquiryUI, asked for as TryDriveUI), and
-// the templates that the code reaches by child index: the car list item, the price item, the modify button and
-// each modify window's option item. The speed-test panel starts closed (scaled to zero).
+// window's FaceManager), the scene's EventSystem, the enquiry form (EnquiryUI, asked for as TryDriveUI) and the
+// dealer page, both closed, the arrow's two images (the arrow and its aniMg), and the templates that the code
+// reaches by child index: the car list item, the price item, the modify button and each modify window's option
+// item. The speed-test panel starts closed (scaled to zero).
 // The car prefabs (loaded from the car's bundle in this scene) are not written either: their parts that the code
 // reaches by index or through a static instance, or that nothing else would add, are made here: the car's
 // AllResources with its materials (a body material and one paint per colour option), the modify options
@@ -35,7 +36,10 @@ namespace Player
             GameObject.Find("MainCanvas/Color/SliderList/Mask/Grid/Item");
             GameObject.Find("MainCanvas/Hub/SliderList/Mask/Grid/Item");
             GameObject.Find("MainCanvas/SpeedTest").transform.localScale = Vector3.zero;
-            GameObject.Find("MainCanvas/BookDrivePanel").AddComponent<EnquiryUI>();
+            GameObject.Find("MainCanvas/BookDrivePanel").AddComponent<EnquiryUI>().gameObject.SetActive(false);
+            GameObject.Find("MainCanvas/AgencyPanel").SetActive(false);
+            GameObject.Find("MainCanvas/arrow").AddComponent<Image>();
+            GameObject.Find("MainCanvas/arrow/aniMg").AddComponent<Image>();
             Engine.PrefabBuilder = CarPrefab;
         }
 
