@@ -10,7 +10,6 @@ namespace TaldaTix.Tests
     [Collection("game")]
     public class ARTests : IDisposable
     {
-        const string Canvas = "Environment_Main/Canvas2D/";
         const string Menu = "MainCanvas/MainMenu/";
         const string Modify = Menu + "btnModify/ModifyMenu/";
         const string Car = "car01Prefab/";
