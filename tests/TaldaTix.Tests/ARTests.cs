@@ -138,8 +138,36 @@ namespace TaldaTix.Tests
         {
             GetCar();
             OpenDoor();
+            Assert.Same(SoundManager.instance.opendoor, SoundManager.instance.audioSource.clip);
             Click(Body + "CarShell/Door_FrontLeft/Ani_DoorFL");
             Assert.False(Game.Shown(Body + "CARItem/CarCanvas/btn_intmain"));
+            Game.Do("wait 2");
+            Assert.Same(SoundManager.instance.closedoor, SoundManager.instance.audioSource.clip);
+        }
+
+        [Fact]
+        public void SkylightOpensAndClosesWithoutTheDoorSounds()
+        {
+            GetCar();
+            ModelPoint skylight = Game.Find(Body + "CarShell/Skylight").GetComponent<ModelPoint>();
+            Click(Body + "CarShell/Skylight");
+            Assert.True(skylight.IsTrigger);
+            Click(Body + "CarShell/Skylight");
+            Game.Do("wait 2");
+            Assert.False(skylight.IsTrigger);
+            Assert.Null(SoundManager.instance.audioSource.clip);
+        }
+
+        [Fact]
+        public void SeatWaitsWhileTheTrunkMoves()
+        {
+            GetCar();
+            OpenDoor();
+            Assert.Equal("", Game.Do("click " + Body + "CarShell/Ani_Trunk"));
+            Click(Body + "CARItem/CarCanvas/btn_intmain");
+            Assert.False(GlobalControl.InCar);
+            Click(Body + "CARItem/CarCanvas/btn_intmain");
+            Assert.True(GlobalControl.InCar);
         }
 
         [Fact]
@@ -167,6 +195,20 @@ namespace TaldaTix.Tests
             Click(Car + "InCarBall/Canvas/outcar");
             Assert.False(GlobalControl.InCar);
             Assert.False(Game.Shown(Car + "InCarBall"));
+        }
+
+        [Fact]
+        public void SideButtonSwitchesToThePassengerSeat()
+        {
+            GetCar();
+            OpenDoor();
+            Click(Body + "CARItem/CarCanvas/btn_intmain");
+            Click(Car + "InCarBall/Canvas/second");
+            Assert.Equal("car01_second", Game.Find(Car + "InCarBall").GetComponent<Renderer>().material.mainTexture.name);
+            Assert.True(Game.Shown(Car + "InCarBall/InCarCanvas/HotPoint/Second"));
+            Assert.False(Game.Shown(Car + "InCarBall/InCarCanvas/HotPoint/Main"));
+            Assert.True(Game.Shown(Car + "InCarBall/InCarCanvas/btn_outsecond"));
+            Assert.False(Game.Shown(Car + "InCarBall/InCarCanvas/btn_outmain"));
         }
 
         [Fact]

@@ -1,16 +1,16 @@
 // Stand-in for Unity's scenes: the AR showroom scene (loaded beside Loading from its scene bundle). Made here: what
 // the code reaches through a static instance (the host app's receiver CarSelect, the back-to-app button with its
-// click, off until the host's ids come, the SDK canvas's alert, the sound manager, the hint panel, the share
-// window's FaceManager), the scene's EventSystem, the enquiry form (EnquiryUI, asked for as TryDriveUI) and the
-// dealer page, both closed, the arrow's two images (the arrow and its aniMg), and the templates that the code
-// reaches by child index: the car list item, the price item, the modify button and each modify window's option
-// item. The speed-test panel starts closed (scaled to zero).
+// click, off until the host's ids come, the SDK canvas's alert, the sound manager with its door sounds, the hint
+// panel, the share window's FaceManager), the scene's EventSystem, the enquiry form (EnquiryUI, asked for as
+// TryDriveUI) and the dealer page, both closed, the arrow's two images (the arrow and its aniMg), and the templates
+// that the code reaches by child index: the car list item, the price item, the modify button and each modify
+// window's option item. The speed-test panel starts closed (scaled to zero).
 // The car prefabs (loaded from the car's bundle in this scene) are not written either: their parts that the code
 // reaches by index or through a static instance, or that nothing else would add, are made here: the car's
 // AllResources with its materials (a body material and one paint per colour option), the modify options
 // (ModifyData: the key|label groups Color and Hub and their name|label options), the billboard's review slots,
-// the road's markers, the front left door's animation and hot spot (ModelPoint), the front left lamp's hot spot,
-// and the hot point panel's texts.
+// the road's markers, the animated hot spots (ModelPoint) of the front left door, the skylight and the trunk, the
+// front left lamp's hot spot, and the hot point panel's texts.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -26,7 +26,9 @@ namespace Player
             back.GetComponent<Button>().onClick.AddListener(back.BackMethod);
             back.GetComponent<Button>().enabled = false;
             GameObject.Find("Canvas_SDK/WindowAlert").AddComponent<AlertUI>();
-            new GameObject("SoundManager").AddComponent<SoundManager>();
+            SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+            sound.opendoor = AudioClip.Create("opendoor", 44100, 1, 44100, false);
+            sound.closedoor = AudioClip.Create("closedoor", 44100, 1, 44100, false);
             new GameObject("Share").AddComponent<FaceManager>();
             GameObject.Find("MainCanvas/EventSystem").AddComponent<EventSystem>();
             GameObject.Find("MainCanvas/Hint").AddComponent<HintManager>();
@@ -59,13 +61,20 @@ namespace Player
             Part(body, "CARItem/Billboard/2");
             Part(body, "Road/HubPoint/Line0/End");
             Part(body, "Road/BrakePoint/Line0/End");
-            Transform door = Part(body, "CarShell/Door_FrontLeft/Ani_DoorFL");
-            door.gameObject.AddComponent<Animation>().clip = new AnimationClip();
-            door.gameObject.AddComponent<ModelPoint>().modelType = ModelPoint.ModelType.animation;
+            Opening(Part(body, "CarShell/Door_FrontLeft/Ani_DoorFL"));
+            Opening(Part(body, "CarShell/Skylight"));
+            Opening(Part(body, "CarShell/Ani_Trunk"));
             Part(body, "CarShell/Shell_LightFL").gameObject.AddComponent<ModelPoint>().modelType = ModelPoint.ModelType.ShowHide;
             Transform text = Part(car.transform, "imgCanvas").gameObject.AddComponent<HotPimgCanvas>().textHotpoint.transform;
             Part(text, "Title").gameObject.AddComponent<Text>();
             Part(text, "Content").gameObject.AddComponent<Text>();
+        }
+
+        // A hot spot that plays its own open and close animation.
+        static void Opening(Transform part)
+        {
+            part.gameObject.AddComponent<Animation>().clip = new AnimationClip();
+            part.gameObject.AddComponent<ModelPoint>().modelType = ModelPoint.ModelType.animation;
         }
 
         static Material Paint(string name, Color color)
