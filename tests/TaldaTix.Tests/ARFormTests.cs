@@ -28,11 +28,6 @@ namespace TaldaTix.Tests
             Engine.Reachability = null;
         }
 
-        static string Doc(string key)
-        {
-            return GlobalControl.DocumentDic[key].Content;
-        }
-
         // Logs in, downloads AR, enters it, then the host app sends the ids and the car is set up.
         static void GetCar()
         {
@@ -40,27 +35,15 @@ namespace TaldaTix.Tests
             Game.SendCarIds();
         }
 
-        static void Loaded(string dropdown, params string[] options)
-        {
-            Dropdown d = Game.Find(dropdown).GetComponent<Dropdown>();
-            Assert.True(Game.RunUntil(() => d.options.Count == options.Length));
-            Assert.Equal(options, d.options.Select(o => o.text));
-        }
-
-        static void Choose(string dropdown, int option)
-        {
-            Game.Do("choose " + dropdown + " " + option);
-        }
-
         // Chooses 北京, 北京市 and the dealer of the given option on a form, each list loaded from the server.
         static void ChooseDealer(string form, int dealer)
         {
-            Loaded(form + "provinceDropdown", "请选择省", "北京", "河北");
-            Choose(form + "provinceDropdown", 1);
-            Loaded(form + "cityDropdown", "请选择市", "北京市");
-            Choose(form + "cityDropdown", 1);
-            Loaded(form + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
-            Choose(form + "dealerDropdown", dealer);
+            Game.Loaded(form + "provinceDropdown", "请选择省", "北京", "河北");
+            Game.Choose(form + "provinceDropdown", 1);
+            Game.Loaded(form + "cityDropdown", "请选择市", "北京市");
+            Game.Choose(form + "cityDropdown", 1);
+            Game.Loaded(form + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Game.Choose(form + "dealerDropdown", dealer);
         }
 
         // Clicks a form's confirm and reads the hint that shows.
@@ -69,6 +52,20 @@ namespace TaldaTix.Tests
             Game.Do("click " + form + "confirmButton");
             Assert.True(Game.Shown(Hint));
             return Game.Text(Hint + "/content");
+        }
+
+        // Confirming before each choice of a form shows that choice's hint; then 北京, 北京市 and dealer option 2 are chosen.
+        static void AsksForEachChoice(string form)
+        {
+            Assert.Equal(Game.Doc("InputProvince"), Confirm(form));
+            Game.Loaded(form + "provinceDropdown", "请选择省", "北京", "河北");
+            Game.Choose(form + "provinceDropdown", 1);
+            Game.Loaded(form + "cityDropdown", "请选择市", "北京市");
+            Assert.Equal(Game.Doc("InputCity"), Confirm(form));
+            Game.Choose(form + "cityDropdown", 1);
+            Game.Loaded(form + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Assert.Equal(Game.Doc("InputAgency"), Confirm(form));
+            Game.Choose(form + "dealerDropdown", 2);
         }
 
         // What the app prints while the command runs.
@@ -96,8 +93,8 @@ namespace TaldaTix.Tests
             Game.Do("click " + Menu + "btnBookDrive");
             Assert.True(Game.Shown(Enquiry));
             ChooseDealer(Enquiry, 1);
-            Loaded(Enquiry + "carTypeDropdown", "请选择款型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");
-            Choose(Enquiry + "carTypeDropdown", 2);
+            Game.Loaded(Enquiry + "carTypeDropdown", "请选择款型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");
+            Game.Choose(Enquiry + "carTypeDropdown", 2);
             Game.Do("type " + Enquiry + "nameInputfield 张三");
             Game.Do("type " + Enquiry + "phoneInputField 13912345678");
 
@@ -106,7 +103,7 @@ namespace TaldaTix.Tests
             BackstageEvent sent = replies.Last();
             Assert.Equal(GlobalControl.ROOTurl + "api/form/enquiry", sent.Url);
             Assert.Equal("{\"ok\":\"1\"}", sent.Info);
-            Assert.Equal(Doc("EnquirySucess"), Game.Text(Hint + "/content"));
+            Assert.Equal(Game.Doc("EnquirySucess"), Game.Text(Hint + "/content"));
             Assert.Equal("101", GlobalControl.agencyID);
             Assert.Equal("car02", GlobalControl.choiceCarID);
             AssertUnselected("btnBookDrive");
@@ -117,24 +114,16 @@ namespace TaldaTix.Tests
         {
             GetCar();
             Game.Do("click " + Menu + "btnBookDrive");
-            Assert.Equal(Doc("InputName"), Confirm(Enquiry));
+            Assert.Equal(Game.Doc("InputName"), Confirm(Enquiry));
             Game.Do("type " + Enquiry + "nameInputfield 张三");
             Game.Do("type " + Enquiry + "phoneInputField 1391234567");
-            Assert.Equal(Doc("InputTele"), Confirm(Enquiry));
+            Assert.Equal(Game.Doc("InputTele"), Confirm(Enquiry));
             Game.Do("type " + Enquiry + "phoneInputField 23912345678");
-            Assert.Equal(Doc("InputTele"), Confirm(Enquiry));
+            Assert.Equal(Game.Doc("InputTele"), Confirm(Enquiry));
             Game.Do("type " + Enquiry + "phoneInputField 13912345678");
-            Assert.Equal(Doc("InputProvince"), Confirm(Enquiry));
-            Loaded(Enquiry + "provinceDropdown", "请选择省", "北京", "河北");
-            Choose(Enquiry + "provinceDropdown", 1);
-            Loaded(Enquiry + "cityDropdown", "请选择市", "北京市");
-            Assert.Equal(Doc("InputCity"), Confirm(Enquiry));
-            Choose(Enquiry + "cityDropdown", 1);
-            Loaded(Enquiry + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
-            Assert.Equal(Doc("InputAgency"), Confirm(Enquiry));
-            Choose(Enquiry + "dealerDropdown", 2);
-            Loaded(Enquiry + "carTypeDropdown", "请选择款型", "塔尔达 S1", "塔尔达 X5");
-            Assert.Equal(Doc("InputCarType"), Confirm(Enquiry));
+            AsksForEachChoice(Enquiry);
+            Game.Loaded(Enquiry + "carTypeDropdown", "请选择款型", "塔尔达 S1", "塔尔达 X5");
+            Assert.Equal(Game.Doc("InputCarType"), Confirm(Enquiry));
             Assert.True(Game.Shown(Enquiry));
         }
 
@@ -164,7 +153,7 @@ namespace TaldaTix.Tests
             GlobalControl.permission.agency = "0";
             Game.Do("click " + Menu + "btnAgency");
             Assert.False(Game.Shown(Dealer));
-            Assert.Equal(Doc("Coming"), Game.Text(Hint + "/content"));
+            Assert.Equal(Game.Doc("Coming"), Game.Text(Hint + "/content"));
             Game.Do("wait 2.1");
             Assert.False(Game.Shown(Hint));
             AssertUnselected("btnAgency");
@@ -172,15 +161,7 @@ namespace TaldaTix.Tests
             GlobalControl.permission.agency = "1";
             Game.Do("click " + Menu + "btnAgency");
             Assert.True(Game.Shown(Dealer));
-            Assert.Equal(Doc("InputProvince"), Confirm(Dealer));
-            Loaded(Dealer + "provinceDropdown", "请选择省", "北京", "河北");
-            Choose(Dealer + "provinceDropdown", 1);
-            Loaded(Dealer + "cityDropdown", "请选择市", "北京市");
-            Assert.Equal(Doc("InputCity"), Confirm(Dealer));
-            Choose(Dealer + "cityDropdown", 1);
-            Loaded(Dealer + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
-            Assert.Equal(Doc("InputAgency"), Confirm(Dealer));
-            Choose(Dealer + "dealerDropdown", 2);
+            AsksForEachChoice(Dealer);
             Game.Do("click " + Dealer + "confirmButton");
             Assert.DoesNotContain("Application.OpenURL", Printed("click " + Alert + "/btnNo"));
             Assert.False(Game.Shown(Alert));

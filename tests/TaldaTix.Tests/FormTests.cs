@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,19 +17,7 @@ namespace TaldaTix.Tests
             Game.LogIn();
             Game.Do("click " + Canvas + "SelectCanvas/SelectMask/Grid/BookDrive/Yes");
             Assert.True(Game.Find(Form).activeSelf);
-            Loaded("provinceDropdown", "请选择省", "北京", "河北");
-        }
-
-        static void Loaded(string dropdown, params string[] options)
-        {
-            Dropdown d = Game.Find(Form + dropdown).GetComponent<Dropdown>();
-            Assert.True(Game.RunUntil(() => d.options.Count == options.Length));
-            Assert.Equal(options, d.options.Select(o => o.text));
-        }
-
-        static void Choose(string dropdown, int option)
-        {
-            Game.Do("choose " + Form + dropdown + " " + option);
+            Game.Loaded(Form + "provinceDropdown", "请选择省", "北京", "河北");
         }
 
         // Confirms the form and reads the alert's text, then closes the alert.
@@ -43,30 +30,25 @@ namespace TaldaTix.Tests
             return text;
         }
 
-        static string Doc(string key)
-        {
-            return GlobalControl.DocumentDic[key].Content;
-        }
-
         [Fact]
         public void BookDriveIsBookedWithTheChosenDealerAndCar()
         {
             OpenBookDrive();
-            Choose("provinceDropdown", 1);
-            Loaded("cityDropdown", "请选择市", "北京市");
-            Choose("cityDropdown", 1);
-            Loaded("dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Game.Choose(Form + "provinceDropdown", 1);
+            Game.Loaded(Form + "cityDropdown", "请选择市", "北京市");
+            Game.Choose(Form + "cityDropdown", 1);
+            Game.Loaded(Form + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
             Game.Do("click " + Form + "dealerDropdown");
             Assert.Equal("北京市东城区东直门外大街18号",
                 Game.Text(Form + "dealerDropdown/Dropdown List/Item 1: 北京东城塔尔达4S店/Address"));
             Game.Do("click " + Form + "dealerDropdown");
-            Choose("dealerDropdown", 1);
-            Loaded("carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");
-            Choose("carTypeDropdown", 2);
+            Game.Choose(Form + "dealerDropdown", 1);
+            Game.Loaded(Form + "carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 S3", "塔尔达 X5");
+            Game.Choose(Form + "carTypeDropdown", 2);
             Game.Do("type " + Form + "nameInputfield 张三");
             Game.Do("type " + Form + "phoneInputField 13912345678");
 
-            Assert.Equal(Doc("BookSuccess"), Confirm());
+            Assert.Equal(Game.Doc("BookSuccess"), Confirm());
             Assert.False(Game.Find(Form).activeSelf);
             Assert.Equal("101", GlobalControl.agencyID);
             Assert.Equal("car02", GlobalControl.choiceCarID);
@@ -76,23 +58,23 @@ namespace TaldaTix.Tests
         public void BookDriveShowsTheHintOfEachMissingField()
         {
             OpenBookDrive();
-            Assert.Equal(Doc("InputName"), Confirm());
+            Assert.Equal(Game.Doc("InputName"), Confirm());
             Game.Do("type " + Form + "nameInputfield 张三");
             Game.Do("type " + Form + "phoneInputField 1391234567");
-            Assert.Equal(Doc("InputTele"), Confirm());
+            Assert.Equal(Game.Doc("InputTele"), Confirm());
             Game.Do("type " + Form + "phoneInputField 23912345678");
-            Assert.Equal(Doc("InputTele"), Confirm());
+            Assert.Equal(Game.Doc("InputTele"), Confirm());
             Game.Do("type " + Form + "phoneInputField 13912345678");
-            Assert.Equal(Doc("InputProvince"), Confirm());
-            Choose("provinceDropdown", 1);
-            Loaded("cityDropdown", "请选择市", "北京市");
-            Assert.Equal(Doc("InputCity"), Confirm());
-            Choose("cityDropdown", 1);
-            Loaded("dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
-            Assert.Equal(Doc("InputAgency"), Confirm());
-            Choose("dealerDropdown", 2);
-            Loaded("carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 X5");
-            Assert.Equal(Doc("InputCarType"), Confirm());
+            Assert.Equal(Game.Doc("InputProvince"), Confirm());
+            Game.Choose(Form + "provinceDropdown", 1);
+            Game.Loaded(Form + "cityDropdown", "请选择市", "北京市");
+            Assert.Equal(Game.Doc("InputCity"), Confirm());
+            Game.Choose(Form + "cityDropdown", 1);
+            Game.Loaded(Form + "dealerDropdown", "请选择经销商", "北京东城塔尔达4S店", "北京海淀塔尔达4S店");
+            Assert.Equal(Game.Doc("InputAgency"), Confirm());
+            Game.Choose(Form + "dealerDropdown", 2);
+            Game.Loaded(Form + "carTypeDropdown", "请选择车型", "塔尔达 S1", "塔尔达 X5");
+            Assert.Equal(Game.Doc("InputCarType"), Confirm());
             Assert.True(Game.Find(Form).activeSelf);
         }
     }

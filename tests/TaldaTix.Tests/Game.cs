@@ -95,6 +95,25 @@ namespace TaldaTix.Tests
             return Engine.Find(path);
         }
 
+        // A dropdown's options once they have loaded from the server.
+        public static void Loaded(string dropdown, params string[] options)
+        {
+            UnityEngine.UI.Dropdown d = Find(dropdown).GetComponent<UnityEngine.UI.Dropdown>();
+            Assert.True(RunUntil(() => d.options.Count == options.Length));
+            Assert.Equal(options, d.options.Select(o => o.text));
+        }
+
+        public static void Choose(string dropdown, int option)
+        {
+            Do("choose " + dropdown + " " + option);
+        }
+
+        // The text of a Documents entry.
+        public static string Doc(string key)
+        {
+            return GlobalControl.DocumentDic[key].Content;
+        }
+
         public static bool Shown(string path)
         {
             GameObject go = Find(path);
