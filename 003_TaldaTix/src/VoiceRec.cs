@@ -71,11 +71,11 @@ public class VoiceRec : MonoBehaviour
             /****大厅语音交互**************/
             if (_o == "MainScene")
             {
-                ENV_VR.Instance().MainMenuCanvas.Find("mainmenu").Find("menu_main").GetComponent<BtnHome_VR>().ButtonMethod(null);
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnHome_VR].ButtonMethod(null);
             }
             else if (_o == "CarPaint")
             {
-                ENV_VR.Instance().MainMenuCanvas.Find("mainmenu").Find("menu_color").GetComponent<BtnColor_VR>().ButtonMethod(null);
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].btnGO);
             }
             else if (_o == "4S")
             {
@@ -125,7 +125,7 @@ public class VoiceRec : MonoBehaviour
             if (_o=="Engine"){
 				// The engine button is only reached while inside the car.
 				if (GlobalControl.InCar){
-				 	GameObject.Find("Car/Incar/MenuCanvas/Main/start").GetComponent<Carkey>().ButtonMethod(null);
+				 	GameObject.Find("Car/InCar/MenuCanvas/Main/start").GetComponent<Carkey>().ButtonMethod(null);
 				}
 			}
 			else if(_o=="PrivacyWindow"){
@@ -155,7 +155,7 @@ public class VoiceRec : MonoBehaviour
             }
              if (_o=="OtherStyles")
             {
-                ENV_VR.Instance().MainMenuCanvas.Find("zhixiang").GetComponent<BtnPrice_VR>().ButtonMethod(null);
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnPrice_VR].ButtonMethod(null);
             }
             else if(_o=="ParameterList")
             {

@@ -61,7 +61,7 @@ namespace TaldaTix.Tests
             Assert.IsType<VRScene>(MySceneManager.Instance().currentScene);
             Assert.Same(ENV_VR.Instance(), ENVManager.Instance().CurrentManager);
             Assert.Equal(GlobalControl.CAR_ID, Game.Car.CarId);
-            Assert.Equal("car01_white_01", Paint());
+            Assert.Equal("car01_silver_01", Paint());
             List<BackstageEvent> beats = Game.Replies(InteractionType.BaseOperation);
             Game.Do("wait 10.5");
             Assert.Contains(beats, e => e.Url.EndsWith(GlobalControl.heartbeadtsURL) && e.Info.Contains("\"ok\":\"1\""));
@@ -78,7 +78,7 @@ namespace TaldaTix.Tests
             Assert.Null(Game.Find("Car"));
             Game.Gaze(Grid + "VR/Yes");
             Assert.True(Game.RunUntil(() => Game.Car != null && Game.Shown("Environment_Exhi/CardboardMain"), 20));
-            Assert.Equal("car01_white_01", Paint());
+            Assert.Equal("car01_silver_01", Paint());
             Game.Gaze(Menu + "btnColor");
             Game.Gaze("MainCanvas/ModifyCanvas/ModifyColor/red");
             Assert.StartsWith("car01_red_", Paint());
@@ -94,7 +94,7 @@ namespace TaldaTix.Tests
             Game.Gaze("MainCanvas/ModifyCanvas/ModifyColor/red");
             Assert.StartsWith("car01_red_", Paint());
             Assert.True(Game.Shown("MainCanvas/ModifyCanvas/ModifyColor/red/Checkmark"));
-            Assert.False(Game.Shown("MainCanvas/ModifyCanvas/ModifyColor/white/Checkmark"));
+            Assert.False(Game.Shown("MainCanvas/ModifyCanvas/ModifyColor/silver/Checkmark"));
             Assert.True(Game.RunUntil(() => logs.Exists(e => e.IsSuccess && e.Info.Contains("\"ok\":\"1\""))));
         }
 
@@ -141,18 +141,45 @@ namespace TaldaTix.Tests
             Game.EnterVR(pico: true);
             const string Modify = "MainCanvas/ModifyCanvas/";
             Game.Gaze(Modify + "ModifyHub_l/hub_bg");
-            Assert.True(Game.Shown(Modify + "ModifyHub_r/hub19"));
-            Game.Gaze(Modify + "ModifyHub_r/hub19");
+            Assert.True(Game.Shown(Modify + "ModifyHub_r/white"));
+            Game.Gaze(Modify + "ModifyHub_r/white");
             Assert.True(Game.Shown("Car/OutCar/CarTexBase/CarTexModify/Hub"));
-            Assert.StartsWith("car01_hub19_", Paint("CarTexModify/Hub"));
-            Assert.False(Game.Shown(Modify + "ModifyHub_r/hub19"));
-            Assert.True(Game.Find(Modify + "ModifyHub_l/hub19/Mark").activeSelf);
+            Assert.StartsWith("car01_white_", Paint("CarTexModify/Hub"));
+            Assert.False(Game.Shown(Modify + "ModifyHub_r/white"));
+            Assert.True(Game.Find(Modify + "ModifyHub_l/white/Mark").activeSelf);
             Game.Gaze(Modify + "ModifyWindow/window_bg");
-            Game.Gaze(Modify + "ModifyWindow/tint");
-            Assert.StartsWith("car01_tint_", Paint("CarTexModify/Window"));
+            Game.Gaze(Modify + "ModifyWindow/black");
+            Assert.StartsWith("car01_black_", Paint("CarTexModify/Window"));
             Game.Gaze(Modify + "ModifyWindow/window_bg");
-            Game.Gaze(Modify + "ModifyWindow/clear");
+            Game.Gaze(Modify + "ModifyWindow/transparent");
             Assert.False(Game.Shown("Car/OutCar/CarTexBase/CarTexModify/Window"));
+        }
+
+        [Fact]
+        public void VoiceCommandsReachTheirButtons()
+        {
+            Game.EnterVR(pico: true);
+            VoiceRec voice = VoiceRec.Instance();
+            const string Modify = "MainCanvas/ModifyCanvas/";
+            voice.VoiceMethod("CarPaint", "open");
+            Assert.True(Game.RunUntil(() => Game.Find(Modify + "ModifyColor").transform.localScale.x == 1, 1));
+            Transform price = ENV_VR.Instance().PriceCanvas;
+            voice.VoiceMethod("OtherStyles", "open");
+            Assert.True(Game.RunUntil(() => price.localScale.x == 1, 1));
+            voice.VoiceMethod("OtherStyles", "close");
+            Assert.True(Game.RunUntil(() => price.localScale.x == 0, 1));
+            Game.Gaze(Modify + "ModifyHub_l/hub_bg");
+            voice.VoiceMethod("B", "wheel");
+            Assert.StartsWith("car01_white_", Paint("CarTexModify/Hub"));
+            voice.VoiceMethod("PrivacyWindow", "open");
+            Assert.StartsWith("car01_black_", Paint("CarTexModify/Window"));
+            voice.VoiceMethod("PrivacyWindow", "close");
+            Assert.False(Game.Shown("Car/OutCar/CarTexBase/CarTexModify/Window"));
+            EnterCar();
+            voice.VoiceMethod("Engine", "open");
+            Assert.True(Game.RunUntil(() => Game.Find("Car/InCar/videoSpheredrive/MovieBall").GetComponent<UnityEngine.Video.VideoPlayer>().isPlaying, 5));
+            voice.VoiceMethod("MainScene", "open");
+            Assert.True(Game.RunUntil(() => Game.Shown(Grid + "VR/Yes")));
         }
 
         [Fact]

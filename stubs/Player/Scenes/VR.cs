@@ -11,7 +11,7 @@ namespace Player
         {
             Transform colors = GameObject.Find("MainCanvas/ModifyCanvas/ModifyColor").transform;
             colors.Find("back");
-            colors.Find("white");
+            colors.Find("silver");
             colors.Find("red");
             VRShowroom();
             VRDealers();

@@ -53,9 +53,9 @@ namespace Player
             Transform canvas = GameObject.Find("MainCanvas").transform;
             Transform modify = canvas.Find("ModifyCanvas");
             modify.Find("ModifyColor").localScale = new Vector3(0, 1, 1);
-            Options(modify.Find("ModifyWindow"), "clear", "tint", "window_bg");
-            Options(modify.Find("ModifyHub_l"), "hub17", "hub19", "hub_bg");
-            Options(modify.Find("ModifyHub_r"), "hub17", "hub19", "hub_bg");
+            Options(modify.Find("ModifyWindow"), "transparent", "black", "window_bg");
+            Options(modify.Find("ModifyHub_l"), "null", "white", "hub_bg");
+            Options(modify.Find("ModifyHub_r"), "null", "white", "hub_bg");
             canvas.Find("RotateCanvas").gameObject.AddComponent<BtnRotCar>();
             canvas.Find("RotateCanvas").gameObject.AddComponent<BtnTrunk>();
             canvas.Find("RecenterCanvas").gameObject.AddComponent<Resent>();
