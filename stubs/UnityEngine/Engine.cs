@@ -88,7 +88,6 @@ namespace UnityEngine
         {
             WWW.WaitInFlight(FrameStep);
             Time.deltaTime = FrameStep * Time.timeScale;
-            DestroyQueued();  // what a command destroyed between frames goes before this frame's scene loads, as in Unity
             SceneManager.ApplyPending();
             foreach (MonoBehaviour mb in scripts.ToArray())
             {
@@ -109,19 +108,14 @@ namespace UnityEngine
                     timedDestroys.Remove(timed);
                     destroyQueue.Add(timed.Key);
                 }
-            DestroyQueued();
-            Time.elapsed += Time.deltaTime;
-            Time.frameCount++;
-        }
-
-        static void DestroyQueued()
-        {
             while (destroyQueue.Count > 0)
             {
                 Object obj = destroyQueue[0];
                 destroyQueue.RemoveAt(0);
                 DestroyNow(obj);
             }
+            Time.elapsed += Time.deltaTime;
+            Time.frameCount++;
         }
 
         // Runs frames for the given seconds of game time.

@@ -178,7 +178,9 @@ namespace TaldaTix.Tests
             EnterCar();
             voice.VoiceMethod("Engine", "open");
             Assert.True(Game.RunUntil(() => Game.Find("Car/InCar/videoSpheredrive/MovieBall").GetComponent<UnityEngine.Video.VideoPlayer>().isPlaying, 5));
-            voice.VoiceMethod("MainScene", "open");
+            // Spoken commands arrive during a frame (MicrophoneInput's Update), so the showroom is torn down before home loads.
+            System.Collections.IEnumerator Home() { yield return null; voice.VoiceMethod("MainScene", "open"); }
+            Tool.Instance().StartCustomCoroutine(Home());
             Assert.True(Game.RunUntil(() => Game.Shown(Grid + "VR/Yes")));
         }
 
