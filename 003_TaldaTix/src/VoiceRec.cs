@@ -82,16 +82,17 @@ public class VoiceRec : MonoBehaviour
             }
             else if (_o == "ChangeWheel")
             {
-                // The right and left rim panels are each toggled only if active in the hierarchy,
-                // so whichever side is shown responds.
+                // Either rim panel's background toggles both panels, so the left one is pressed only
+                // when the right one is not shown.
                 GameObject _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_r/hub_bg").gameObject;
-                if (_v.activeInHierarchy)
+                bool _r = _v.activeInHierarchy;
+                if (_r)
                 {
                     ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);   
                 }
 
                  _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_l/hub_bg").gameObject;
-                if (_v.activeInHierarchy)
+                if (!_r && _v.activeInHierarchy)
                 {
                     ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
                 }
@@ -138,7 +139,7 @@ public class VoiceRec : MonoBehaviour
         {
             if (_o == "Music")
             {
-                GameObject _v=ENV_VR.Instance().CarInMenuCanvas.Find("Music/OpenMusicList").gameObject;
+                GameObject _v=ENV_VR.Instance().InCar.Find("Music/OpenMusicList").gameObject;
                 _v.GetComponent<BtnChangeMusic>().BtnOpenMusicMethod(_v);
             }
         }
@@ -147,6 +148,7 @@ public class VoiceRec : MonoBehaviour
             if (_o == "CarPaint")
             {
                 GameObject _v=ENV_VR.Instance().ModifyColorCanvas.Find("back").gameObject;
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(_v);
             }
             else if (_o == "ChangePrivacyWindow")
             {

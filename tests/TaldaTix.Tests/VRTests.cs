@@ -163,6 +163,8 @@ namespace TaldaTix.Tests
             const string Modify = "MainCanvas/ModifyCanvas/";
             voice.VoiceMethod("CarPaint", "open");
             Assert.True(Game.RunUntil(() => Game.Find(Modify + "ModifyColor").transform.localScale.x == 1, 1));
+            voice.VoiceMethod("CarPaint", "close");
+            Assert.True(Game.RunUntil(() => Game.Find(Modify + "ModifyColor").transform.localScale.x == 0, 1));
             Transform price = ENV_VR.Instance().PriceCanvas;
             voice.VoiceMethod("OtherStyles", "open");
             Assert.True(Game.RunUntil(() => price.localScale.x == 1, 1));
@@ -171,13 +173,36 @@ namespace TaldaTix.Tests
             Game.Gaze(Modify + "ModifyHub_l/hub_bg");
             voice.VoiceMethod("B", "wheel");
             Assert.StartsWith("car01_white_", Paint("CarTexModify/Hub"));
+            voice.VoiceMethod("ChangeWheel", "open");
+            Assert.True(Game.Shown(Modify + "ModifyHub_r/null"));
             voice.VoiceMethod("PrivacyWindow", "open");
             Assert.StartsWith("car01_black_", Paint("CarTexModify/Window"));
             voice.VoiceMethod("PrivacyWindow", "close");
             Assert.False(Game.Shown("Car/OutCar/CarTexBase/CarTexModify/Window"));
+            const string List = "GameCanvas/mask/";
+            voice.VoiceMethod("ParameterList", "open");
+            Assert.True(Game.RunUntil(() => Game.Find(List + "cg_shuoMing").transform.localPosition.y == 300, 1));
+            Assert.True(Game.Shown(List + "text/Button/Button_down") && !Game.Shown(List + "text/Button/Button_up"));
+            voice.VoiceMethod("ParameterList", "close");
+            Assert.True(Game.RunUntil(() => Game.Find(List + "cg_shuoMing").transform.localPosition.y == 0, 1));
+            Assert.True(!Game.Shown(List + "text/Button/Button_down") && Game.Shown(List + "text/Button/Button_up"));
+            GameObject intro = Game.Find("VideoObjects");
+            voice.VoiceMethod("PlayIntroduceCar", "open");
+            Assert.True(intro.activeInHierarchy);
+            voice.VoiceMethod("PlayIntroduceCar", "close");
+            Assert.False(intro.activeSelf);
             EnterCar();
-            voice.VoiceMethod("Engine", "open");
-            Assert.True(Game.RunUntil(() => Game.Find("Car/InCar/videoSpheredrive/MovieBall").GetComponent<UnityEngine.Video.VideoPlayer>().isPlaying, 5));
+            voice.VoiceMethod("Music", "change");
+            Assert.True(Game.Shown("Car/InCar/Music/musicBtnGroup"));
+            UnityEngine.Video.VideoPlayer player = Game.Find("Car/InCar/videoSpheredrive/MovieBall").GetComponent<UnityEngine.Video.VideoPlayer>();
+            foreach (string close in new[] { "Engine", "PlayTestDrive" })
+            {
+                voice.VoiceMethod("Engine", "open");
+                Assert.True(Game.RunUntil(() => player.isPlaying, 5));
+                voice.VoiceMethod(close, "close");
+                Assert.False(player.isPlaying || Game.Shown("Car/InCar/videoSpheredrive"));
+                Assert.Equal(Vector3.one, Game.Find("Car/InCar/MenuCanvas").transform.localScale);
+            }
             // Spoken commands arrive during a frame (MicrophoneInput's Update), so the showroom is torn down before home loads.
             System.Collections.IEnumerator Home() { yield return null; voice.VoiceMethod("MainScene", "open"); }
             Tool.Instance().StartCustomCoroutine(Home());

@@ -1,6 +1,7 @@
 // Stand-in for Unity's scenes: the rest of the VR showroom scene (VR.cs calls it): the showroom's roots
 // Environment_Exhi (gaze EventSystem, the head, the gaze circle) and Car (the turntable picture
-// layers, the seat groups with their seat buttons, the car key and its drive movie, the in-car music), and the
+// layers, the seat groups with their seat buttons, the car key and its drive movie, the in-car music), the movie
+// canvas's play button and the intro movie (VideoObjects), the parameter list (GameCanvas/mask), and the
 // parts of MainCanvas that the code reaches by child index or that only the scene adds (hub and window options,
 // rotate and trunk buttons, recenter and help, the price window's quotation, test-drive order and compare
 // panels, the configuration compare, the comparison pictures). Parts that the scene holds hidden or folded start so.
@@ -41,6 +42,8 @@ namespace Player
             ball.AddComponent<VideoPlayerControl>().videoPlayer = ball.AddComponent<VideoPlayer>();
             movie.InteriorBall = inCar.Find("InteriorBall").gameObject;
             movie.MenuCanvas = inCar.Find("MenuCanvas").gameObject;
+            // A blank made for a field that the scene sets is dropped, so that Find does not take it.
+            Object.DestroyImmediate(key.videoSpheredrive);
             key.videoSpheredrive = movie.gameObject;
             key.envir = env.gameObject;
             BtnChangeMusic music = inCar.Find("Music/OpenMusicList").gameObject.AddComponent<BtnChangeMusic>();
@@ -49,6 +52,27 @@ namespace Player
                 music.musicBtnGroup.transform.Find(button);
             music.musicBtnGroup.SetActive(false);
             music.transPoints = new[] { inCar.Find("MusicPoints/main"), inCar.Find("MusicPoints/second"), inCar.Find("MusicPoints/back") };
+
+            // The intro movie, hidden by its VideoManager's Start; the movie buttons, whose Awake finds both movies.
+            GameObject.Find("VideoObjects").AddComponent<VideoManager>();
+            GameObject movies = GameObject.Find("All/MovieCanvas/Movies");
+            movies.SetActive(false);
+            BtnPlayMovie play = movies.AddComponent<BtnPlayMovie>();
+            Object.DestroyImmediate(play.BtnPlay);
+            Object.DestroyImmediate(play.videoSphere);
+            Object.DestroyImmediate(play.videoSpheredrive);
+            play.BtnPlay = movies.transform.Find("humu_drive/play_drive").gameObject;
+            play.videoSphere = play.videoSpheredrive = null;
+            movies.SetActive(true);
+
+            // The parameter list: the description slides in its mask; the picture show has two Image slides.
+            CGtext list = GameObject.Find("GameCanvas/mask").AddComponent<CGtext>();
+            Object.DestroyImmediate(list.btns);
+            list.btns = list.transform.Find("text/Button").gameObject;
+            list.ppt.transform.Find("left");
+            list.ppt.transform.Find("right");
+            list.posY_max = 300;
+            list.speedY = 600;
 
             Transform canvas = GameObject.Find("MainCanvas").transform;
             Transform modify = canvas.Find("ModifyCanvas");

@@ -1,6 +1,6 @@
 // Stand-in for Unity's VideoPlayer and VideoClip: nothing is shown or heard; playing a file is a timer
 // on Time that runs for the video's length (the setting UNITY_VIDEO_SECONDS, default 5) or forever
-// when looping.
+// when looping, and only while the player is active and enabled.
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +19,7 @@ namespace UnityEngine.Video
         public bool isLooping { get; set; }
         public ushort controlledAudioTrackCount { get; set; }
 
-        public bool isPlaying { get { return playing && (isLooping || Time.time - startTime < fileLength); } }
+        public bool isPlaying { get { return playing && isActiveAndEnabled && (isLooping || Time.time - startTime < fileLength); } }
 
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { audioTargets[trackIndex] = source; }
 
