@@ -94,8 +94,7 @@ public class AlertUI : MonoBehaviour
         ENVManager.Instance().CurrentManager.EventSystem.SetActive(false);
         if (go == btnNo.gameObject)
         {
-            // On "No", GoBack returns with the dialog still shown and the EventSystem off. Only4G
-            // quits the app.
+            // On "No", GoBack closes like a plain alert, with input back on. Only4G quits the app.
             if (alertType.Equals("IsAllowRefresh"))
             {
                 IsAgree = 0;
@@ -110,7 +109,10 @@ public class AlertUI : MonoBehaviour
                 this.gameObject.SetActive(false);
             }
             else if (alertType.Equals("GoBack"))
-                return;
+            {
+                ENVManager.Instance().CurrentManager.EventSystem.SetActive(true);
+                this.gameObject.SetActive(false);
+            }
             else if (alertType.Equals("Only4G"))
             {
                 Application.Quit();
@@ -156,6 +158,8 @@ public class AlertUI : MonoBehaviour
             }
             else if (alertType.Equals("GoBack"))
             {
+                // Input back on, so the user can go back.
+                ENVManager.Instance().CurrentManager.EventSystem.SetActive(true);
             }
             else if (netType.Equals("NotReachable"))
             {

@@ -86,10 +86,10 @@ public class BackToApp : MonoBehaviour
 
     public void Update()
     {
-        // Escape is the key the Android back button reports.
+        // Escape is the key the Android back button reports; it goes back as the button does.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            AndroidBackApp();
+            BackMethod();
         }
 
     }

@@ -16,6 +16,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
     /// decide whether to start one.
     /// </summary>
     private float heartTimeCount = -1;
+    private IEnumerator heartBeats;
 
     public BackstageBaseOperation()
     {
@@ -44,8 +45,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
 
             if (myEvent.Callback != null)
             {
-                // On success the request's own Callback runs first. For the city/province URL it
-                // therefore runs a second time in the branch below.
+                // On success the request's own Callback runs first, the city/province one included.
                 myEvent.Callback(new JsonToObj(myEvent.Info));
             }
 
@@ -66,11 +66,6 @@ public class BackstageBaseOperation : BackstageInteractionBase
                     Debug.LogError("心跳Error");
                 }
             }
-            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.cityProvinceURL))
-            {
-                //获取城市和国家介于这个事件
-                myEvent.Callback(new JsonToObj(myEvent.Info));
-            }
         }
         else
         {
@@ -83,9 +78,9 @@ public class BackstageBaseOperation : BackstageInteractionBase
                 Debug.LogError("心跳Error");
             }
             //返回失败判断url
-            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.tokenURL))
+            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.tokenURL) || myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.loginURL) || myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.codeURL))
             {
-                // A failed token check still calls back, passing empty text to JsonToObj.
+                // A failed token check, login or code request still calls back, passing empty text to JsonToObj.
                 myEvent.Callback(new JsonToObj(string.Empty));
             }
             else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.cityProvinceURL)
@@ -171,7 +166,11 @@ public class BackstageBaseOperation : BackstageInteractionBase
       
         string macAddress = string.Empty;
 
-           
+        // Off Android there is no Java side, so the device's own id is used.
+        if (Application.platform != RuntimePlatform.Android)
+        {
+            return SystemInfo.deviceUniqueIdentifier;
+        }
         AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.GetMac.MainActivity");
 
         // The returned id keeps this fixed text prefix in front of the value from the Java side.
@@ -341,7 +340,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
     }
 
     /// <summary>
-    /// Only -1 stops the timer; the running coroutine ends when it next resumes. Any other time
+    /// Only -1 stops the timer and its running coroutine. Any other time
     /// value starts the timer, or restarts the countdown so a beat goes out on the next frame. The
     /// value itself is never used as the interval.
     /// </summary>
@@ -352,11 +351,13 @@ public class BackstageBaseOperation : BackstageInteractionBase
         if (time == -1)
         {
             heartTimeCount = time;
+            if (heartBeats != null) Tool.Instance().StopCoroutine(heartBeats);
             return;
         }
         else if (heartTimeCount < 0)
         {
-            Tool.Instance().StartCustomCoroutine(HeartBeatsInterval(heartBeadtsType));
+            heartBeats = HeartBeatsInterval(heartBeadtsType);
+            Tool.Instance().StartCustomCoroutine(heartBeats);
         }
         else
         {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.Remoting.Messaging;
 using UnityEngine;
 
@@ -70,8 +71,8 @@ public class BackstageBehaviorLog_VR : BackstageInteractionBase
 
 	public void HotPoint(string key, double value)
 	{
-		// double.ToString uses the current culture's decimal separator.
-		this.SubmitLogToBackstage(key, value.ToString());
+		// Sent with a '.' decimal separator whatever the device's culture.
+		this.SubmitLogToBackstage(key, value.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public void InCar(string value)

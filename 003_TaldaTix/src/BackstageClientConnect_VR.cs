@@ -78,7 +78,6 @@ public class BackstageClientConnect_VR
 
 	public void Hangup(object sender)
 	{
-		this.apprtc.Call(null, true, "true");
 		ENV_VR.Instance().AgencyCanvas.GetComponent<AgencyCanvas>().StopChatting();
 	}
 
@@ -109,5 +108,6 @@ public class BackstageClientConnect_VR
 		{
 			Debug.Log("错误： " + www.error);
 		}
+		www.Dispose();
 	}
 }

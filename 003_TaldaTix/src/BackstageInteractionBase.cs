@@ -35,6 +35,7 @@ public abstract class BackstageInteractionBase
         }
 
         EventManager.Instance().TriggerListener<BackstageEvent>(eventType, myEvent);
+        www.Dispose();
 
     }
 
@@ -64,6 +65,7 @@ public abstract class BackstageInteractionBase
         }
 
         EventManager.Instance().TriggerListener<BackstageEvent>(eventType, myEvent);
+        www.Dispose();
     }
 
 }

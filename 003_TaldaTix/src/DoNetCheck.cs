@@ -64,7 +64,7 @@ public class DoNetCheck
     public void Only4GAlert()
     {
         string fileSizeAll=string.Empty;
-        if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
+        if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             fileSizeAll = GlobalControl.loadFileSizeIOS;
         }

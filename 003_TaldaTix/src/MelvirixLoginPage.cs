@@ -23,6 +23,7 @@ public class MelvirixLoginPage : MonoBehaviour
 
     private List<int> numberSegment;
     private float time = 60f;
+    private float startTime;
 
     /// <summary>
     /// 初始化登陆界面
@@ -31,6 +32,7 @@ public class MelvirixLoginPage : MonoBehaviour
     {
         EventTriggerListener.Get(getCodeButton).onClick = CodeButtonMethod;
         EventTriggerListener.Get(loginButton).onClick = LoginButtonMethod;
+        EventTriggerListener.Get(skipButton).onClick = SkipButtonMethod;
         FillPhoneNumber();
     }
 
@@ -55,6 +57,11 @@ public class MelvirixLoginPage : MonoBehaviour
     private void GetCodeCallBack(JsonToObj jto)
     {
         CodeJto cc = jto.JsonToCode();
+        if (cc == null)
+        {
+            StopKeepTime();
+            return;
+        }
         GlobalControl.code = cc.verifycode;
     }
     private void GetTokenCallBack(JsonToObj jto)
@@ -76,7 +83,7 @@ public class MelvirixLoginPage : MonoBehaviour
     private void LoginCallBack(JsonToObj jto)
     {
         LoginJto lj = jto.JsonToLogin();
-        if (lj.ret == "1")
+        if (lj != null && lj.ret == "1")
         {
             SetOldUserNumber(phoneInputField.text);
             GlobalControl.token = lj.token;
@@ -236,7 +243,7 @@ public class MelvirixLoginPage : MonoBehaviour
     }
     private void KeepTime()
     {
-        time -= Time.deltaTime;
+        time = 60f - (Time.time - startTime);
         codeText.text = (int)time + "s";
         EventTriggerListener.Get(getCodeButton).onClick = null;
         if (time <= 0)
@@ -247,6 +254,7 @@ public class MelvirixLoginPage : MonoBehaviour
     private void StartKeepTime(float rate)
     {
         time = 60f;
+        startTime = Time.time;
         InvokeRepeating("KeepTime", 0f, rate);
     }
     private void StopKeepTime()

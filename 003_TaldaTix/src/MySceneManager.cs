@@ -136,6 +136,7 @@ public class MySceneManager
 
                 // 进入场景操作
                 currentScene.OnEnter();
+                return currentScene;
             }
             else 
             { // 加载场景

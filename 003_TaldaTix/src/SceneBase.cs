@@ -66,6 +66,6 @@ public class SceneBase
         GlobalControl.city_id = location.city_id;
         GlobalControl.provinceId = location.province_id;
         GlobalControl.province = location.province;
-        GlobalControl.city = location.province;
+        GlobalControl.city = location.city;
     }
 }

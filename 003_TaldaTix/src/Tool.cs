@@ -5,6 +5,7 @@ using System;
 using UnityEngine.UI;
 using System.Text;
 using System.Security.Cryptography;
+using System.Globalization;
 
 /// <summary>
 /// Singleton set in Awake. Instance() returns null before any Awake, and the last Awake to run
@@ -66,6 +67,7 @@ public class Tool : MonoBehaviour
         byte[] sourceBytes = Encoding.UTF8.GetBytes(strToEncrypt);
         MD5 md5 = MD5.Create();
         byte[] md5Bytes = md5.ComputeHash(sourceBytes);
+        md5.Dispose();
 
         string md5Str = string.Empty;
 
@@ -139,7 +141,7 @@ public class Tool : MonoBehaviour
 
         int digitTemp;
 
-        string[] temp = value.ToString().Split('.');
+        string[] temp = value.ToString(CultureInfo.InvariantCulture).Split('.');
 
         digitTemp = temp[0].Length;
 
@@ -157,7 +159,7 @@ public class Tool : MonoBehaviour
 
 
         // Whole-number floats print without '.', so ".0" is added to get a decimal part.
-        if (temp.Length == 1) { temp = (value.ToString() + ".0").Split('.'); }
+        if (temp.Length == 1) { temp = (value.ToString(CultureInfo.InvariantCulture) + ".0").Split('.'); }
 
         digitTemp = temp[1].Length;
 

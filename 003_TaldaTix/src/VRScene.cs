@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -27,7 +28,7 @@ public class VRScene : SceneBase
         ENVManager.Instance().ChangeEnv(ENV_VR.Instance());
         // Builds "longitude,latitude", e.g. "116.4,39.9". An all-zero reading formats as "0,0" and
         // is replaced by the fixed "116,40".
-        GlobalControl.lonlat = Input.location.lastData.longitude + "," + Input.location.lastData.latitude;
+        GlobalControl.lonlat = Input.location.lastData.longitude.ToString(CultureInfo.InvariantCulture) + "," + Input.location.lastData.latitude.ToString(CultureInfo.InvariantCulture);
         if (GlobalControl.lonlat.Equals("0,0"))
         {
             GlobalControl.lonlat = "116,40";

@@ -68,6 +68,12 @@ namespace TaldaTix.Tests
             Game.Do("wait 2");
             Assert.Same(car, MyCarManager_AR.Instance().CurrentCar);
             Assert.Equal("car01", GlobalControl.CAR_ID);
+            Game.Do("click Canvas_SDK/WindowAlert/btnNo");
+            Assert.False(Game.Shown("Canvas_SDK/WindowAlert"));
+            Game.Do("send CarSelect SetID {\"carid\":\"\",\"appid\":\"taldatix\"}");
+            Game.Do("click Canvas_SDK/WindowAlert/btnYes");
+            Click("Canvas_SDK/ButtonBacktoapp");
+            Assert.False(Game.Find("Canvas_SDK/ButtonBacktoapp").GetComponent<Button>().enabled);
         }
 
         [Fact]

@@ -90,6 +90,23 @@ namespace TaldaTix.Tests
             Assert.Equal("", PlayerPrefs.GetString("token"));
         }
 
+        [Fact]
+        public void CodeOrLoginThatFailsOnTheNetworkIsAnswered()
+        {
+            Start();
+            string url = GlobalControl.codeURL;
+            GlobalControl.codeURL = "api/user/missing";
+            Game.Do("type " + Login + "phoneInputField " + Phone);
+            Game.Do("click " + Login + "getCodeButton");
+            Assert.True(Game.RunUntil(() => Game.Text(Login + "codeText") == "获取验证码"));
+            GlobalControl.codeURL = url;
+            Game.GetCode(Phone);
+            GlobalControl.loginURL = "api/user/missing";
+            Game.EnterCode(GlobalControl.code);
+            Assert.True(Game.RunUntil(() => Game.Find(Alert).activeSelf));
+            Assert.False(GlobalControl.isOnLine);
+        }
+
         // The next start on the same phone: a fresh boot on the last one's persistent folder, which the login page
         // reads a frame after the boot (MainScene enters on the first frame and sets up its environment on the next).
         [Fact]

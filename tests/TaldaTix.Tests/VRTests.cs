@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using TaldaTix.ConfigIT.client.VRShowRoom;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,16 @@ namespace TaldaTix.Tests
             List<BackstageEvent> beats = Game.Replies(InteractionType.BaseOperation);
             Game.Do("wait 10.5");
             Assert.Contains(beats, e => e.Url.EndsWith(GlobalControl.heartbeadtsURL) && e.Info.Contains("\"ok\":\"1\""));
+
+            // The scene's location callback, once, with the city of the reply.
+            MethodInfo located = typeof(SceneBase).GetMethod("LocationCallback", BindingFlags.NonPublic | BindingFlags.Instance);
+            int calls = 0;
+            NetInteractionManager.Instance().GetComponent<BackstageBaseOperation>().GetLogCityProvince(
+                jto => { calls++; located.Invoke(MySceneManager.Instance().currentScene, new object[] { jto }); }, 0);
+            Assert.True(Game.RunUntil(() => calls > 0));
+            Game.Do("wait 0.5");
+            Assert.Equal(1, calls);
+            Assert.Equal("北京市", GlobalControl.city);
         }
 
         [Fact]
