@@ -25,7 +25,7 @@ public class DataManager
         FileInfo fi = new FileInfo(path + "//" + name);
         if (!fi.Exists)
         {
-            fi.CreateText();
+            fi.CreateText().Dispose();
         }
 
         return fi;

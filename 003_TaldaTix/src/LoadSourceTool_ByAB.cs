@@ -51,6 +51,7 @@ public class LoadSourceTool_ByAB
                 CountTime += Time.deltaTime;
                 if (CountTime > 5)
                 {
+                    bundle.Dispose();
                     GlobalControl.NetSelect = 0;
                     Tool.Instance().StartCoroutine(LoadBundleManifest());
                     yield break;
@@ -141,8 +142,8 @@ public class LoadSourceTool_ByAB
             bundleManifest = bundleManifest_Local;
         }
 
-        // Only the bundle at the current SourceIndex is compared. The manifest chosen here is then
-        // used for the following bundles too.
+        // Every bundle of the set is compared. The manifest chosen here is then used for all of
+        // them.
         if (bundleManifest_Local == null)
         {
             loadSource.IsNeedRefresh = 1;
@@ -150,7 +151,7 @@ public class LoadSourceTool_ByAB
         }
         else if(bundleManifest_Local != null && bundleManifest_Net != null)
         {
-            if (bundleManifest_Net.GetAssetBundleHash(bundlePathName[SourceIndex]) == bundleManifest_Local.GetAssetBundleHash(bundlePathName[SourceIndex]))
+            if (Array.TrueForAll(bundlePathName, name => bundleManifest_Net.GetAssetBundleHash(name) == bundleManifest_Local.GetAssetBundleHash(name)))
             {
                 loadSource.IsNeedRefresh = 0;
                 bundleManifest = bundleManifest_Local;

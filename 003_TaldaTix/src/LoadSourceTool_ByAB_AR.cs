@@ -128,7 +128,7 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                     while (true)
                     {
 
-                        if (loadSource.IsNeedRefresh != -1)
+                        if (loadSource.IsNeedRefresh != -1 && load.isDone)
                         {
                             if (load.assetBundle != null)
                                 load.assetBundle.Unload(false);
@@ -434,6 +434,11 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
         {
             //解密失败 重新下载
             request = null;
+            if (isCarNeedRefesh)
+            {
+                AlertUI.Instance.SetAlert(GlobalControl.DocumentDic["NoSource"].Head, GlobalControl.DocumentDic["NoSource"].Content, "GoBack");
+                yield break;
+            }
             isCarNeedRefesh = true;
             CarBundleDownload(GlobalControl.CAR_ID);
         }

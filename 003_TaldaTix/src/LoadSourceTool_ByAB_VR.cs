@@ -121,6 +121,11 @@ public class LoadSourceTool_ByAB_VR : LoadSourceTool_ByAB {
     /// </summary>
     public void Movie_BookDrive_DownLoadCallBack(WWW load, bool isLoad = false)
     {
+        if (!isLoad)
+        {
+            return;
+        }
+
         // The stored path has no extension; ".mp4" is appended only when checking and writing the
         // file.
         string moviePath = Application.persistentDataPath + "/" + GlobalControl.DriveMovieBundlePath + GlobalControl.DriveMovieName;

@@ -49,6 +49,7 @@ public class LoadSourceTool_ByWWWNormal
                     ls.lsTool_ByAB.carVersion[one[0]] = one[1];
                 }
             }
+            bundle.Dispose();
         }
         else
         {

@@ -50,8 +50,8 @@ public class LoadState
     public IEnumerator UpdateProgress()
     {
         Progress = 0;
-        Tool.Instance().StartCustomCoroutine(Loading());
         isLoadWorking = true;
+        Tool.Instance().StartCustomCoroutine(Loading());
         while (Progress < 1)
         {
             if (selectPart != null)
@@ -83,8 +83,9 @@ public class LoadState
         int index=-1;
         if(selectPart!=null)
             parent = selectPart.Find("SliderProcess/Loading");
-        // Waits one second, lights one marker per second, then clears all markers and repeats.
-        while (Progress < 1 && parent != null)
+        // Waits one second, lights one marker per second, then clears all markers and repeats
+        // while the load works.
+        while (isLoadWorking && parent != null)
         {
              
                 if (index == -1)

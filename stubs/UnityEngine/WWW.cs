@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly object gate = new object();
         static int inFlight;
@@ -71,6 +71,9 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !done; } }
+
+        // Nothing native is held here to release.
+        public void Dispose() { }
 
         public static string EscapeURL(string s)
         {

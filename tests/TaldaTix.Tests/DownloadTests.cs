@@ -166,6 +166,29 @@ namespace TaldaTix.Tests
         }
 
         [Fact]
+        public void ChangedLaterBundleOfASetAsksToRefresh()
+        {
+            string extra = Path.Combine(server.Content, "car01/vr/color/extra.unity3d");
+            Directory.CreateDirectory(extra);
+            File.WriteAllBytes(Path.Combine(extra, "car01_blue_01.png"), new byte[0]);
+            try
+            {
+                Game.LogIn();
+                GlobalControl.CarColorBundleName_VR = "color.unity3d*extra.unity3d";
+                Game.Download("VR");
+                File.WriteAllBytes(Path.Combine(extra, "car01_blue_02.png"), new byte[0]);
+                Restart();
+                GlobalControl.CarColorBundleName_VR = "color.unity3d*extra.unity3d";
+                Assert.False(Enter("VR", Game.InVR));
+                Assert.Equal(GlobalControl.DocumentDic["NeedRefresh"].Head, Game.Text(Alert + "/head"));
+            }
+            finally
+            {
+                Directory.Delete(extra, true);
+            }
+        }
+
+        [Fact]
         public void MoviePlaysTheDriveMovieAndBackReturnsToMain()
         {
             Game.LogIn();
