@@ -96,7 +96,7 @@ public class AgencyCanvas : MonoBehaviour
         }
         else if (go == btnCloseReminderAndWaitting.gameObject)
         {
-            ControlReminderAndWaitting(false, string.Empty);
+            ControlReminderAndWaitting(false, "Close");
             ENV_VR.Instance().AnBoxActive(false);
         }
         else if (go == btnStartRecord.gameObject)
@@ -183,6 +183,7 @@ public class AgencyCanvas : MonoBehaviour
     public void InitData(List<AgencyBarData> list)
     {
         AgencyBarDataList = list;
+        pageNum = 0;
         InitPage();
         SwitchAgencyData(0);
     }
@@ -190,9 +191,9 @@ public class AgencyCanvas : MonoBehaviour
     public void InitPage()
     {
         // Zero-based index of the last page, at ten bars a page (two rows of five). 23 bars gives
-        // 23 / 10 = 2, so pages 0 to 2. The cap keeps at most maxPage pages, so with 35 bars those
-        // past the 30th are never shown.
-        currentMaxPage = AgencyBarDataList.Count / (maxRowContent * 2);
+        // 22 / 10 = 2, so pages 0 to 2, and 20 bars give 1. The cap keeps at most maxPage pages, so
+        // with 35 bars those past the 30th are never shown.
+        currentMaxPage = (AgencyBarDataList.Count - 1) / (maxRowContent * 2);
         currentMaxPage = currentMaxPage < maxPage ? currentMaxPage : maxPage - 1;
         for (int i = 0; i <= currentMaxPage; i++)
         {

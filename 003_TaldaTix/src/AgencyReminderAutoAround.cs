@@ -18,6 +18,15 @@ public class AgencyReminderAutoAround : MonoBehaviour
         StartCoroutine(Loading());
     }
 
+    private void OnDisable()
+    {
+        // The reveal stops with the object, so the marks shown so far go too.
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            transform.GetChild(i).Find("Mark").gameObject.SetActive(false);
+        }
+    }
+
     /// <summary>
     /// Each second reveals the next child's "Mark". Once all are shown they are hidden together,
     /// and the cycle restarts after a one-second pause. Every child needs a "Mark".

@@ -13,6 +13,7 @@ public class CGtext : MonoBehaviour
     private Vector3 upPos = new Vector3(-27.1f, 2f, 36.3f);
     private Vector3 downPos;
     private bool isMove = true;
+    private bool isSliding;
     public GameObject btns;
     public float posY_min, posY_max;
     public int speedY;
@@ -140,6 +141,9 @@ public class CGtext : MonoBehaviour
     /// </summary>
     IEnumerator move(int sign)
     {
+        // A press while a slide runs is ignored.
+        if (isSliding) yield break;
+        isSliding = true;
         //选择反向的那个ppt
         int wrongPPTNum = (currentPPTNum + 1) % 2;
         //反向ppt跳到移动方向的反侧等待
@@ -160,5 +164,6 @@ public class CGtext : MonoBehaviour
             yield return 0;
         }
         isMove = true;
+        isSliding = false;
     }
 }

@@ -78,7 +78,7 @@ public class MicrophoneInput : MonoBehaviour
                         // at [0][1]. Any other shape throws and is logged by the catch below.
                         JsonData jsondata = JsonMapper.ToObject(receiveVoiceData);
                         VoiceRecognition vr = new VoiceRecognition();
-                        Debug.Log(jsondata[0][0][0] + " , " + jsondata[0][1] + " , " +jsondata[1]);
+                        Debug.Log(jsondata[0][0][0] + " , " + jsondata[0][1]);
                         vr.Object = (string)jsondata[0][0][0];
                         vr.Intent = (string)jsondata[0][1];
                         VRlist.Add(vr);
@@ -130,9 +130,11 @@ public class MicrophoneInput : MonoBehaviour
 				// The user id fills bytes 0-3 once here. Later copies always start at byte 4, so
 				// it stays at the head of every packet.
 				Buffer.BlockCopy (userid, 0, sendbytebuf, 0, userid.Length * 4);
+				if (client != null) client.Close();
 				client = new UdpClient();	
 
                 // Results are polled every 0.5 s, starting after 0.1 s.
+                CancelInvoke("ReceiveData");
                 InvokeRepeating("ReceiveData", 0.1f, 0.5f);
 
 				StartRecord();
@@ -200,16 +202,16 @@ public class MicrophoneInput : MonoBehaviour
                 if (isSilent)
                 {
                     silent_count++;
-                    len = vbuf.Length;
-                    if (len > 0)
+                    int buffered = vbuf.Length;
+                    if (buffered > 0)
                     {
-                        if (vbuf.Read(sendbuf, 4, len))
+                        if (vbuf.Read(sendbuf, 4, buffered))
                         {
-                            sendbuf[2] = (short)(len / MicrophoneInput.SamplesPerFrame);
+                            sendbuf[2] = (short)(buffered / MicrophoneInput.SamplesPerFrame);
                             sendbuf[3] = frameseq++;
-                            System.Buffer.BlockCopy(sendbuf, 4, sendbytebuf, 4, 4 + len * 2);
+                            System.Buffer.BlockCopy(sendbuf, 4, sendbytebuf, 4, 4 + buffered * 2);
 
-                            SendToNetwork(sendbytebuf, len * 2 + 8);
+                            SendToNetwork(sendbytebuf, buffered * 2 + 8);
 
                         }
                     }
@@ -278,6 +280,11 @@ public class MicrophoneInput : MonoBehaviour
         private void OnDisable()
         {
             StopRecord();
+        }
+
+        private void OnDestroy()
+        {
+            if (client != null) client.Close();
         }
 
         private void Log(string s) {

@@ -40,6 +40,10 @@ public class STMyCam : MonoBehaviour
             }
         }
     }
+    void OnDestroy()
+    {
+        if (camTexture != null) camTexture.Stop();
+    }
     void Update()
     {
         // Size and rotation are redone every frame, so a new resolution or a switch of landscape

@@ -27,6 +27,7 @@ public class VideoManager : MonoBehaviour
         // Hides the menu by scaling it to zero rather than deactivating it; StopVideo restores it
         // with Vector3.one.
         MenuCanvas.transform.localScale = Vector3.zero;
+        btnBack.SetActive(true);
         gameObject.SetActive(true);
         BGMusicManager.Instance().StopSound();
     }

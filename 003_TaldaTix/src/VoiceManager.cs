@@ -62,7 +62,11 @@ public class VoiceManager : MonoBehaviour {
 
     public void ReStartRecord() {
         if (!Microphone.IsRecording(null))
+        {
+            // A recording that has already ended is simply started again.
+            StartRecord();
             return;
+        }
         // Saved before End because it is the sample count that GetClipData reads.
         pos = Microphone.GetPosition(null);
         Debug.Log(" 重新录音");
@@ -75,7 +79,12 @@ public class VoiceManager : MonoBehaviour {
     public void StopRecord()
     {  
         if (!Microphone.IsRecording(null))
+        {
+            // A recording that ended by itself at RECORD_TIME filled its whole clip.
+            if (audio.clip != null)
+                pos = audio.clip.samples;
             return;
+        }
         pos = Microphone.GetPosition(null);
         print("pos=" + pos);
         Microphone.End(null);
@@ -89,6 +98,7 @@ public class VoiceManager : MonoBehaviour {
     {
         if(Microphone.IsRecording(null))
         {
+            StopRecord();
             yield return null;
         }
 

@@ -2,6 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -123,6 +127,11 @@ namespace TaldaTix.Tests
             Assert.Equal(Color.red, Game.Find(Dealers + "Agency/bottom/Pages/Page_2").GetComponent<Image>().color);
             Game.Gaze(Dealers + "Agency/bottom/Next");
             Assert.Equal("2/2", Game.Text(Dealers + "Agency/bottom/PageNum"));
+            // A shorter list loaded on the second page starts again at its first.
+            AgencyCanvas canvas = Game.Find("MainCanvas/AgencyCanvas").GetComponent<AgencyCanvas>();
+            canvas.InitData(canvas.AgencyBarDataList.GetRange(0, 3));
+            Assert.Equal("1/1", Game.Text(Dealers + "Agency/bottom/PageNum"));
+            Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => Game.Shown(Bar(i))));
             Game.Gaze(Dealers + "Agency/bottom/Last");
             Assert.Equal("北京海淀塔尔达4S店", Game.Text(Bar(0) + "/ShopName"));
 
@@ -186,6 +195,21 @@ namespace TaldaTix.Tests
         }
 
         [Fact]
+        public void CallClosedWhileWaitingIsHungUp()
+        {
+            using (var saler = new Saler("101"))
+            {
+                Game.EnterVR();
+                OpenDealers();
+                Game.Gaze(Bar(1) + "/OnlineState/Online");
+                Assert.True(Game.RunUntil(() => saler.Got("ello") != null, 50));
+                Game.Gaze(Dealers + "ReminderAndWaitting/Close");
+                Assert.True(Game.RunUntil(() => saler.Got("bye") != null));
+                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
+            }
+        }
+
+        [Fact]
         public void VoiceMessageToAnOfflineDealerIsStoredForIt()
         {
             Game.EnterVR();
@@ -203,6 +227,35 @@ namespace TaldaTix.Tests
             byte[] voice = File.ReadAllBytes(Directory.GetFiles(dir)[0]);
             Assert.InRange(voice.Length, 2 * 8000 * 2, 2 * 8000 * 3);
             Assert.Contains(voice, b => b != 0);
+            // Recorded up to the limit, then recorded again and sent: the new recording is stored.
+            Game.Gaze(Record + "Start");
+            Game.Do("wait 61");
+            Game.Gaze(Record + "ReStart");
+            Game.Gaze(Record + "Send");
+            Assert.True(Game.RunUntil(() => Directory.GetFiles(dir).Length == 2));
+            Assert.All(Directory.GetFiles(dir), f => Assert.InRange(new FileInfo(f).Length, 2 * 8000 * 2, 2 * 8000 * 3));
+        }
+
+        // The recorder's upload while the microphone still records, and its stop after the recording ended by itself.
+        [Fact]
+        public void VoiceMessageStillRecordingOrEndedByItselfIsUploaded()
+        {
+            Game.EnterVR();
+            SpeakFromWav(0);
+            VoiceManager recorder = ENV_VR.Instance().Control.Find("VoiceManager").GetComponent<VoiceManager>();
+            recorder.StartRecord();
+            Game.Do("wait 1");
+            recorder.StartCoroutine(recorder.UploadVoice("205"));
+            string dir = Path.Combine(server.Store, "voicemsg", "205");
+            Assert.True(Game.RunUntil(() => Directory.Exists(dir) && Directory.GetFiles(dir).Length == 1));
+            Assert.InRange(File.ReadAllBytes(Directory.GetFiles(dir)[0]).Length, 2 * 8000, 2 * 8000 * 2);
+            recorder.StartRecord();
+            Game.Do("wait 61");
+            recorder.StopRecord();
+            recorder.StartCoroutine(recorder.UploadVoice("206"));
+            dir = Path.Combine(server.Store, "voicemsg", "206");
+            Assert.True(Game.RunUntil(() => Directory.Exists(dir) && Directory.GetFiles(dir).Length == 1));
+            Assert.Equal(2 * 8000 * 60, File.ReadAllBytes(Directory.GetFiles(dir)[0]).Length);
         }
 
         [Fact]
@@ -213,6 +266,13 @@ namespace TaldaTix.Tests
             Transform price = ENV_VR.Instance().PriceCanvas;
             Assert.Equal(0, price.localScale.x);
             Assert.True(Game.RunUntil(() => price.localScale.x == 1, 15));
+            // A reply of the plain shape, the command alone, closes it again.
+            MicrophoneInput mic = Game.Find("Environment_Exhi/Control/VoiceRecognition").GetComponent<MicrophoneInput>();
+            var client = (UdpClient)typeof(MicrophoneInput).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mic);
+            byte[] reply = Encoding.UTF8.GetBytes("[[[\"OtherStyles\"],\"open\"]]");
+            using (var service = new UdpClient())
+                service.Send(reply, reply.Length, new IPEndPoint(IPAddress.Loopback, ((IPEndPoint)client.Client.LocalEndPoint).Port));
+            Assert.True(Game.RunUntil(() => price.localScale.x == 0, 2));
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Voice
         {
             for (int i = 0; i < dst.Length; i += channels)
             {
-                int j = i * src.Length / dst.Length;
+                int j = i / channels * src.Length / dst.Length * channels;
                 for (int c = 0; c < channels; ++c)
                 {
                     dst[i + c] = src[j + c];
