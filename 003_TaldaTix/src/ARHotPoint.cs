@@ -84,7 +84,7 @@ public class ARHotPoint : HotPointAbs
         // gives 0.5; above 135 it is hidden.
         if (angle > 90 && angle < 135)
         {
-            transform.localScale *= (135 - angle) / 45;
+            transform.localScale = Vector3.one * (135 - angle) / 45;
         }
         else if (angle > 135)
         {

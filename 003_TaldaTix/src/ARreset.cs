@@ -15,7 +15,7 @@ public class ARreset : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new ARreset();
+            instance = FindObjectOfType<ARreset>();
         }
 
         return instance;

@@ -210,9 +210,9 @@ public class CarBase_AR : CarBase
             int index = int.Parse(infos[i].info);
             parent.GetChild(index - 1).GetComponent<UnityEngine.UI.Text>().text = infos[i].text;
             parent.GetChild(index - 1).gameObject.SetActive(true);
-            if (parent.GetChild(i - 1).GetComponent<UnityEngine.UI.Text>().text == string.Empty)
+            if (parent.GetChild(index - 1).GetComponent<UnityEngine.UI.Text>().text == string.Empty)
             {
-                parent.GetChild(i - 1).gameObject.SetActive(false);
+                parent.GetChild(index - 1).gameObject.SetActive(false);
             }
             scoreTemp.GetComponent<UnityEngine.UI.Text>().text = infos[0].info;
             peopleTemp.GetComponent<UnityEngine.UI.Text>().text = infos[0].text + "人参与";
@@ -280,7 +280,7 @@ public class CarBase_AR : CarBase
         {
             GameObject.Destroy(parent.GetChild(i).gameObject);
         }
-        parent = uiManager.windowPrice.transform;
+        parent = uiManager.windowPrice.transform.Find("Mask/Grid");
         for (int i = 1; i < parent.childCount; i++)
         {
             GameObject.Destroy(parent.GetChild(i).gameObject);

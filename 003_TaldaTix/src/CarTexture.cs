@@ -55,7 +55,7 @@ public class CarTexture : MonoBehaviour
             // asset used by every renderer that shares it.
             GetComponent<MeshRenderer>().material.mainTexture = carTexs[component.texOrder];
         }
-        if (TextureType == TextureTypeEnum.EmissionImage)
+        if (TextureType == TextureTypeEnum.EmissionImage && component.texOrder < carTexs.Length)
         {
             GetComponent<MeshRenderer>().sharedMaterial.SetTexture(Shader.PropertyToID("_EmissionMap"), carTexs[component.texOrder]);
         }

@@ -13,6 +13,7 @@ public class ConfigurationCompare : MonoBehaviour
     private Transform BtnClose;    //收回详细参数框按钮
 
     private float DetailPanelValue;  //Detail后移距离
+    private float DetailClosedX;     //Detail收回时的位置
 
 	void Start () 
     {
@@ -24,6 +25,7 @@ public class ConfigurationCompare : MonoBehaviour
 
         // The slide distance is the panel's own width, read once at Start.
         DetailPanelValue = Detail.GetComponent<RectTransform>().rect.width;
+        DetailClosedX = Detail.localPosition.x;
 
         EventTriggerListener_VR.Get(BtnOpen.gameObject).onEnter += OnEnterMethod;
         EventTriggerListener_VR.Get(BtnClose.gameObject).onEnter += OnEnterMethod;
@@ -39,6 +41,7 @@ public class ConfigurationCompare : MonoBehaviour
 
     void ClickBtn(GameObject go)
     {
+        StopAllCoroutines();
         if (go == BtnOpen.gameObject)
         {
             StartCoroutine(MovePanelAni(true));
@@ -55,10 +58,10 @@ public class ConfigurationCompare : MonoBehaviour
     /// <param name="isOpen">If set to <c>true</c> is open.</param>
     System.Collections.IEnumerator MovePanelAni(bool isOpen)
     {
-        // The target is relative to where Detail is now. Each open moves it one width right and
-        // each close one width left, so two opens in a row move it two widths.
-        float targetPos = isOpen ? DetailPanelValue : (-1 * DetailPanelValue);
-        targetPos += Detail.localPosition.x;
+        // The target is fixed: open is one width right of the closed position read at Start, and
+        // close is that position, so a second open or a slide cut short ends in the same place.
+        float targetPos = isOpen ? DetailPanelValue : 0;
+        targetPos += DetailClosedX;
         // Each frame covers 10% of the remaining gap, and the panel snaps once it is within 10
         // units. A 400-wide panel takes about 36 frames (400·0.9^36 ≈ 9.0).
         while (Mathf.Abs(Detail.localPosition.x - targetPos) > 10)

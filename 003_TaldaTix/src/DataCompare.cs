@@ -405,7 +405,7 @@ public class DataCompare : MonoBehaviour
                         // shows the raw value either way.
                         if (System.Text.RegularExpressions.Regex.IsMatch(WWW.EscapeURL(valuelist[i].Split('_')[0]), "^[-]?\\d+[.]?\\d*$"))
                         {
-                            itemgo.transform.GetChild(i).GetComponent<Slider>().value = float.Parse(valuelist[i].Split('_')[0]);
+                            itemgo.transform.GetChild(i).GetComponent<Slider>().value = float.Parse(valuelist[i].Split('_')[0], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -420,7 +420,7 @@ public class DataCompare : MonoBehaviour
                         if (System.Text.RegularExpressions.Regex.IsMatch(WWW.EscapeURL(valuelist[i]), "^[-]?\\d+[.]?\\d*$"))
                         {
                             Debug.Log("对比数据 float.Parse(valuelist[i])" + i + "=" + valuelist[i]);
-                            itemgo.transform.GetChild(i).GetComponent<Slider>().value = float.Parse(valuelist[i]);
+                            itemgo.transform.GetChild(i).GetComponent<Slider>().value = float.Parse(valuelist[i], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {

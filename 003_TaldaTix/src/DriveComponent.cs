@@ -40,7 +40,8 @@ public class DriveComponent : BaseComponent {
     private void ReadDriveData(){
         // The SpeedTestData node sits two levels above CarModel. It is destroyed after reading, so
         // this works once per loaded model.
-        SpeedTestData temp = owner.CarModel.parent.parent.Find("SpeedTestData").GetComponent<SpeedTestData>();
+        Transform node = owner.CarModel.parent.parent.Find("SpeedTestData");
+        SpeedTestData temp = node != null ? node.GetComponent<SpeedTestData>() : null;
        
         if(temp != null){
             temp.SetUI();
@@ -48,7 +49,9 @@ public class DriveComponent : BaseComponent {
             (owner as CarBase_AR).uiManager.BtnsDic[ButtonName.BtnAccSpeed].btnGO.SetActive(false);
             (owner as CarBase_AR).uiManager.BtnsDic[ButtonName.BtnDecSpeed].btnGO.SetActive(false);
         }
-        GameObject.Destroy(owner.CarModel.parent.parent.Find("SpeedTestData").gameObject);
+        if(node != null){
+            GameObject.Destroy(node.gameObject);
+        }
     }
 
     //SpeeTest

@@ -31,7 +31,7 @@ public class HotPoint : MonoBehaviour
         if (angle > 90 && angle < 135)
         {
             gameObject.GetComponent<Image>().color = new Color(1, 1, 1, (135 - angle) / 45);
-            transform.localScale *= (135 - angle) / 45;
+            transform.localScale = Vector3.one * (135 - angle) / 45;
         }
         else if (angle > 135)
         {

@@ -55,6 +55,7 @@ public class LogOfButton : MonoBehaviour {
         {
             // Added after ChangeColor_Car1 has run, so the start-up ColorEvent it raises does not
             // reach this instance.
+            EventManager.Instance().RemoveListener<ColorEvent>("ColorEvent", ChangeTopColor);
             EventManager.Instance().AddListener<ColorEvent>("ColorEvent", ChangeTopColor);
         }
     }
@@ -178,7 +179,6 @@ public class LogOfButton : MonoBehaviour {
         if (ENV_AR.Instance().carPrefab.GetComponent<AllResources>().cartops.Length > 0)
         {
             string colorName = ENV_AR.Instance().windowColor.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).name;
-            EventManager.Instance().TriggerListener<ColorEvent>("ColorEvent", new ColorEvent(colorName));
             for (int i = 0; i < ENV_AR.Instance().carPrefab.GetComponent<AllResources>().cartops.Length; i++)
             {
                 //手动管理车内材质球
@@ -187,6 +187,7 @@ public class LogOfButton : MonoBehaviour {
                     cartop = ENV_AR.Instance().carPrefab.GetComponent<AllResources>().cartops[i];
                 }
             }
+            EventManager.Instance().TriggerListener<ColorEvent>("ColorEvent", new ColorEvent(colorName));
         }
         SetMaterialProperty();
     }
@@ -219,5 +220,6 @@ public class LogOfButton : MonoBehaviour {
         {
             ChangeColor_Car1();
         }
+        EventManager.Instance().RemoveListener<ColorEvent>("ColorEvent", ChangeTopColor);
     }
 }

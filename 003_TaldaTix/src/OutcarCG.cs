@@ -125,6 +125,7 @@ public class OutcarCG :MonoBehaviour
             Texture2D tex_other = Resources.Load<Texture2D>(path_localsprite + _outCGtype + "_" + OTHERnumber);
             Debug.Log("other_Tex="+path_localsprite + _outCGtype + "_" + OTHERnumber);
             Sprite sp_other = new Sprite();
+            sp_other = Sprite.Create(tex_other, new Rect(0, 0, tex_other.width, tex_other.height), new Vector2(0, 0));
             textureImage_other.sprite = sp_other;
             UIanimation ua = new UIanimation(textureImage_other.gameObject, 10);
 

@@ -152,6 +152,7 @@ public class Quotation : MonoBehaviour
             transform.parent.GetChild(i).gameObject.SetActive(false);
         }
         gameObject.SetActive(true);
+        windwoBiaoGe.SetActive(true);
         List<BillClass> list = ReadBillTableInfo(_json);
         for (int i = 0; i < list.Count; i++)
         {
@@ -162,13 +163,13 @@ public class Quotation : MonoBehaviour
                 item0.text = "订单编号：" + list[i].item0;
                 Type t = typeof(BillClass);
                 FieldInfo[] fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public);
-                for (int j = 0; j < billTxtList.Count; j++)
+                for (int j = 1; j < billTxtList.Count; j++)
                 {
-                    // Unassigned or inactive texts keep their old text. A null field value here
-                    // throws on ToString.
+                    // Unassigned or inactive texts keep their old text. A null field value leaves
+                    // the text empty.
                     if (billTxtList[j] != null && billTxtList[j].IsActive())
                     {
-                        billTxtList[j].text = fields[j + 1].GetValue(list[i]).ToString();
+                        billTxtList[j].text = Convert.ToString(fields[j + 1].GetValue(list[i]));
                     }
                 }
             }

@@ -56,7 +56,8 @@ public class UIfollowModel : MonoBehaviour {
         an = Vector3.Angle(V_UI - Head.position, V_tar - Head.position);
         if (an > MaxAngle)
         {
-            StartCoroutine(EngleFollow());
+            StopCoroutine("EngleFollow");
+            StartCoroutine("EngleFollow");
         }
     }
 

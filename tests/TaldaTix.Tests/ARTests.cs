@@ -227,9 +227,28 @@ namespace TaldaTix.Tests
         }
 
         [Fact]
+        public void HotPointHalfwayBehindTheCarStaysHalfSizeAsTheCarTurns()
+        {
+            GetCar();
+            // The car stands at the origin, the camera 5 m in front, the point 112.5 degrees round from it: half size.
+            Game.Find("ARCamera").transform.position = new Vector3(0, 0, 5);
+            Transform point = Game.Find(Car + "InCarBall/InCarCanvas/HotPoint/Main/engine").transform;
+            point.position = Quaternion.Euler(0, 112.5f, 0) * new Vector3(0, 0, 5);
+            ARInteractiveComponenet turn = MyCarManager_AR.Instance().CurrentCar.GetComponent<ARInteractiveComponenet>();
+            // Turned there and back, as a one-finger swipe (CarTrans) turns it.
+            turn.Rotate(10);
+            turn.Rotate(-10);
+            Assert.Equal(0.5f, point.localScale.x, 3);
+        }
+
+        [Fact]
         public void AnotherCarFromTheListReplacesTheCar()
         {
             GetCar();
+            Click(Menu + "btnModify");
+            Click(Modify + "btnSecondColor");
+            Click("MainCanvas/Color/SliderList/Mask/Grid/white");
+            // The new car's roof takes the first colour, and no price of the old car stays in the list.
             Click(Menu + "btnSelectCar");
             Assert.Equal("塔尔达 S3", Game.Find("MainCanvas/CarList/Mask/Grid/car02/Text").GetComponent<Text>().text);
             Assert.True(Game.Shown("MainCanvas/CarList/Mask/Grid/car01/Select"));
@@ -239,6 +258,8 @@ namespace TaldaTix.Tests
             Assert.Null(Game.Find("car01Prefab"));
             Assert.NotNull(Game.Find("car02Prefab/CarModels/Body"));
             Assert.Null(first.GetComponent<ModelComponent>());
+            Assert.Equal(0, Game.Find("MainCanvas/PriceList/Mask/Grid").transform.childCount);
+            Assert.Equal(Color.red, Game.Find("car02Prefab").GetComponent<AllResources>().cartop.color);
         }
 
         [Fact]

@@ -224,6 +224,15 @@ namespace TaldaTix.Tests
             Assert.True(Game.Shown(Price + "Quotation") && !Game.Shown(Price + "Deal"));
             Assert.Equal("男", Game.Text(Price + "Quotation/item4"));
             Assert.Equal("v25", Game.Text(Price + "Quotation/item25"));
+            // Confirmed, then another quotation comes without a gender: its table shows, filled to the end.
+            Game.Gaze(Price + "Quotation/btn_yes");
+            Game.Do("wait 2.1");
+            row.Remove("item4");
+            row["item25"] = "w25";
+            Game.Do("send " + Price + "Quotation SetBillTable " + Newtonsoft.Json.JsonConvert.SerializeObject(new[] { row }));
+            Assert.True(Game.Shown(Price + "Quotation/windwoBiaoGe"));
+            Assert.Equal("", Game.Text(Price + "Quotation/item4"));
+            Assert.Equal("w25", Game.Text(Price + "Quotation/item25"));
             Game.Do("send " + Price + "Deal SetDealTable {\"_id\":\"9\",\"item1\":\"张三\",\"item2\":\"13800000000\"}");
             Assert.True(Game.Shown(Price + "Deal") && !Game.Shown(Price + "Quotation"));
             Assert.Equal("张三", Game.Text(Price + "Deal/dealitem1"));
@@ -268,6 +277,7 @@ namespace TaldaTix.Tests
             Assert.Equal("竞品 A", Game.Text(Cg + "OtherCarname"));
             Game.Do("enter " + Cg + "OtherCar_1");
             Assert.Equal("竞品 B", Game.Text(Cg + "OtherCarname"));
+            Assert.Equal("engine_1", Game.Find(Cg + "textureImage_other").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.True(Game.Shown(Cg + "OtherCar_1/active") && !Game.Shown(Cg + "OtherCar_0/active"));
             Game.Do("enter " + Cg + "textureImage_own/btn_second");
             Assert.True(Game.Shown(Cg + "textureImage_own/img_1"));
@@ -285,6 +295,9 @@ namespace TaldaTix.Tests
             float x = detail.localPosition.x, width = detail.GetComponent<RectTransform>().rect.width;
             Game.Gaze("MainCanvas/ConfigurationCanvas/BtnOpen");
             Assert.True(Game.RunUntil(() => detail.localPosition.x == x + width, 3));
+            Game.Gaze("MainCanvas/ConfigurationCanvas/BtnOpen");
+            Game.Do("wait 1");
+            Assert.Equal(x + width, detail.localPosition.x);
             Game.Gaze("MainCanvas/ConfigurationCanvas/ListPanel/Detail/BtnClose");
             Assert.True(Game.RunUntil(() => detail.localPosition.x == x, 3));
             const string Compare = "MainCanvas/PriceCanvas/Compare";

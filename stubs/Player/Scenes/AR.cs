@@ -7,7 +7,7 @@
 // window's option item. The speed-test panel starts closed (scaled to zero).
 // The car prefabs (loaded from the car's bundle in this scene) are not written either: their parts that the code
 // reaches by index or through a static instance, or that nothing else would add, are made here: the car's
-// AllResources with its materials (a body material and one paint per colour option), the modify options
+// AllResources with its materials (body and roof, and one paint of each per colour option), the modify options
 // (ModifyData: the key|label groups Color and Hub and their name|label options), the billboard's review slots,
 // the road's markers, the animated hot spots (ModelPoint) of the front left door, the skylight and the trunk, the
 // front left lamp's hot spot, and the hot point panel's texts.
@@ -50,6 +50,8 @@ namespace Player
             AllResources res = car.AddComponent<AllResources>();
             res.carBody = Paint("carBody", Color.black);
             res.material = new[] { Paint("red", Color.red), Paint("white", Color.white) };
+            res.cartop = Paint("cartop", Color.black);
+            res.cartops = new[] { Paint("red", Color.red), Paint("white", Color.white) };
             res.frontMat = Paint("frontMat", Color.white);
             res.backMat = Paint("backMat", Color.white);
             Part(car.transform, "ModifyData/Color|车色/red|红色");
