@@ -335,7 +335,7 @@ public class AgencyCanvas : MonoBehaviour
         // The call is requested before the countdown starts.
         clientConnect.onBtnConnectClick(dealerId);
         // Set to 61 so the truncated countdown first reads 60 S. If StartChatting does not come
-        // within that time, the waiting closes and the recorder opens with its reminder text.
+        // within that time, the call is hung up, the waiting closes and the recorder opens with its reminder text.
         float time = 61;
         for (int i = 1; i < ReminderAndWaittingPanel.childCount; i++)
         {
@@ -348,7 +348,7 @@ public class AgencyCanvas : MonoBehaviour
             ReminderAndWaittingPanel.Find("Waitting").GetComponent<Text>().text = "正在与经销店连线，请稍等···   " + (int)time + "S";
             yield return 0;
         }
-        ControlReminderAndWaitting(false, string.Empty);
+        ControlReminderAndWaitting(false, "Close");
         ControlRecordVoice(true, true);
     }
 

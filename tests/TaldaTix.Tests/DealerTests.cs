@@ -206,6 +206,13 @@ namespace TaldaTix.Tests
                 Game.Gaze(Dealers + "ReminderAndWaitting/Close");
                 Assert.True(Game.RunUntil(() => saler.Got("bye") != null));
                 Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
+                // A call that nobody answers within the minute is hung up too, and the recorder opens.
+                while (saler.Heard.TryDequeue(out _)) { }
+                OpenDealers();
+                Game.Gaze(Bar(1) + "/OnlineState/Online");
+                Assert.True(Game.RunUntil(() => saler.Got("ello") != null, 50));
+                Assert.True(Game.RunUntil(() => saler.Got("bye") != null, 62));
+                Assert.True(Game.Shown(Record + "Start"));
             }
         }
 
