@@ -118,14 +118,17 @@ public class HotPoint : MonoBehaviour
         if (www.error != null || www.texture == null)
         {
             HintManager.Instance.Show(new HintMode(GlobalControl.DocumentDic["NoNetWork"].Content, null));
+            www.Dispose();
             yield break;
         }
         // Skips the panel if it was destroyed before the texture arrived.
         if (HotPointImgCanvas == null)
         {
+            www.Dispose();
             yield break;
         }
         Texture2D tex = www.texture;
+        www.Dispose();
         HotPointImgCanvas.OpenPictureUI(tex, table.carTitle, table.hotPointTitle, table.content);
         HotPointImgCanvas.GetComponent<HotPimgCanvas>().StartWatchHotPoint(table);
     }
