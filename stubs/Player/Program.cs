@@ -1,7 +1,7 @@
 // Stand-in for Unity's player: the program's start. It sets the data folder, opens MainScene (MainScene_PICO with
 // --pico), runs frames in real time and reads typed commands on standard input (see Commands).
 //
-//   mono Player.exe [--pico] [--data DIR]      DIR holds Resources/ (default: 003_TaldaTix under the current folder)
+//   mono Player.exe [--pico] [--data DIR]      DIR holds Resources/ (default: TaldaTix under the current folder)
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -14,7 +14,7 @@ namespace Player
         public static int Main(string[] args)
         {
             bool pico = false;
-            string data = "003_TaldaTix";
+            string data = "TaldaTix";
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--pico") pico = true;

@@ -66,7 +66,7 @@ namespace TaldaTix.Tests
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
                 if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
             }
-            Engine.DataPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_TaldaTix"));
+            Engine.DataPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../TaldaTix"));
             Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "taldatix-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Engine.PersistentDataPath);
             Player.Commands.Boot(pico);
