@@ -9,11 +9,11 @@ namespace net.galdarel.apprtc
     /// </summary>
     public class AppRTCClientAndroid : IAppRTCClient
     {
-        const string Examples_CLASS = "net.galdarel.apprtc.CallActivity";
+        const string CALL_ACTIVITY_CLASS = "net.galdarel.apprtc.CallActivity";
 
 
 
-        AndroidJavaObject _main = null;
+        AndroidJavaObject _callActivity = null;
 
         public AppRTCClientAndroid()
         {
@@ -24,17 +24,17 @@ namespace net.galdarel.apprtc
         {
             // Returns early so repeated calls reuse the same Java object instead of creating a
             // second call component.
-            if (this._main != null) {
+            if (this._callActivity != null) {
                 return;
             }
 
             // The Java object is built with the current Unity activity as its only constructor
             // argument.
-            AndroidJavaClass Unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-            AndroidJavaObject currentActivity = Unity.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-            this._main = new AndroidJavaObject(Examples_CLASS, currentActivity);
+            this._callActivity = new AndroidJavaObject(CALL_ACTIVITY_CLASS, currentActivity);
 
         }
 
@@ -42,41 +42,39 @@ namespace net.galdarel.apprtc
         {
             init();
 
-            bool result = this._main.Call<bool>("AllPermissionGrant");
-
-            return result;
+            return this._callActivity.Call<bool>("AllPermissionGrant");
         }
 
         public bool IsCallHangup()
         {
             // With no Java object there is no call, so this reports hung up rather than creating a
             // component just to ask.
-            if (this._main == null) {
+            if (this._callActivity == null) {
                 return true;
             }
 
-            return this._main.Call<bool>("IsCallHangup");
+            return this._callActivity.Call<bool>("IsCallHangup");
 
 
         }
 
         public void Close()
         {
-            if (this._main == null) {
+            if (this._callActivity == null) {
                 return;
             }
 
-            this._main.Call("Close");
+            this._callActivity.Call("Close");
 
             // Clearing the field lets a later init() create a fresh component after a close.
-            this._main = null;
+            this._callActivity = null;
         }
 
         public void connect(string option, string roomOpt)
         {
             this.init();
 
-            this._main.Call("connect", option, roomOpt);
+            this._callActivity.Call("connect", option, roomOpt);
 
 
         }
@@ -86,7 +84,7 @@ namespace net.galdarel.apprtc
 
             this.init();
 
-            this._main.Call("createOffer");
+            this._callActivity.Call("createOffer");
 
         }
 
@@ -95,7 +93,7 @@ namespace net.galdarel.apprtc
         {
             this.init();
 
-            this._main.Call("createAnswer");
+            this._callActivity.Call("createAnswer");
         }
 
         /// <summary>
@@ -104,40 +102,40 @@ namespace net.galdarel.apprtc
         /// </summary>
         public void setRemoteDescription(string type, string sdp)
         {
-            this._main.Call("setRemoteDescription", type, sdp);
+            this._callActivity.Call("setRemoteDescription", type, sdp);
         }
 
         public void addRemoteIceCandidate(string sdpMid, int sdpMLineIndex, string sdp)
         {
-            this._main.Call("addRemoteIceCandidate", sdpMid, sdpMLineIndex, sdp);
+            this._callActivity.Call("addRemoteIceCandidate", sdpMid, sdpMLineIndex, sdp);
 
         }
 
         public void removeRemoteIceCandidates(string candidates)
         {
-            this._main.Call("removeRemoteIceCandidates", candidates);
+            this._callActivity.Call("removeRemoteIceCandidates", candidates);
         }
 
         public string getLocalDescription()
         {
-            return this._main.Call<string>("getLocalDescription");
+            return this._callActivity.Call<string>("getLocalDescription");
         }
 
         public string getLocalIceCandidates()
         {
-            return this._main.Call<string>("getLocalIceCandidates");
+            return this._callActivity.Call<string>("getLocalIceCandidates");
         }
 
         public string getLocalRemoveIceCandidates()
         {
-            return this._main.Call<string>("getLocalRemoveIceCandidates");
+            return this._callActivity.Call<string>("getLocalRemoveIceCandidates");
         }
 
         public void onCallHangUp()
         {
-            if (this._main != null)
+            if (this._callActivity != null)
             {
-                this._main.Call("onCallHangUp");
+                this._callActivity.Call("onCallHangUp");
             }
         }
 
