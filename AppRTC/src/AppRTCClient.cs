@@ -1,5 +1,4 @@
 using System;
-using Object = System.Object;
 using UnityEngine;
 
 using System.Collections.Generic;
@@ -13,15 +12,15 @@ namespace net.galdarel.apprtc {
 
 		public bool auto_reconnect_ws = true;
 
-		public delegate void ElloEventHandler(Object sender);
+		public delegate void ElloEventHandler(object sender);
 		public event ElloEventHandler Ello;
-		public delegate void ByebyeEventHandler(Object sender);
+		public delegate void ByebyeEventHandler(object sender);
 		public event ByebyeEventHandler Byebye;
-		public delegate void HangupEventHandler(Object sender);
+		public delegate void HangupEventHandler(object sender);
 		public event HangupEventHandler Hangup;
-		public delegate void AudioReadyEventHandler(Object sender);
+		public delegate void AudioReadyEventHandler(object sender);
 		public event AudioReadyEventHandler AudioReady;
-		public delegate void SomebodyInEventHandler(Object sender, string name, int id, string type, string avatar);
+		public delegate void SomebodyInEventHandler(object sender, string name, int id, string type, string avatar);
 		public event SomebodyInEventHandler SomebodyIn;
 		protected virtual void OnEllo() {
 			if (Ello != null) {
