@@ -16,7 +16,7 @@ public class ARHotPoint : HotPointAbs
 
     public override void Init()
     {
-        name = contex.name;
+        name = context.name;
         hotPointIcon = GetComponent<Image>();
         followObj = MyCarManager_AR.Instance().CurrentCar.GetComponent<ModelComponent>().CarPrefab;
 
@@ -33,15 +33,15 @@ public class ARHotPoint : HotPointAbs
     {
         HotPointImgCanvas = (GameObject.Instantiate(ENV_AR.Instance().carPrefab.GetComponent<AllResources>().imgCanvas) as GameObject).GetComponent<HotPimgCanvas>();
 
-        HotPointImgCanvas.OpenTextUI(contex.title, contex.content);
+        HotPointImgCanvas.OpenTextUI(context.title, context.content);
 
-        if (contex.clip)
+        if (context.clip)
         {
-            SoundManager.instance.Play(contex.clip, true);
+            SoundManager.instance.Play(context.clip, true);
         }
-        if (contex.texture)
+        if (context.texture)
         {
-            HotPointImgCanvas.imgWindow.sprite = Sprite.Create(contex.texture as Texture2D, new Rect(0, 0, contex.texture.width, contex.texture.height), Vector2.one * 0.5f);
+            HotPointImgCanvas.imgWindow.sprite = Sprite.Create(context.texture as Texture2D, new Rect(0, 0, context.texture.width, context.texture.height), Vector2.one * 0.5f);
         }
         StartKeepTime(0.02f);
     }
@@ -52,10 +52,10 @@ public class ARHotPoint : HotPointAbs
         NetInteractionManager.Instance().GetComponent<BackstageBehaviorLog_AR>().HotPoint(name, Math.Round(time, 2));
     }
 
-    public override void SetActive(bool bol)
+    public override void SetActive(bool active)
     {
-        gameObject.SetActive(bol);
-        if (bol)
+        gameObject.SetActive(active);
+        if (active)
         {
             // The pulse starts immediately, and it is cancelled whenever the hotspot is hidden.
             InvokeRepeating("Animate", 0, 0.02f);

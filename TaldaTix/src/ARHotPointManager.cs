@@ -7,8 +7,8 @@ public class ARHotPointManager : HotPointManager
 {
     public override void Init()
     {
-        // Contexes are parsed first because InitAllHotPoint walks IdToContexes.
-        InitHotPointContexes();
+        // Contexts are parsed first because InitAllHotPoint walks IdToContexts.
+        InitHotPointContexts();
         InitAllHotPoint();
     }
     public override void Update()
@@ -21,13 +21,13 @@ public class ARHotPointManager : HotPointManager
         
         Transform parent=null;
         GameObject pointGo;
-        foreach (KeyValuePair<int, HotPointContex> item in IdToContexes)
+        foreach (KeyValuePair<int, HotPointContext> item in IdToContexts)
         {
             // Parts 0 to 3 pick the parent group. Any other value keeps the parent used by the
             // previous item.
             if (item.Value.part == 0)
             {
-                parent = ENV_AR.Instance().Apperance.transform;
+                parent = ENV_AR.Instance().Appearance.transform;
             }
             else if (item.Value.part == 1)
             {
@@ -44,24 +44,24 @@ public class ARHotPointManager : HotPointManager
             // Each parent needs a child named "<ID>_point".
             pointGo = parent.Find(item.Value.ID + "_point").gameObject;
             ARHotPoint hotPointModel = pointGo.AddComponent<ARHotPoint>();
-            hotPointModel.contex = item.Value;
+            hotPointModel.context = item.Value;
             hotPointModel.number = item.Value.ID;
             hotPointModel.Init();
             // A duplicate ID or name overwrites the earlier entry.
             IdToModel[item.Value.ID] = hotPointModel;
-            NameToContex[item.Value.name] = item.Value;
+            NameToContext[item.Value.name] = item.Value;
             EventTriggerListener.Get(pointGo).onClick = OnHotPointClick;
         }
     }
-    void InitHotPointContexes()
+    void InitHotPointContexts()
     {
         LoadSource_AR loadSource= LoadSourceManager.Instance().CurrentLoadSource as LoadSource_AR;
         string hotpointstr = loadSource.HotPointStr;
-        idToContexes = XmlToObj.XmlToHotPointContexArray(hotpointstr, loadSource);
+        idToContexts = XmlToObj.XmlToHotPointContextArray(hotpointstr, loadSource);
     }
     void OnHotPointClick(GameObject go)
     {
-        // ARHotPoint.Init renames the object to contex.name, so ShowCG receives the context name.
+        // ARHotPoint.Init renames the object to context.name, so ShowCG receives the context name.
         ShowCG(go.name);
     }
 

@@ -35,9 +35,9 @@ public class AgencyCanvas : MonoBehaviour
     }
     public string dealerId;
 
-    Transform ReminderAndWaittingPanel;
+    Transform ReminderAndWaitingPanel;
     Transform ReminderObj;
-    Transform btnCloseReminderAndWaitting;
+    Transform btnCloseReminderAndWaiting;
     Transform RecordVoicePanel;
     Transform btnStartRecord;
     Transform btnReStartRecord;
@@ -57,7 +57,7 @@ public class AgencyCanvas : MonoBehaviour
     public void Init()
     {
         InitAgency();
-        InitReminderAndWaitting();
+        InitReminderAndWaiting();
         InitRecordVoice();
         InitChatting();
     }
@@ -94,9 +94,9 @@ public class AgencyCanvas : MonoBehaviour
             ControlAgencyPanel(false);
             ENV_VR.Instance().AnBoxActive(false);
         }
-        else if (go == btnCloseReminderAndWaitting.gameObject)
+        else if (go == btnCloseReminderAndWaiting.gameObject)
         {
-            ControlReminderAndWaitting(false, "Close");
+            ControlReminderAndWaiting(false, "Close");
             ENV_VR.Instance().AnBoxActive(false);
         }
         else if (go == btnStartRecord.gameObject)
@@ -133,10 +133,10 @@ public class AgencyCanvas : MonoBehaviour
     /// </summary>
     void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
     void InitAgency()
@@ -273,27 +273,27 @@ public class AgencyCanvas : MonoBehaviour
     }
 
 
-    void InitReminderAndWaitting()
+    void InitReminderAndWaiting()
     {
-        ReminderAndWaittingPanel = transform.Find("ReminderAndWaitting");
-        btnCloseReminderAndWaitting = ReminderAndWaittingPanel.Find("Close");
+        ReminderAndWaitingPanel = transform.Find("ReminderAndWaitting");
+        btnCloseReminderAndWaiting = ReminderAndWaitingPanel.Find("Close");
 
-        EventTriggerListener_VR.Get(btnCloseReminderAndWaitting.gameObject).onEnter = OnEnterMethod;
+        EventTriggerListener_VR.Get(btnCloseReminderAndWaiting.gameObject).onEnter = OnEnterMethod;
 
     }
 
-    public void ControlReminderAndWaitting(bool isActive, string type)
+    public void ControlReminderAndWaiting(bool isActive, string type)
     {
         // Child 0 is left as is, and every other reminder is hidden before one is picked.
-        for (int i = 1; i < ReminderAndWaittingPanel.childCount; i++)
+        for (int i = 1; i < ReminderAndWaitingPanel.childCount; i++)
         {
-            ReminderAndWaittingPanel.GetChild(i).gameObject.SetActive(false);
+            ReminderAndWaitingPanel.GetChild(i).gameObject.SetActive(false);
         }
-        ReminderAndWaittingPanel.gameObject.SetActive(isActive);
+        ReminderAndWaitingPanel.gameObject.SetActive(isActive);
         if (isActive)
         {
             // type names a child. An unknown name leaves the panel open showing none of them.
-            ReminderObj = ReminderAndWaittingPanel.Find(type);
+            ReminderObj = ReminderAndWaitingPanel.Find(type);
             if (ReminderObj == null)
             {
                 return;
@@ -337,18 +337,18 @@ public class AgencyCanvas : MonoBehaviour
         // Set to 61 so the truncated countdown first reads 60 S. If StartChatting does not come
         // within that time, the call is hung up, the waiting closes and the recorder opens with its reminder text.
         float time = 61;
-        for (int i = 1; i < ReminderAndWaittingPanel.childCount; i++)
+        for (int i = 1; i < ReminderAndWaitingPanel.childCount; i++)
         {
-            ReminderAndWaittingPanel.GetChild(i).gameObject.SetActive(false);
+            ReminderAndWaitingPanel.GetChild(i).gameObject.SetActive(false);
         }
-        ReminderAndWaittingPanel.Find("Waitting").gameObject.SetActive(true);
+        ReminderAndWaitingPanel.Find("Waitting").gameObject.SetActive(true);
         while (time > 0)
         {
             time -= Time.deltaTime;
-            ReminderAndWaittingPanel.Find("Waitting").GetComponent<Text>().text = "正在与经销店连线，请稍等···   " + (int)time + "S";
+            ReminderAndWaitingPanel.Find("Waitting").GetComponent<Text>().text = "正在与经销店连线，请稍等···   " + (int)time + "S";
             yield return 0;
         }
-        ControlReminderAndWaitting(false, "Close");
+        ControlReminderAndWaiting(false, "Close");
         ControlRecordVoice(true, true);
     }
 
@@ -465,25 +465,25 @@ public class AgencyCanvas : MonoBehaviour
         ChattingPanel = transform.Find("Chatting");
         btnChatting = ChattingPanel.Find("Close");
 
-        clientConnect = NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect;
+        clientConnect = NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConnect;
         EventTriggerListener_VR.Get(btnChatting.gameObject).onEnter = OnEnterMethod;
     }
 
     public void StartChatting()
     {
-        NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().controlClient.IsControling = true;
+        NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().controlClient.IsControlling = true;
         // Closing with an empty type stops the countdown without hanging up the call that just
         // connected.
-        ControlReminderAndWaitting(false, string.Empty);
+        ControlReminderAndWaiting(false, string.Empty);
         BGMusicManager.Instance().StopSound();
         ControlChatting(true);
     }
 
     public void StopChatting()
     {
-        NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().controlClient.IsControling = false;
+        NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().controlClient.IsControlling = false;
         // Shows the "Over" reminder and hangs up.
-        ControlReminderAndWaitting(true, "Over");
+        ControlReminderAndWaiting(true, "Over");
         BGMusicManager.Instance().PlaySound();
         ControlChatting(false);
         clientConnect.onBtnHangupClick();

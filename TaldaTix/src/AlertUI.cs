@@ -204,12 +204,12 @@ public class AlertUI : MonoBehaviour
     private void OnEnterMethod_VR(GameObject go)
     {
         OneEnter(go);
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = btnmethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = btnmethod;
         // Assigning with = and then += replaces earlier exit handlers, so repeated gaze entries do
         // not stack them.
         EventTriggerListener_VR.Get(go).onClick = btnmethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
         EventTriggerListener_VR.Get(go).onExit += OneExit;
     }
 }

@@ -55,7 +55,7 @@ public class BackToApp : MonoBehaviour
     {
         if (MyCarManager_AR.Instance().CurrentCar != null)
         {
-            MyCarManager_AR.Instance().CurrentCar.DestoryCar();
+            MyCarManager_AR.Instance().CurrentCar.DestroyCar();
         }
         if (SceneManager.GetSceneByName("SceneAR").isLoaded)
         {

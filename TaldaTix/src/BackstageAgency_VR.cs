@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class BackstageAgency_VR : BackstageInteractionBase
 {
-	public BackstageClientConnect_VR voiceConect;
+	public BackstageClientConnect_VR voiceConnect;
 	public BackstageControlClient_VR controlClient;
 
 	public BackstageAgency_VR()
@@ -20,7 +20,7 @@ public class BackstageAgency_VR : BackstageInteractionBase
 	{
 		this.manager = manager;
 		EventManager.Instance().AddListener<BackstageEvent>(this.Type.ToString(), new eventCallBack(this.BackstageEventCallBack));
-		this.voiceConect = new BackstageClientConnect_VR(this);
+		this.voiceConnect = new BackstageClientConnect_VR(this);
 		this.controlClient = new BackstageControlClient_VR(this);
 	}
 
@@ -31,11 +31,11 @@ public class BackstageAgency_VR : BackstageInteractionBase
 
 	public override void Update()
 	{
-		if (this.voiceConect.Apprtc != null)
+		if (this.voiceConnect.Apprtc != null)
 		{
 			// Every Update replaces the control queue with what Tick returns. Null means there is
 			// nothing to apply.
-			this.controlClient.queue = this.voiceConect.Apprtc.Tick();
+			this.controlClient.queue = this.voiceConnect.Apprtc.Tick();
 			if (this.controlClient.queue != null)
 			{
 				this.controlClient.SetMethodJson();

@@ -58,7 +58,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
                     Debug.LogError("工具下载使用Error");
                 }
             }
-            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.heartbeadtsURL))
+            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.heartbeatsURL))
             {
                 HeartBeatsResult heartBeatsResult = ReadFileTool.JsonToClass<HeartBeatsResult> (myEvent.Info);
                 if (heartBeatsResult.ok.Equals("0"))
@@ -73,7 +73,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
             {
                 Debug.LogError("工具下载使用Error");
             }
-            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.heartbeadtsURL))
+            else if (myEvent.Url.Equals(GlobalControl.ROOTurl + GlobalControl.heartbeatsURL))
             {
                 Debug.LogError("心跳Error");
             }
@@ -85,10 +85,10 @@ public class BackstageBaseOperation : BackstageInteractionBase
             }
             else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.cityProvinceURL)
             {
-                // This decrements repetNum, then retries at once with no delay. Since
+                // This decrements repeatNum, then retries at once with no delay. Since
                 // GetLogCityProvince stops below zero, a start value of 2 gives three requests in
                 // total.
-                GetLogCityProvince(myEvent.Callback, myEvent.repetNum -= 1);
+                GetLogCityProvince(myEvent.Callback, myEvent.repeatNum -= 1);
             }
         }
     }
@@ -103,7 +103,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
         InitOperating();
 
         Dictionary<string, string> dic = new Dictionary<string, string>();
-        dic.Add("v_sdk", GlobalControl.sdkVerson);
+        dic.Add("v_sdk", GlobalControl.sdkVersion);
         dic.Add("oper", GlobalControl.operation);
         dic.Add("m", GlobalControl.uniqueID);
         dic.Add("appid", GlobalControl.appId);
@@ -308,7 +308,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
         dic.Add("uid", GlobalControl.userID);
 
         BackstageEvent e = new BackstageEvent(null, false);
-        Tool.Instance().StartCustomCoroutine(Get(GlobalControl.ROOTurl + GlobalControl.heartbeadtsURL, dic, Type.ToString(), e));
+        Tool.Instance().StartCustomCoroutine(Get(GlobalControl.ROOTurl + GlobalControl.heartbeatsURL, dic, Type.ToString(), e));
     }
 
     //开启心跳定时
@@ -412,7 +412,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
 
 
     //微信二维码接口测试
-    public void ARSharePhtot(JTOCallback callback)
+    public void ARSharePhoto(JTOCallback callback)
     {
         // This is milliseconds since the Unix epoch in UTC. The timestamp and the signature are
         // both built from this same ts, so they always agree.
@@ -433,10 +433,10 @@ public class BackstageBaseOperation : BackstageInteractionBase
     }
 
     //获取地址信息（城市、国家）
-    public void GetLogCityProvince(JTOCallback callback,int repetNum)
+    public void GetLogCityProvince(JTOCallback callback,int repeatNum)
     {
         // Negative means the retries are used up.
-        if (repetNum < 0)
+        if (repeatNum < 0)
         {
             return;
         }
@@ -447,7 +447,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
         dic.Add("token", GlobalControl.token);
         dic.Add("factory", GlobalControl.factory);
         dic.Add("loc",GlobalControl.lonlat);  
-        dic.Add("v_sdk", GlobalControl.sdkVerson);
+        dic.Add("v_sdk", GlobalControl.sdkVersion);
         dic.Add("oper", GlobalControl.operation);
         dic.Add("appid", GlobalControl.appId);
         dic.Add("bundleid", GlobalControl.bundleId);
@@ -456,7 +456,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
         e.Callback = callback;
         // Carried in the event so the failure branch in BackstageEventCallBack can retry with one
         // less.
-        e.repetNum = repetNum;
+        e.repeatNum = repeatNum;
         Tool.Instance().StartCustomCoroutine(Get(GlobalControl.ROOTurl + GlobalControl.cityProvinceURL, dic, Type.ToString(), e));
     }
 

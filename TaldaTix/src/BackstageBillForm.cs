@@ -33,37 +33,37 @@ public class BackstageBillForm : BackstageInteractionBase
 
         // A failure with no attempts left reaches the callback as empty text, which it reads as
         // IsJsonNull.
-        if (myEvent.IsSuccess || myEvent.repetNum <= 0)
+        if (myEvent.IsSuccess || myEvent.repeatNum <= 0)
         {
             myEvent.Callback(new JsonToObj(myEvent.IsSuccess ? myEvent.Info : string.Empty));
             return;
         }
 
         // Each retry reads its values from GlobalControl again, as the first request did.
-        int repetNum = myEvent.repetNum - 1;
+        int repeatNum = myEvent.repeatNum - 1;
         if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.getProvincesURL)
         {
-            GetLogProvinces(myEvent.Callback, repetNum);
+            GetLogProvinces(myEvent.Callback, repeatNum);
         }
         else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.getCitiesURL)
         {
-            GetLogCities(myEvent.Callback, repetNum);
+            GetLogCities(myEvent.Callback, repeatNum);
         }
         else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.ssssInfoURL)
         {
-            GetLog4S(myEvent.Callback, repetNum);
+            GetLog4S(myEvent.Callback, repeatNum);
         }
         else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.carTypeURL)
         {
-            GetLogCarType(myEvent.Callback, repetNum);
+            GetLogCarType(myEvent.Callback, repeatNum);
         }
         else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.bookTestDriveURL)
         {
-            PostLogBookDrive(myEvent.Callback, repetNum);
+            PostLogBookDrive(myEvent.Callback, repeatNum);
         }
         else if (myEvent.Url == GlobalControl.ROOTurl + GlobalControl.enquiryURL)
         {
-            PostLogEnquiry(myEvent.Callback, repetNum);
+            PostLogEnquiry(myEvent.Callback, repeatNum);
         }
     }
 
@@ -76,43 +76,43 @@ public class BackstageBillForm : BackstageInteractionBase
         return dic;
     }
 
-    private void Send(string url, Dictionary<string, string> dic, JTOCallback callback, int repetNum, bool post)
+    private void Send(string url, Dictionary<string, string> dic, JTOCallback callback, int repeatNum, bool post)
     {
         BackstageEvent e = new BackstageEvent(null, false);
         e.Callback = callback;
-        e.repetNum = repetNum;
+        e.repeatNum = repeatNum;
         Tool.Instance().StartCustomCoroutine(post ? Post(GlobalControl.ROOTurl + url, dic, Type.ToString(), e) : Get(GlobalControl.ROOTurl + url, dic, Type.ToString(), e));
     }
 
     //获取省份
-    public void GetLogProvinces(JTOCallback callback, int repetNum)
+    public void GetLogProvinces(JTOCallback callback, int repeatNum)
     {
-        Send(GlobalControl.getProvincesURL, UserInfo(), callback, repetNum, false);
+        Send(GlobalControl.getProvincesURL, UserInfo(), callback, repeatNum, false);
     }
 
     //获取GlobalControl.provinceId省份的城市
-    public void GetLogCities(JTOCallback callback, int repetNum)
+    public void GetLogCities(JTOCallback callback, int repeatNum)
     {
         Dictionary<string, string> dic = UserInfo();
         dic.Add("province_id", GlobalControl.provinceId);
-        Send(GlobalControl.getCitiesURL, dic, callback, repetNum, false);
+        Send(GlobalControl.getCitiesURL, dic, callback, repeatNum, false);
     }
 
     //获取GlobalControl.city_id城市的经销商
-    public void GetLog4S(JTOCallback callback, int repetNum)
+    public void GetLog4S(JTOCallback callback, int repeatNum)
     {
         Dictionary<string, string> dic = UserInfo();
         dic.Add("carid", GlobalControl.CAR_ID);
         dic.Add("city_id", GlobalControl.city_id);
-        Send(GlobalControl.ssssInfoURL, dic, callback, repetNum, false);
+        Send(GlobalControl.ssssInfoURL, dic, callback, repeatNum, false);
     }
 
     //获取GlobalControl.agencyID经销商的车型
-    public void GetLogCarType(JTOCallback callback, int repetNum)
+    public void GetLogCarType(JTOCallback callback, int repeatNum)
     {
         Dictionary<string, string> dic = UserInfo();
         dic.Add("dealer_id", GlobalControl.agencyID);
-        Send(GlobalControl.carTypeURL, dic, callback, repetNum, false);
+        Send(GlobalControl.carTypeURL, dic, callback, repeatNum, false);
     }
 
     // The filled form: name, phone, dealer and car type.
@@ -127,15 +127,15 @@ public class BackstageBillForm : BackstageInteractionBase
     }
 
     //预约试驾
-    public void PostLogBookDrive(JTOCallback callback, int repetNum)
+    public void PostLogBookDrive(JTOCallback callback, int repeatNum)
     {
-        Send(GlobalControl.bookTestDriveURL, FormInfo(), callback, repetNum, true);
+        Send(GlobalControl.bookTestDriveURL, FormInfo(), callback, repeatNum, true);
     }
 
     //询价
-    public void PostLogEnquiry(JTOCallback callback, int repetNum)
+    public void PostLogEnquiry(JTOCallback callback, int repeatNum)
     {
-        Send(GlobalControl.enquiryURL, FormInfo(), callback, repetNum, true);
+        Send(GlobalControl.enquiryURL, FormInfo(), callback, repeatNum, true);
     }
 
     //记录拨打经销商电话，不重试

@@ -54,7 +54,7 @@ public class BackstageClientConnect_VR
 	public void onBtnHangupClick()
 	{
 		// The control flag is cleared even when no call exists.
-		this.backstage.controlClient.IsControling = false;
+		this.backstage.controlClient.IsControlling = false;
 		if (this.apprtc != null)
 		{
 			this.apprtc.onCallHangUp();

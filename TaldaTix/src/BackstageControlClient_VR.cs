@@ -12,7 +12,7 @@ using net.galdarel.apprtc;
 public class BackstageControlClient_VR
 {
 	private BackstageAgency_VR backstage;
-	public bool IsControling;
+	public bool IsControlling;
 	private ENV_VR env;
 
 	public GameObject ModelBG;
@@ -101,7 +101,7 @@ public class BackstageControlClient_VR
 			}
 			if (controlUser.avatar != null)
 			{
-				Tool.Instance().StartCustomCoroutine(this.backstage.voiceConect.DownloadSalerPicture(controlUser.avatar));
+				Tool.Instance().StartCustomCoroutine(this.backstage.voiceConnect.DownloadSalerPicture(controlUser.avatar));
 			}
 			if (controlUser.sdpMid != null)
 			{

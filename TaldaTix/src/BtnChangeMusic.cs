@@ -97,22 +97,22 @@ public class BtnChangeMusic : MonoBehaviour
     /// </summary>
     private void OnEnableMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        Circle.instance.temp = go;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
         switch (go.name)
         {
             case "OpenMusicList":
-                Circle.instantite.callBack = BtnOpenMusicMethod;
+                Circle.instance.callBack = BtnOpenMusicMethod;
                 EventTriggerListener_VR.Get(go).onClick = BtnOpenMusicMethod;
                 break;
             case "Switch_Btn":
-                Circle.instantite.callBack = BtnPauseMusicMethod;
+                Circle.instance.callBack = BtnPauseMusicMethod;
                 EventTriggerListener_VR.Get(go).onClick = BtnPauseMusicMethod;
                 break;
             case "Music01_Btn":
             case "Music02_Btn":
             case "Music03_Btn":
-                Circle.instantite.callBack = BtnMusicOnEnterMethod;
+                Circle.instance.callBack = BtnMusicOnEnterMethod;
                 EventTriggerListener_VR.Get(go).onClick = BtnMusicOnEnterMethod;
                 break;
         }

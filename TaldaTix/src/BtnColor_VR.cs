@@ -74,8 +74,8 @@ public class BtnColor_VR : BtnBase_VR
     }
     private void OnColorEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
         EventTriggerListener_VR.Get(go).onExit = OnColorExitMethod;
     }
@@ -85,13 +85,13 @@ public class BtnColor_VR : BtnBase_VR
     private void OnColorExitMethod(GameObject go)
     {
         go.transform.Find("Name").gameObject.SetActive(false);
-        Circle.instantite.OnExitMethod(go);
+        Circle.instance.OnExitMethod(go);
     }
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 改装按钮: unfolds the modify menu (window) with the button's UIElasticityEffet.
+/// 改装按钮: unfolds the modify menu (window) with the button's UIElasticityEffect.
 /// </summary>
 public class BtnModify : BtnBase
 {

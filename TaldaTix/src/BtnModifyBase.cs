@@ -26,13 +26,13 @@ public class BtnModifyBase : BtnBase
     /// </summary>
     public override void ButtonMethod(GameObject go)
     {
-        btnGO.GetComponent<UIElasticityEffet>().Open();
+        btnGO.GetComponent<UIElasticityEffect>().Open();
         uiManager.car.GetComponent<ModifyDataComponent>().ArrowShowOnce(btnName);
     }
 
     public override void MenuClose(GameObject go)
     {
-        btnGO.GetComponent<UIElasticityEffet>().Close();
+        btnGO.GetComponent<UIElasticityEffect>().Close();
     }
 
     public void SetData(float offset, int count)

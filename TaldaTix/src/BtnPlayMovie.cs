@@ -48,10 +48,10 @@ public class BtnPlayMovie : MonoBehaviour
 
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
     /// <summary>
     /// The same handler is used for enter and exit, so the AnImage toggle relies on the two events

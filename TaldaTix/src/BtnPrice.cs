@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 价格按钮: unfolds the price list (window) with the button's UIElasticityEffet, which
+/// 价格按钮: unfolds the price list (window) with the button's UIElasticityEffect, which
 /// CarBase_AR.InitPrice leaves folded.
 /// </summary>
 public class BtnPrice : BtnBase

@@ -22,13 +22,13 @@ public class BtnRotCar : MonoBehaviour {
         // "right" turns one way (1) and any other name turns the other way (-1). Exit sends 0 to
         // stop.
         MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateCarByTime(go.name.Equals("right")? 1:-1);
-        Circle.instantite.temp = go;
+        Circle.instance.temp = go;
     }
 
     void RotateBtnExit(GameObject go)
     {
         MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateCarByTime(0);
-        Circle.instantite.temp = go;
+        Circle.instance.temp = go;
         // Eases the button back to scale 1 over 0.3 s.
         iTween.ScaleTo(go, iTween.Hash("scale", new Vector3(1, 1, 1), "islocal", true, "time", .3f, "easetype", iTween.EaseType.linear));
     }

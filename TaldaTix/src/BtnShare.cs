@@ -23,7 +23,7 @@ public class BtnShare : BtnBase
         BackstageBaseOperation operation = NetInteractionManager.Instance().GetComponent<BackstageBaseOperation>();
         // "share" is logged as use type 5.
         operation.SceneDownloadOrEnterOut("share");
-        operation.ARSharePhtot(ShareCallBack);
+        operation.ARSharePhoto(ShareCallBack);
     }
 
     public override void MenuClose(GameObject go)

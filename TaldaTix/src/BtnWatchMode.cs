@@ -18,7 +18,7 @@ public class BtnWatchMode : MonoBehaviour
     {
         bool isVR = !Cardboard.SDK.VRModeEnabled;
         Cardboard.SDK.VRModeEnabled = isVR;
-        GlobalControl.vrModel = isVR;
+        GlobalControl.vrMode = isVR;
         Head.GetComponent<ViewRotate>().RotateMode(isVR);
     }
 }

@@ -64,10 +64,10 @@ public class CGtext : MonoBehaviour
 
     void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
     IEnumerator MoveUpDown()

@@ -48,7 +48,7 @@ public abstract class CarBase
     #endregion
 
     public abstract void InitCar();//创建车辆模型
-    public abstract void DestoryCar();//销毁车辆模型
+    public abstract void DestroyCar();//销毁车辆模型
 
     /// <summary>
     /// Not called by Unity; the owner must call it every frame. Adding or removing a component from

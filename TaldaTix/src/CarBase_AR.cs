@@ -38,7 +38,7 @@ public class CarBase_AR : CarBase
         this.AddComponent<ModelComponent>();
         this.AddComponent<AnimatorComponent>();
         this.AddComponent<ModifyDataComponent>();
-        this.AddComponent<ARInteractiveComponenet>();
+        this.AddComponent<ARInteractiveComponent>();
         InitOutCar();
         InitInCar();
         InitHotPoint();
@@ -186,8 +186,8 @@ public class CarBase_AR : CarBase
         // The outer grid's cell width follows the mask width, so the price window grows to at most
         // three cells.
         parent.parent.parent.GetComponent<UnityEngine.UI.GridLayoutGroup>().cellSize = new Vector2(contentWidth, parent.parent.parent.GetComponent<UnityEngine.UI.GridLayoutGroup>().cellSize.y);
-        uiManager.BtnsDic[ButtonName.BtnPrice].btnGO.GetComponent<UIElasticityEffet>().ResetState();
-        uiManager.BtnsDic[ButtonName.BtnPrice].btnGO.GetComponent<UIElasticityEffet>().Close();
+        uiManager.BtnsDic[ButtonName.BtnPrice].btnGO.GetComponent<UIElasticityEffect>().ResetState();
+        uiManager.BtnsDic[ButtonName.BtnPrice].btnGO.GetComponent<UIElasticityEffect>().Close();
         // PriceInfo is emptied after use, so a second call finds no entries.
         loadSource.PriceInfo.Clear();
     }
@@ -257,7 +257,7 @@ public class CarBase_AR : CarBase
     /// Returns early once ModelComponent is gone, so a second call only clears
     /// netInteractionManager.
     /// </summary>
-    public override void DestoryCar()
+    public override void DestroyCar()
     {
         netInteractionManager = null;
         if (GetComponent<ModelComponent>() == null) return;
@@ -267,7 +267,7 @@ public class CarBase_AR : CarBase
         Transform parent;
         // In each modify window and in the modify menu, child 0 is kept and the children after it
         // are destroyed.
-        foreach (ModifyData item in GetComponent<ModifyDataComponent>().dataDic)
+        foreach (ModifyData item in GetComponent<ModifyDataComponent>().dataList)
         {
             parent = item.window.GetChild(0).GetChild(0).GetChild(0);
             for (int i = 1; i < parent.childCount; i++)

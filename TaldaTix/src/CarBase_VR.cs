@@ -27,7 +27,7 @@ public class CarBase_VR : CarBase
         Single<VRHotPointManager>.Instance.Init();
     }
 
-    public override void DestoryCar()
+    public override void DestroyCar()
     {
         netInteractionManager = null;
         GlobalControl.InCar = false;

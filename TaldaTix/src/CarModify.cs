@@ -60,10 +60,10 @@ public class CarModify : MonoBehaviour
     {
         // Click handlers are bound on first gaze, not in Init. The same callback goes both to
         // Circle and to onClick.
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
     public void ButtonMethod(GameObject go)

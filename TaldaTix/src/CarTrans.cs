@@ -27,7 +27,7 @@ public class CarTrans : MonoBehaviour
         {
             return;
         }
-        ARInteractiveComponenet interactive = MyCarManager_AR.Instance().CurrentCar.GetComponent<ARInteractiveComponenet>();
+        ARInteractiveComponent interactive = MyCarManager_AR.Instance().CurrentCar.GetComponent<ARInteractiveComponent>();
         if (Input.touchCount == 1)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved)

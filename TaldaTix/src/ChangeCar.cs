@@ -51,7 +51,7 @@ public class ChangeCar : MonoBehaviour
         MainMenu.canClick = false;
         ENV_AR.Instance().RecoverUI();
         Single<ARHotPointManager>.Clear();
-        MyCarManager_AR.Instance().CurrentCar.DestoryCar();
+        MyCarManager_AR.Instance().CurrentCar.DestroyCar();
         GlobalControl.CAR_ID = carId;
         CarSelect.Instance.GetCarMethod(carId);
     }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Circle : MonoBehaviour
 {
-    public static Circle instantite;
+    public static Circle instance;
 
     public GameObject temp;
     public EventTriggerListener_VR.VoidDelegate callBack;
@@ -18,7 +18,7 @@ public class Circle : MonoBehaviour
 
     void Awake()
     {
-        instantite = this;
+        instance = this;
     }
 
     void Update()

@@ -12,7 +12,7 @@ public class CircleLoading : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        Circle.instantite = circle;
+        Circle.instance = circle;
         circle.OnExitMethod(null);
     }
 }

@@ -33,10 +33,10 @@ public class ConfigurationCompare : MonoBehaviour
 
     void OnEnterMethod(GameObject go) 
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ClickBtn;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ClickBtn;
         EventTriggerListener_VR.Get(go).onClick = ClickBtn;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
     void ClickBtn(GameObject go)

@@ -43,7 +43,7 @@ public class DataCompare : MonoBehaviour
     /// The last JSON given to SetCompareTable, kept so that switching topic can redraw the table
     /// without a new payload.
     /// </summary>
-    string ReceviedJson;
+    string receivedJson;
 
     public iTween.EaseType ie;
     void Start()
@@ -92,9 +92,9 @@ public class DataCompare : MonoBehaviour
         btn_subjectID = go.name.Split('_')[1];
         ConfigInfo();
         // Until JSON has arrived, only the topic text is refreshed.
-        if (ReceviedJson != null)
+        if (receivedJson != null)
         {
-            SetCompareTable(ReceviedJson);
+            SetCompareTable(receivedJson);
         }
         else
         {
@@ -110,15 +110,15 @@ public class DataCompare : MonoBehaviour
 
     /// <summary>
     /// Registers CloseButtonMethod both as Circle's callback and as the click handler, and leaving
-    /// the button hands over to Circle.instantite.OnExitMethod.
+    /// the button hands over to Circle.instance.OnExitMethod.
     /// </summary>
     private void CloseEnterMethod(GameObject go)
     {
         Debug.Log("button" + go.name);
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = CloseButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = CloseButtonMethod;
 		EventTriggerListener_VR.Get(go).onClick = CloseButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
 
@@ -130,7 +130,7 @@ public class DataCompare : MonoBehaviour
     {
         Debug.Log("参数对比：" + _json);
         // Stored before parsing so that later topic switches reuse it.
-        ReceviedJson = _json;
+        receivedJson = _json;
         // The loop includes this object, which is reactivated right after.
         foreach (Transform child in transform.parent)
         {

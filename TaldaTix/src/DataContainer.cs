@@ -140,8 +140,8 @@ public class AgencyButton : MonoBehaviour
     private void OnEnterMethod(GameObject go)
     {
         BarActive(true);
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
         EventTriggerListener_VR.Get(go).onExit = OnExitMethod;
     }
@@ -150,7 +150,7 @@ public class AgencyButton : MonoBehaviour
     {
         // The argument is ignored, so null is passed.
         OnExitBarMethod(null);
-        Circle.instantite.OnExitMethod(go);
+        Circle.instance.OnExitMethod(go);
     }
 
     public void Communicate()
@@ -169,7 +169,7 @@ public class AgencyButton : MonoBehaviour
             else
             {
                 // 联系在线经销商
-                agencyCanvas.ControlReminderAndWaitting(true, "Waitting");
+                agencyCanvas.ControlReminderAndWaiting(true, "Waitting");
             }
         }
         else

@@ -133,7 +133,7 @@ public class DriveCar : MonoBehaviour {
     }
 
     //调整刹车点的可见性
-    public void SetBreakUIActive(bool isActive) {
+    public void SetBrakeUIActive(bool isActive) {
         // The brake marker is put back on the hub before toggling, so the distance restarts from
         // zero.
         brakePoint.position = hubPoint.position;

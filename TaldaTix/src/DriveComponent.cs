@@ -68,11 +68,11 @@ public class DriveComponent : BaseComponent {
             speedTest.GetComponent<DriveCar>().RefreshData(isRunning, currentTime, currentVelocity);
             Tool.Instance().StartCustomCoroutine(CoroutineDriveCar());
             speedTest.GetComponent<DriveCar>().ResetMiddlePoint();
-            speedTest.GetComponent<DriveCar>().SetBreakUIActive(false);
+            speedTest.GetComponent<DriveCar>().SetBrakeUIActive(false);
       
         }else{
         	
-            speedTest.GetComponent<DriveCar>().SetBreakUIActive(true);
+            speedTest.GetComponent<DriveCar>().SetBrakeUIActive(true);
         }
     }
 
@@ -131,7 +131,7 @@ public class DriveComponent : BaseComponent {
         AudioManager.Instance ().StopSingleAudio ();		//结束引擎声音
         owner.GetComponent<ModelComponent>().Road.gameObject.SetActive(false);
         ENV_AR.Instance().windowSpeedTest.transform.localScale = new Vector3(0f, 0f, 0f);//ar
-        speedTest.GetComponent<DriveCar>().SetBreakUIActive(false);
+        speedTest.GetComponent<DriveCar>().SetBrakeUIActive(false);
 
         currentTime = 0f;
         currentVelocity = 0f;

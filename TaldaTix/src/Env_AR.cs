@@ -41,7 +41,7 @@ public class ENV_AR : ENVBase {
 	public GameObject windowChartlet;
 	public GameObject windowCaliper;
 	public GameObject windowHotPoint;
-    public GameObject Apperance;
+    public GameObject Appearance;
     public GameObject Main;
     public GameObject Second;
     public GameObject BackRow;
@@ -230,7 +230,7 @@ public class ENV_AR : ENVBase {
     {
         if (isOpen)
         {
-			mainMenu.GetComponent<UIElasticityEffet>().Open();
+			mainMenu.GetComponent<UIElasticityEffect>().Open();
             windowAddCar.SetActive(true);
             if (windowHotPoint != null)
             {
@@ -239,7 +239,7 @@ public class ENV_AR : ENVBase {
         }
         else
         {
-			mainMenu.GetComponent<UIElasticityEffet>().Close();
+			mainMenu.GetComponent<UIElasticityEffect>().Close();
             windowAddCar.SetActive(false);
             if (windowHotPoint != null)
             {
@@ -256,14 +256,14 @@ public class ENV_AR : ENVBase {
 			// Nothing happens when no first-level button is selected.
 			if (CurrentFirstButton != null)
 			{
-				CurrentFirstButton.GetComponent<UIElasticityEffet>().Open();
+				CurrentFirstButton.GetComponent<UIElasticityEffect>().Open();
 			}
 		}
         else
         {
 			if (CurrentFirstButton != null)
 			{
-				CurrentFirstButton.GetComponent<UIElasticityEffet>().Close();
+				CurrentFirstButton.GetComponent<UIElasticityEffect>().Close();
 			}
         }
     }

@@ -20,7 +20,7 @@ public class BackstageEvent : EventBase
     /// <summary>
     /// Attempts left for the city/province lookup. A failure retries with this value minus one.
     /// </summary>
-    public int repetNum;
+    public int repeatNum;
 
     public BackstageEvent(string url ,bool isSuccess)
     {

@@ -14,7 +14,7 @@ public static class GlobalControl
     public static string appId = "taldatix";
     public static string factory = "1";
     public static string SeriesId;
-    public static string sdkVerson = "1.0";
+    public static string sdkVersion = "1.0";
     public static string operation;
     public static string uniqueID;
     public static string bundleId;
@@ -25,7 +25,7 @@ public static class GlobalControl
     public static string SceneName;
     public static bool newDown;
     public static bool InCar;
-    public static bool vrModel;
+    public static bool vrMode;
     public static int NetSelect;
 
     // User
@@ -103,5 +103,5 @@ public static class GlobalControl
     public static string getProvincesURL;
     public static string getCitiesURL;
     public static string infoDownloadUseURL;
-    public static string heartbeadtsURL;
+    public static string heartbeatsURL;
 }

@@ -13,7 +13,7 @@ public abstract class HotPointAbs : MonoBehaviour
     /// <summary>
     /// 热点基础的场景
     /// </summary>
-    public HotPointContex contex { get; set; }
+    public HotPointContext context { get; set; }
 
     /// <summary>
     /// 加载资源，初始化
@@ -38,6 +38,6 @@ public abstract class HotPointAbs : MonoBehaviour
     /// <summary>
     /// 是否活动
     /// </summary>
-    /// <param name="bol"></param>
-    public abstract void SetActive(bool bol);
+    /// <param name="active"></param>
+    public abstract void SetActive(bool active);
 }

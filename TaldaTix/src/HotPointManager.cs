@@ -9,30 +9,30 @@ public class HotPointManager
 {
 
     //当前
-    protected HotPointContex current;
+    protected HotPointContext current;
     //存储HotPointDetail
     protected Dictionary<int, HotPointAbs> idToModel = new Dictionary<int, HotPointAbs>();
     //存储全部热点上下文环境
-    protected Dictionary<int, HotPointContex> idToContexes = new Dictionary<int, HotPointContex>();
+    protected Dictionary<int, HotPointContext> idToContexts = new Dictionary<int, HotPointContext>();
     //存储全部热点上下文环境
-    protected Dictionary<string, HotPointContex> nameToContex = new Dictionary<string, HotPointContex>();
+    protected Dictionary<string, HotPointContext> nameToContext = new Dictionary<string, HotPointContext>();
     //分区后列表
     protected Dictionary<int, List<HotPointAbs>> idToPart = new Dictionary<int, List<HotPointAbs>>();
 
     //属性
-    public Dictionary<int, HotPointContex> IdToContexes
+    public Dictionary<int, HotPointContext> IdToContexts
     {
-        get { return idToContexes; }
+        get { return idToContexts; }
     }
-    public Dictionary<string, HotPointContex> NameToContex
+    public Dictionary<string, HotPointContext> NameToContext
     {
-        get { return nameToContex; }
+        get { return nameToContext; }
     }
     public Dictionary<int, HotPointAbs> IdToModel
     {
         get { return idToModel; }
     }
-    public HotPointContex Current
+    public HotPointContext Current
     {
         get { return current; }
     }
@@ -59,9 +59,9 @@ public class HotPointManager
     /// <param name="hotName"></param>
     public void ShowCG(string hotName)
     {
-        HotPointContex contex = NameToContex[hotName];
-        IdToModel[(int)contex.ID].ShowCG();
-        current = contex;
+        HotPointContext context = NameToContext[hotName];
+        IdToModel[(int)context.ID].ShowCG();
+        current = context;
     }
 
     /// <summary>
@@ -70,8 +70,8 @@ public class HotPointManager
     /// <param name="hotName"></param>
     public void OffCG(string hotName)
     {
-        HotPointContex contex = NameToContex[hotName];
-        IdToModel[(int)contex.ID].OffCG();
+        HotPointContext context = NameToContext[hotName];
+        IdToModel[(int)context.ID].OffCG();
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ public class HotPointManager
         else
         {
             List<HotPointAbs> ls = new List<HotPointAbs>();
-            foreach (KeyValuePair<int, HotPointContex> item in IdToContexes)
+            foreach (KeyValuePair<int, HotPointContext> item in IdToContexts)
             {
                 if (item.Value.part == part)
                 {
@@ -120,24 +120,24 @@ public class HotPointManager
     /// 设置目标部分热点显隐
     /// </summary>
     /// <param name="part"></param>
-    public void SetHotPointActive(int part, bool bol)
+    public void SetHotPointActive(int part, bool active)
     {
         HotPointAbs[] hotPointList = GetHotPointList(part).ToArray();
         for (int i = 0; i < hotPointList.Length; i++)
         {
-            hotPointList[i].SetActive(bol);
+            hotPointList[i].SetActive(active);
         }
     }
 
     /// <summary>
     /// 设置所有热点显隐
     /// </summary>
-    public void SetHotPointActive(bool bol)
+    public void SetHotPointActive(bool active)
     {
         HotPointAbs[] hotPointList = GetHotPointList().ToArray();
         for (int i = 0; i < hotPointList.Length; i++)
         {
-            hotPointList[i].SetActive(bol);
+            hotPointList[i].SetActive(active);
         }
     }
 

@@ -116,7 +116,7 @@ public class ModelComponent : BaseComponent
         // switch the UI drives the new model.
         ENV_AR.Instance().carPrefab = carPrefab.gameObject;//在ar中为工具点这辆车的信息作指引
         ENV_AR.Instance().windowHotPoint = owner.CarModel.Find("CARItem/CarCanvas").gameObject;
-        ENV_AR.Instance().Apperance = owner.CarModel.Find("CARItem/CarCanvas/Appearance").gameObject;
+        ENV_AR.Instance().Appearance = owner.CarModel.Find("CARItem/CarCanvas/Appearance").gameObject;
         ENV_AR.Instance().Main = inCarBall.Find("InCarCanvas/HotPoint/Main").gameObject;
         ENV_AR.Instance().Second = inCarBall.Find("InCarCanvas/HotPoint/Second").gameObject;
         ENV_AR.Instance().BackRow = inCarBall.Find("InCarCanvas/HotPoint/BackRow").gameObject;

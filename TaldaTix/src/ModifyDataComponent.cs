@@ -13,7 +13,7 @@ public class ModifyDataComponent : BaseComponent {
     /// <summary>
     /// Kept in dataParent child order. Index i also indexes arrowShowTimeList.
     /// </summary>
-    public List<ModifyData> dataDic;
+    public List<ModifyData> dataList;
 
     private Transform dataParent;
     private int modifyCount;
@@ -22,7 +22,7 @@ public class ModifyDataComponent : BaseComponent {
     public float disBtnAndList;
 
     public ModifyDataComponent(){
-        dataDic = new List<ModifyData>();
+        dataList = new List<ModifyData>();
         componentType = COMPONENT_TYPE.ModifyDataComponent;
         arrowShowTimeList = new List<int>();
     }
@@ -47,9 +47,9 @@ public class ModifyDataComponent : BaseComponent {
             // The child name selects the window. InstantiateData splits it on '/': part 0 is the
             // key (containing "Color" or "Hub"), part 1 the button label.
             Transform tempWindow = uiManager.GetModifyWindowByName(windowGOName);//播放动画的窗口对应的列表U
-            dataDic.Add(new ModifyData(tempWindow.name, tempWindow));
+            dataList.Add(new ModifyData(tempWindow.name, tempWindow));
 
-            // InstantiateData reads dataParent.GetChild(modifyCount) and dataDic[modifyCount]. The
+            // InstantiateData reads dataParent.GetChild(modifyCount) and dataList[modifyCount]. The
             // Add above and the increment after must stay in this order.
             InstantiateData(tempWindow);
             modifyCount++;
@@ -63,20 +63,20 @@ public class ModifyDataComponent : BaseComponent {
         yield return new WaitForSeconds(0.1f);
         uiManager.modifyMenu.GetComponent<GridLayoutGroup>().enabled = false;
 
-        for (int i = 0; i < dataDic.Count; i++)
+        for (int i = 0; i < dataList.Count; i++)
         {
-            dataDic[i].window.GetComponent<GridLayoutGroup>().enabled = false;
+            dataList[i].window.GetComponent<GridLayoutGroup>().enabled = false;
             // Each list is placed disBtnAndList to the right of its own button.
-            dataDic[i].window.position = dataDic[i].btn.position + new Vector3(disBtnAndList, 0f, 0f);
-            if (dataDic[i].window.GetComponent<UIFollowEffect> () != null) {
-                dataDic [i].window.GetComponent<UIFollowEffect> ().FollowStart ();
+            dataList[i].window.position = dataList[i].btn.position + new Vector3(disBtnAndList, 0f, 0f);
+            if (dataList[i].window.GetComponent<UIFollowEffect> () != null) {
+                dataList [i].window.GetComponent<UIFollowEffect> ().FollowStart ();
             }
-            dataDic[i].btn.GetComponent<UIElasticityEffet>().ResetState();
-            dataDic[i].btn.GetComponent<UIElasticityEffet>().Close();
+            dataList[i].btn.GetComponent<UIElasticityEffect>().ResetState();
+            dataList[i].btn.GetComponent<UIElasticityEffect>().Close();
         }
 
-        uiManager.BtnsDic[ButtonName.BtnModify].btnGO.GetComponent<UIElasticityEffet>().ResetState();
-        uiManager.BtnsDic[ButtonName.BtnModify].btnGO.GetComponent<UIElasticityEffet>().Close();
+        uiManager.BtnsDic[ButtonName.BtnModify].btnGO.GetComponent<UIElasticityEffect>().ResetState();
+        uiManager.BtnsDic[ButtonName.BtnModify].btnGO.GetComponent<UIElasticityEffect>().Close();
         (owner as CarBase_AR).InitColor();
         (owner as CarBase_AR).InitHub();
         MainMenu.canClick = true;
@@ -158,14 +158,14 @@ public class ModifyDataComponent : BaseComponent {
         itemTemporary.Find("Icon").GetComponent<Image>().enabled = true;
 
 
-        itemTemporary.GetComponent<UIElasticityEffet>().gridParent = window.transform;
-        itemTemporary.GetComponent<UIElasticityEffet>().gp = window.GetComponent<GridLayoutGroup>();
+        itemTemporary.GetComponent<UIElasticityEffect>().gridParent = window.transform;
+        itemTemporary.GetComponent<UIElasticityEffect>().gp = window.GetComponent<GridLayoutGroup>();
 
-        itemTemporary.GetComponent<UIElasticityEffet>().ResetState();
-        itemTemporary.GetComponent<UIElasticityEffet>().Init();
+        itemTemporary.GetComponent<UIElasticityEffect>().ResetState();
+        itemTemporary.GetComponent<UIElasticityEffect>().Init();
 
         EventTriggerListener.Get(itemTemporary.gameObject).onClick = uiManager.mainMenu.GetComponent<MainMenu>().ClickMethod;
-        dataDic[modifyCount].btn = itemTemporary.gameObject.transform;
+        dataList[modifyCount].btn = itemTemporary.gameObject.transform;
 
         uiManager.mainMenu.GetComponent<MainMenu>().SetModifyBtnObj(itemTemporary.gameObject);
 
@@ -174,8 +174,8 @@ public class ModifyDataComponent : BaseComponent {
             //如果是列表第一个的话
             Component.Destroy(window.GetComponent<UIFollowEffect>());
         }else{
-            window.GetComponent<UIFollowEffect>().targetBtn = uiManager.mainMenu.GetComponent<MainMenu>().GetModifyBtnByName(dataDic[modifyCount - 1].window.name).transform;
-            window.GetComponent<UIFollowEffect>().targetList = dataDic[modifyCount - 1].window;
+            window.GetComponent<UIFollowEffect>().targetBtn = uiManager.mainMenu.GetComponent<MainMenu>().GetModifyBtnByName(dataList[modifyCount - 1].window.name).transform;
+            window.GetComponent<UIFollowEffect>().targetList = dataList[modifyCount - 1].window;
             window.GetComponent<UIFollowEffect>().listBtn = itemTemporary;
             window.GetComponent<UIFollowEffect>().list = window.transform;
             window.GetComponent<UIFollowEffect>().disListBtn = disBtnAndList;
@@ -202,22 +202,22 @@ public class ModifyDataComponent : BaseComponent {
     /// first entry whose name appears in targetName is handled.
     /// </summary>
     public void ArrowShowOnce(string targetName){
-        for (int i = 0; i < dataDic.Count; i++){
-            if (targetName.Contains(dataDic[i].name)){
+        for (int i = 0; i < dataList.Count; i++){
+            if (targetName.Contains(dataList[i].name)){
                 if (arrowShowTimeList[i] == 0){
                     Tool.Instance().StartCustomCoroutine(Show3s(i));
                     arrowShowTimeList[i] = 1;
                 }else{
-                    dataDic[i].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(false);
+                    dataList[i].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(false);
                 }
                 break;
             }
         }
     }
     private IEnumerator Show3s(int order){
-        dataDic[order].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(true);
+        dataList[order].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(true);
         yield return new WaitForSeconds(3f);
-        dataDic[order].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(false);
+        dataList[order].window.Find("SliderList/Mask/Arrow").gameObject.SetActive(false);
     }
     #endregion
 }

@@ -10,10 +10,10 @@ public class Movieback : MonoBehaviour
     }
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = OnGameobjectEnter;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = OnGameobjectEnter;
         EventTriggerListener_VR.Get(go).onClick = OnGameobjectEnter;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
     /// <summary>
     /// After the dwell, returns to lastSceneName whichever object triggered it.

@@ -86,7 +86,7 @@ public class MyCarManager_AR {
     /// </summary>
     public void Clear(){
         if(currentCar != null){
-            currentCar.DestoryCar();
+            currentCar.DestroyCar();
         }
         currentCar = null;
         carDic.Clear();

@@ -56,7 +56,7 @@ public class MyCarManager_VR
     {
         if (currentCar != null)
         {
-            currentCar.DestoryCar();
+            currentCar.DestroyCar();
         }
         currentCar = null;
         carDic.Clear();

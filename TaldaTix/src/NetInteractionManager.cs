@@ -15,16 +15,16 @@ public class NetInteractionManager
     /// Created only by InitBackstage; Update, GetComponent, AddComponent and the removal methods
     /// all need it to exist first.
     /// </summary>
-    private Dictionary<InteractionType, BackstageInteractionBase> interactiondDic;
+    private Dictionary<InteractionType, BackstageInteractionBase> interactionDic;
 
     private NetInteractionManager() { }
 
     /// <summary>
     /// 获取指定组件
     /// </summary>
-    public Dictionary<InteractionType, BackstageInteractionBase> InteractiondDic 
+    public Dictionary<InteractionType, BackstageInteractionBase> InteractionDic 
     {
-        get { return interactiondDic; }
+        get { return interactionDic; }
     }
 
     /// <summary>
@@ -47,9 +47,9 @@ public class NetInteractionManager
     {
         // Reuses an existing dictionary, so Init* calls add to whatever components are still
         // registered.
-        if (interactiondDic == null)
+        if (interactionDic == null)
         {
-            interactiondDic = new Dictionary<InteractionType, BackstageInteractionBase>();
+            interactionDic = new Dictionary<InteractionType, BackstageInteractionBase>();
         }
         // Every Init* path goes through here, so BackstageBaseOperation is present in every scene
         // that the scene classes call GetComponent on.
@@ -100,7 +100,7 @@ public class NetInteractionManager
     {
         // Components must not be added or removed from inside their own Update, because changing a
         // Dictionary while enumerating it throws.
-        foreach (var item in interactiondDic)
+        foreach (var item in interactionDic)
         {
             item.Value.Update();
         }
@@ -115,7 +115,7 @@ public class NetInteractionManager
     {
         // Returns the first component assignable to T in enumeration order, or null when none is
         // registered.
-        foreach (var item in interactiondDic)
+        foreach (var item in interactionDic)
         {
             if (item.Value is T)
             {
@@ -135,9 +135,9 @@ public class NetInteractionManager
         T component = new T();
         // Only one component per Type is stored; when the Type is already present the stored
         // instance stays in place.
-        if (!interactiondDic.ContainsKey(component.Type))
+        if (!interactionDic.ContainsKey(component.Type))
         {
-            interactiondDic[component.Type] = component;
+            interactionDic[component.Type] = component;
         }
         component.Init(this);
         return component;
@@ -150,14 +150,14 @@ public class NetInteractionManager
     /// <returns></returns>
     public bool RemoveComponent(InteractionType type)
     {
-        if (!interactiondDic.ContainsKey(type))
+        if (!interactionDic.ContainsKey(type))
         {
             return false;
         }
 
         // Over runs before removal so the component can release what it holds.
-        interactiondDic[type].Over();
-        interactiondDic.Remove(type);
+        interactionDic[type].Over();
+        interactionDic.Remove(type);
         return true;
     }
 
@@ -166,12 +166,12 @@ public class NetInteractionManager
     /// </summary>
     public void ClearComponent()
     {
-        foreach (var item in interactiondDic)
+        foreach (var item in interactionDic)
         {
             // Every component gets Over before the dictionary is emptied; the scenes call this
             // from OnClear on exit.
             item.Value.Over();
         }
-        interactiondDic.Clear();
+        interactionDic.Clear();
     }
 }

@@ -174,10 +174,10 @@ public class OutcarCG :MonoBehaviour
     /// </summary>
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
     /// <summary>
     /// Expects a root &lt;Item&gt; whose child element names become CGtype. Inside each, own and

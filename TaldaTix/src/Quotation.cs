@@ -68,7 +68,7 @@ public class Quotation : MonoBehaviour
     public GameObject windowAfterConform;                           // 提交订单后显示的信息面板
     public GameObject windwoBiaoGe;                                 // 表格面板
 
-    private string ReceviedJson;
+    private string receivedJson;
     private List<Text> billTxtList = new List<Text>();
 
     /// <summary>
@@ -145,7 +145,7 @@ public class Quotation : MonoBehaviour
     public void SetBillTable(string _json)
     {
         Debug.Log("报价单：" + _json);
-        ReceviedJson = _json;
+        receivedJson = _json;
         // Hides every sibling panel so only the quotation is shown.
         for (int i = 0; i < transform.parent.childCount; i++)
         {
@@ -206,14 +206,14 @@ public class Quotation : MonoBehaviour
     }
 
     /// <summary>
-    /// Entering a button stores it and ButtonMethod on Circle.instantite, then wires its click and
+    /// Entering a button stores it and ButtonMethod on Circle.instance, then wires its click and
     /// exit handlers.
     /// </summary>
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 }

@@ -65,10 +65,10 @@ public class SelectCanvas_PICO : SelectCanvas
     /// <param name="go"></param>
     private void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = OnClickMethod;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = OnClickMethod;
         EventTriggerListener_VR.Get(go).onClick = OnClickMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
     public override void OnClickMethod(GameObject go)
     {

@@ -12,8 +12,8 @@ public class VRHotPoint : HotPointAbs
 
     public override void Init()
     {
-        name = contex.name;
-        panel = (contex.part == 0 ? ENV_VR.Instance().OutCGPanel : ENV_VR.Instance().InCGPanel).GetComponent<IncarCGtexture>();
+        name = context.name;
+        panel = (context.part == 0 ? ENV_VR.Instance().OutCGPanel : ENV_VR.Instance().InCGPanel).GetComponent<IncarCGtexture>();
     }
 
     public override void Refresh()
@@ -22,7 +22,7 @@ public class VRHotPoint : HotPointAbs
 
     public override void ShowCG()
     {
-        panel.ShowCGtextureInfo(contex.name, transform, contex.title, contex.content);
+        panel.ShowCGtextureInfo(context.name, transform, context.title, context.content);
         showTime = Time.time;
     }
 
@@ -34,7 +34,7 @@ public class VRHotPoint : HotPointAbs
     {
         Tool.Instance().ChangeHotSpotScale(panel.transform.Find("Image_CG"), 0f, null);
         ENV_VR.Instance().AnBoxActive(false);
-        if (contex.part == 0)
+        if (context.part == 0)
         {
             ENV_VR.Instance().ActiveOutCarBtn(true);
         }
@@ -45,8 +45,8 @@ public class VRHotPoint : HotPointAbs
         NetInteractionManager.Instance().GetComponent<BackstageBehaviorLog_VR>().HotPoint(name, Math.Round(Time.time - showTime, 2));
     }
 
-    public override void SetActive(bool bol)
+    public override void SetActive(bool active)
     {
-        gameObject.SetActive(bol);
+        gameObject.SetActive(active);
     }
 }

@@ -9,7 +9,7 @@ public class VRHotPointManager : HotPointManager
     public override void Init()
     {
         LoadSource_VR loadSource = LoadSourceManager.Instance().CurrentLoadSource as LoadSource_VR;
-        idToContexes = XmlToObj.XmlToHotPointContexArray(loadSource.HotPointStr, loadSource);
+        idToContexts = XmlToObj.XmlToHotPointContextArray(loadSource.HotPointStr, loadSource);
         InitAllHotPoint();
     }
 
@@ -21,30 +21,30 @@ public class VRHotPointManager : HotPointManager
     {
         ENV_VR env = ENV_VR.Instance();
         Transform[] parents = { env.OutHotPointCanvas, env.MainHotPointCanvas, env.SecondHotPointCanvas, env.BackHotPointCanvas };
-        foreach (KeyValuePair<int, HotPointContex> item in IdToContexes)
+        foreach (KeyValuePair<int, HotPointContext> item in IdToContexts)
         {
             GameObject pointGo = parents[item.Value.part].Find(item.Value.ID + "_point").gameObject;
             VRHotPoint hotPointModel = pointGo.AddComponent<VRHotPoint>();
-            hotPointModel.contex = item.Value;
+            hotPointModel.context = item.Value;
             hotPointModel.number = item.Value.ID;
             hotPointModel.Init();
             IdToModel[item.Value.ID] = hotPointModel;
-            NameToContex[item.Value.name] = item.Value;
+            NameToContext[item.Value.name] = item.Value;
             EventTriggerListener_VR.Get(pointGo).onEnter = OnEnterMethod;
         }
     }
 
     void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = OnHotPointClick;
+        Circle.instance.temp = go;
+        Circle.instance.callBack = OnHotPointClick;
         EventTriggerListener_VR.Get(go).onClick = OnHotPointClick;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
     }
 
     void OnHotPointClick(GameObject go)
     {
-        // VRHotPoint.Init renames the object to contex.name.
+        // VRHotPoint.Init renames the object to context.name.
         ShowCG(go.name);
     }
 }

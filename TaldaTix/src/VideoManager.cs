@@ -56,10 +56,10 @@ public class VideoManager : MonoBehaviour
 
     void OnEnterMethod(GameObject go)
     {
-        Circle.instantite.temp = go;
-        Circle.instantite.callBack = ButtonMethod;//设置回调
+        Circle.instance.temp = go;
+        Circle.instance.callBack = ButtonMethod;//设置回调
         EventTriggerListener_VR.Get(go).onClick = ButtonMethod;
-        EventTriggerListener_VR.Get(go).onExit = Circle.instantite.OnExitMethod;
+        EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
         
     }
 }

@@ -25,7 +25,7 @@ public class ViewRotate : MonoBehaviour {
 
     void Update()
     {
-        if (GlobalControl.vrModel)
+        if (GlobalControl.vrMode)
             return;
         if (Input.touchCount > 0)
         {

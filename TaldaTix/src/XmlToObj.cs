@@ -215,7 +215,7 @@ public class XmlToObj {
             }
             else if (xe.Name == "heartbeadtsURL")
             {
-                GlobalControl.heartbeadtsURL = xe.InnerText;
+                GlobalControl.heartbeatsURL = xe.InnerText;
             }
         }
        
@@ -255,16 +255,16 @@ public class XmlToObj {
 	/// 255, or byte.Parse throws FormatException or OverflowException. When two entries share a
 	/// number, only the later one is kept.
 	/// </summary>
-	public static Dictionary<int, HotPointContex> XmlToHotPointContexArray(string _xml, LoadSource_VR loadSource)
+	public static Dictionary<int, HotPointContext> XmlToHotPointContextArray(string _xml, LoadSource_VR loadSource)
 	{
 		XmlDocument xml = new XmlDocument();
 		xml.XmlResolver = null;
 		xml.LoadXml(_xml);
 		XmlNodeList xmlNodeList = xml.SelectSingleNode("root").ChildNodes;
-		Dictionary<int, HotPointContex> dic = new Dictionary<int, HotPointContex>();
+		Dictionary<int, HotPointContext> dic = new Dictionary<int, HotPointContext>();
 		for (int i = 0; i < xmlNodeList.Count; i++)
 		{
-			HotPointContex context = new HotPointContex();
+			HotPointContext context = new HotPointContext();
 			context.name = xmlNodeList[i].SelectSingleNode("name").InnerText;
 			context.ID = byte.Parse(xmlNodeList[i].SelectSingleNode("number").InnerText);
 			context.title = xmlNodeList[i].SelectSingleNode("hotPointTitle").InnerText;
@@ -290,16 +290,16 @@ public class XmlToObj {
 	/// Works the same as the LoadSource_VR overload but takes textures and sounds from the AR
 	/// source.
 	/// </summary>
-	public static Dictionary<int, HotPointContex> XmlToHotPointContexArray(string _xml, LoadSource_AR loadSource)
+	public static Dictionary<int, HotPointContext> XmlToHotPointContextArray(string _xml, LoadSource_AR loadSource)
 	{
 		XmlDocument xml = new XmlDocument();
 		xml.XmlResolver = null;
 		xml.LoadXml(_xml);
 		XmlNodeList xmlNodeList = xml.SelectSingleNode("root").ChildNodes;
-		Dictionary<int, HotPointContex> dic = new Dictionary<int, HotPointContex>();
+		Dictionary<int, HotPointContext> dic = new Dictionary<int, HotPointContext>();
 		for (int i = 0; i < xmlNodeList.Count; i++)
 		{
-			HotPointContex context = new HotPointContex();
+			HotPointContext context = new HotPointContext();
 			context.name = xmlNodeList[i].SelectSingleNode("name").InnerText;
 			context.ID = byte.Parse(xmlNodeList[i].SelectSingleNode("number").InnerText);
 			context.title = xmlNodeList[i].SelectSingleNode("hotPointTitle").InnerText;

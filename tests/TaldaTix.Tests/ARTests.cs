@@ -50,7 +50,7 @@ namespace TaldaTix.Tests
             Assert.NotNull(car.GetComponent<ModelComponent>());
             Assert.NotNull(car.GetComponent<AnimatorComponent>());
             Assert.NotNull(car.GetComponent<ModifyDataComponent>());
-            Assert.NotNull(car.GetComponent<ARInteractiveComponenet>());
+            Assert.NotNull(car.GetComponent<ARInteractiveComponent>());
             Assert.Same(Game.Find(Body).transform, car.CarModel);
             Assert.Equal("油耗低，配置丰富。", Game.Find(Body + "CARItem/Billboard/2").GetComponent<Text>().text);
             Assert.True(Game.Find("Canvas_SDK/ButtonBacktoapp").GetComponent<Button>().enabled);
@@ -240,7 +240,7 @@ namespace TaldaTix.Tests
             Game.Find("ARCamera").transform.position = new Vector3(0, 0, 5);
             Transform point = Game.Find(Car + "InCarBall/InCarCanvas/HotPoint/Main/engine").transform;
             point.position = Quaternion.Euler(0, 112.5f, 0) * new Vector3(0, 0, 5);
-            ARInteractiveComponenet turn = MyCarManager_AR.Instance().CurrentCar.GetComponent<ARInteractiveComponenet>();
+            ARInteractiveComponent turn = MyCarManager_AR.Instance().CurrentCar.GetComponent<ARInteractiveComponent>();
             // Turned there and back, as a one-finger swipe (CarTrans) turns it.
             turn.Rotate(10);
             turn.Rotate(-10);

@@ -174,7 +174,7 @@ namespace TaldaTix.Tests
                 Assert.True(Game.RunUntil(() => saler.Got("bye") != null));
                 Assert.False(Game.Shown(Dealers + "Chatting"));
                 Assert.True(Game.Shown(Dealers + "ReminderAndWaitting/Over"));
-                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
+                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConnect.Apprtc);
             }
         }
 
@@ -190,7 +190,7 @@ namespace TaldaTix.Tests
                 saler.Dispose();
                 Assert.True(Game.RunUntil(() => Game.Shown(Dealers + "ReminderAndWaitting/Over")));
                 Assert.False(Game.Shown(Dealers + "Chatting"));
-                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
+                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConnect.Apprtc);
             }
         }
 
@@ -205,7 +205,7 @@ namespace TaldaTix.Tests
                 Assert.True(Game.RunUntil(() => saler.Got("ello") != null, 50));
                 Game.Gaze(Dealers + "ReminderAndWaitting/Close");
                 Assert.True(Game.RunUntil(() => saler.Got("bye") != null));
-                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConect.Apprtc);
+                Assert.Null(NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConnect.Apprtc);
                 // A call that nobody answers within the minute is hung up too, and the recorder opens.
                 while (saler.Heard.TryDequeue(out _)) { }
                 OpenDealers();

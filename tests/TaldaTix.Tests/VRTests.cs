@@ -65,7 +65,7 @@ namespace TaldaTix.Tests
             Assert.Equal("car01_silver_01", Paint());
             List<BackstageEvent> beats = Game.Replies(InteractionType.BaseOperation);
             Game.Do("wait 10.5");
-            Assert.Contains(beats, e => e.Url.EndsWith(GlobalControl.heartbeadtsURL) && e.Info.Contains("\"ok\":\"1\""));
+            Assert.Contains(beats, e => e.Url.EndsWith(GlobalControl.heartbeatsURL) && e.Info.Contains("\"ok\":\"1\""));
 
             // The scene's location callback, once, with the city of the reply.
             MethodInfo located = typeof(SceneBase).GetMethod("LocationCallback", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -259,7 +259,7 @@ namespace TaldaTix.Tests
             Game.EnterVR(pico: true);
             EnterCar();
             const string Panel = Seats + "CGtexture_incar";
-            HotPointContex engine = Single<VRHotPointManager>.Instance.NameToContex["engine"];
+            HotPointContext engine = Single<VRHotPointManager>.Instance.NameToContext["engine"];
             Game.Gaze(Seats + "Main/HotPointCanvas/engine");
             Assert.Equal(engine.title, Game.Text(Panel + "/CGtext"));
             Assert.Equal(engine.content, Game.Text(Panel + "/Description"));

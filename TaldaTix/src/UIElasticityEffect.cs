@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// full width, overshooting a little, and folds back to nothing. gp is the panel's grid, which
 /// lays the panel out only while it is unfolded.
 /// </summary>
-public class UIElasticityEffet : MonoBehaviour
+public class UIElasticityEffect : MonoBehaviour
 {
     public Transform gridParent;
     public GridLayoutGroup gp;

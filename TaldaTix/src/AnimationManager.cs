@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class AniamtionManager : MonoBehaviour
+public class AnimationManager : MonoBehaviour
 {
     /// <summary>
     /// 透明度曲线

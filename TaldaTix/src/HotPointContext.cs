@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Video;
 
-public class HotPointContex
+public class HotPointContext
 {
     /// <summary>
     /// ID and part are bytes, so their range is 0 to 255.

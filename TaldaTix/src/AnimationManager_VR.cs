@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class AniamtionManager_VR : MonoBehaviour
+public class AnimationManager_VR : MonoBehaviour
 {
     public AnimationCurve alphaCurve;
     public AnimationCurve scaleCurve;

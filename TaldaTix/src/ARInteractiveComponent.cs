@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ARInteractiveComponenet : BaseComponent
+public class ARInteractiveComponent : BaseComponent
 {
     Transform carScene;
     Transform mainCamera;
