@@ -31,7 +31,7 @@ public class ARHotPoint : HotPointAbs
 
     public override void ShowCG()
     {
-        HotPointImgCanvas = (GameObject.Instantiate(ENV_AR.Instance().carPrefab.GetComponent<AllResources>().imgCanvas) as GameObject).GetComponent<HotPimgCanvas>();
+        HotPointImgCanvas = GameObject.Instantiate(ENV_AR.Instance().carPrefab.GetComponent<AllResources>().imgCanvas).GetComponent<HotPimgCanvas>();
 
         HotPointImgCanvas.OpenTextUI(context.title, context.content);
 

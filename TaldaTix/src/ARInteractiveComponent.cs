@@ -28,9 +28,9 @@ public class ARInteractiveComponent : BaseComponent
         localPoint = localPoint * value;
         localPoint = mainCamera.TransformPoint(localPoint);
         //再继续进行边界约束
-        float i = Vector3.Distance(Camera.main.transform.position, localPoint);
+        float distance = Vector3.Distance(Camera.main.transform.position, localPoint);
         //制约模型缩放范围
-        if (i <=min || i >=max)
+        if (distance <=min || distance >=max)
             return;
         carScene.position = localPoint;
     }

@@ -51,7 +51,7 @@ public class AgencyCanvas : MonoBehaviour
 
 
     Transform ChattingPanel;
-    Transform btnChatting;
+    Transform btnCloseChatting;
     BackstageClientConnect_VR clientConnect;
 
     public void Init()
@@ -117,7 +117,7 @@ public class AgencyCanvas : MonoBehaviour
             ControlRecordVoice(false, false);
             (ENV_VR.Instance().BtnsDic[ButtonName.BtnAgency_VR] as BtnAgency_VR).UIActive(true);
         }
-        else if (go == btnChatting.gameObject)
+        else if (go == btnCloseChatting.gameObject)
         {
             StopChatting();
         }
@@ -253,8 +253,7 @@ public class AgencyCanvas : MonoBehaviour
         // gives row 1, position 2, item 17.
         int row = order / maxRowContent;
         int line = order % maxRowContent;
-        int index = 0;
-        index = order + maxRowContent * 2 * pageNum;
+        int index = order + maxRowContent * 2 * pageNum;
         barParent.GetChild(row).GetChild(line).gameObject.SetActive(isActive);
         if (isActive)
         {
@@ -463,10 +462,10 @@ public class AgencyCanvas : MonoBehaviour
     void InitChatting()
     {
         ChattingPanel = transform.Find("Chatting");
-        btnChatting = ChattingPanel.Find("Close");
+        btnCloseChatting = ChattingPanel.Find("Close");
 
         clientConnect = NetInteractionManager.Instance().GetComponent<BackstageAgency_VR>().voiceConnect;
-        EventTriggerListener_VR.Get(btnChatting.gameObject).onEnter = OnEnterMethod;
+        EventTriggerListener_VR.Get(btnCloseChatting.gameObject).onEnter = OnEnterMethod;
     }
 
     public void StartChatting()

@@ -38,9 +38,9 @@ public class AlertUI : MonoBehaviour
         {
             // Removes LoadingCircle and WindowAlert under MainCanvas, then returns before the
             // button wiring and the final SetActive(false).
-            Transform depandent = GameObject.Find("MainCanvas").transform;
-            Destroy(depandent.Find("LoadingCircle").gameObject);
-            Destroy(depandent.Find("WindowAlert").gameObject);
+            Transform mainCanvas = GameObject.Find("MainCanvas").transform;
+            Destroy(mainCanvas.Find("LoadingCircle").gameObject);
+            Destroy(mainCanvas.Find("WindowAlert").gameObject);
             return;
         }
         else if (SceneManager.GetActiveScene().name.Equals(MySceneName.MainScene_PICO.ToString()) ||
@@ -55,10 +55,10 @@ public class AlertUI : MonoBehaviour
         {
             EventTriggerListener.Get(btnNo.gameObject).onClick = btnmethod;
             EventTriggerListener.Get(btnYes.gameObject).onClick = btnmethod;
-            EventTriggerListener.Get(btnNo.gameObject).onEnter = OneEnter;
-            EventTriggerListener.Get(btnYes.gameObject).onEnter = OneEnter;
-            EventTriggerListener.Get(btnNo.gameObject).onExit = OneExit;
-            EventTriggerListener.Get(btnYes.gameObject).onExit = OneExit;
+            EventTriggerListener.Get(btnNo.gameObject).onEnter = OnEnter;
+            EventTriggerListener.Get(btnYes.gameObject).onEnter = OnEnter;
+            EventTriggerListener.Get(btnNo.gameObject).onExit = OnExit;
+            EventTriggerListener.Get(btnYes.gameObject).onExit = OnExit;
         }
 
         // The dialog starts hidden; SetAlert shows it.
@@ -188,14 +188,14 @@ public class AlertUI : MonoBehaviour
         }
     }
 
-    void OneEnter(GameObject go)
+    void OnEnter(GameObject go)
     {
         // Buttons must have children named "Text" and "Mark".
         go.transform.Find("Text").GetComponent<Text>().color = Color.white;
         go.transform.Find("Mark").gameObject.SetActive(true);
     }
 
-    void OneExit(GameObject go)
+    void OnExit(GameObject go)
     {
         go.transform.Find("Text").GetComponent<Text>().color = Color.black;
         go.transform.Find("Mark").gameObject.SetActive(false);
@@ -203,13 +203,13 @@ public class AlertUI : MonoBehaviour
 
     private void OnEnterMethod_VR(GameObject go)
     {
-        OneEnter(go);
+        OnEnter(go);
         Circle.instance.temp = go;
         Circle.instance.callBack = btnmethod;
         // Assigning with = and then += replaces earlier exit handlers, so repeated gaze entries do
         // not stack them.
         EventTriggerListener_VR.Get(go).onClick = btnmethod;
         EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
-        EventTriggerListener_VR.Get(go).onExit += OneExit;
+        EventTriggerListener_VR.Get(go).onExit += OnExit;
     }
 }

@@ -70,16 +70,16 @@ public class AnimatorComponent : BaseComponent {
         // Menu clicks stay blocked until every part is at rest. They are re-enabled just before
         // the callback runs.
         MainMenu.canClick = false;
-        int isAllFinish = 0;
-        while (isAllFinish < aniList.Count){
-            isAllFinish = 0;
+        int finishedCount = 0;
+        while (finishedCount < aniList.Count){
+            finishedCount = 0;
 
             for (int i = 0; i < aniList.Count; i++){
                 // Every entry needs a ModelPoint, and every node must have been found in
                 // InitComponent, or this line throws.
                 if (aniList[i].GetComponent<ModelPoint>().CanPlayAnimation){
                     if (!aniList[i].GetComponent<ModelPoint>().IsTrigger){
-                        isAllFinish ++;
+                        finishedCount ++;
                     }else{
                         aniList[i].GetComponent<ModelPoint>().AniMethod();
                     }

@@ -38,9 +38,9 @@ public class AudioAutoPlay : MonoBehaviour
                 break;
         }
     }
-    private void ChangeClipAndPlay(int num)
+    private void ChangeClipAndPlay(int clipIndex)
     {
-        audioSourse.clip = clips[num];
+        audioSourse.clip = clips[clipIndex];
         audioSourse.Play();
     }
 }

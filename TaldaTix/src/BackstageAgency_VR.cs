@@ -84,12 +84,12 @@ public class BackstageAgency_VR : BackstageInteractionBase
 
 	private List<AgencyBarData> ReadJsonAgency(string jsonString)
 	{
-		SSSSStoreList sSSSStoreList = ReadFileTool.JsonToClass<SSSSStoreList>(jsonString);
+		SSSSStoreList storeList = ReadFileTool.JsonToClass<SSSSStoreList>(jsonString);
 		List<AgencyBarData> list = new List<AgencyBarData>();
 		// A response without data throws here. The discount is narrowed to float.
-		for (int i = 0; i < sSSSStoreList.data.Length; i++)
+		for (int i = 0; i < storeList.data.Length; i++)
 		{
-			list.Add(new AgencyBarData(sSSSStoreList.data[i].name, sSSSStoreList.data[i].id, sSSSStoreList.data[i].distance, sSSSStoreList.data[i].status, (float)sSSSStoreList.data[i].discount, sSSSStoreList.data[i].stock, sSSSStoreList.data[i].address));
+			list.Add(new AgencyBarData(storeList.data[i].name, storeList.data[i].id, storeList.data[i].distance, storeList.data[i].status, (float)storeList.data[i].discount, storeList.data[i].stock, storeList.data[i].address));
 		}
 		return list;
 	}

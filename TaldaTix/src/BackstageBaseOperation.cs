@@ -9,8 +9,8 @@ using System;
 /// </summary>
 public class BackstageBaseOperation : BackstageInteractionBase
 {
-    private string heartBeadtsType;
-    private float heartBeadtsInterval = 10;
+    private string heartbeatType;
+    private float heartbeatInterval = 10;
     /// <summary>
     /// A negative value means no heartbeat timer is running. ControlHeartBeats relies on this to
     /// decide whether to start one.
@@ -164,8 +164,6 @@ public class BackstageBaseOperation : BackstageInteractionBase
     public static string GetMacAddress()
     {
       
-        string macAddress = string.Empty;
-
         // Off Android there is no Java side, so the device's own id is used.
         if (Application.platform != RuntimePlatform.Android)
         {
@@ -174,9 +172,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
         AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.GetMac.MainActivity");
 
         // The returned id keeps this fixed text prefix in front of the value from the Java side.
-        macAddress="mac地址为：" + ajc.CallStatic<string>("GetMAC");
-
-        return macAddress;
+        return "mac地址为：" + ajc.CallStatic<string>("GetMAC");
 
     }
 
@@ -315,14 +311,14 @@ public class BackstageBaseOperation : BackstageInteractionBase
     private IEnumerator HeartBeatsInterval(string type)
     {  
         // A send happens only when the count equals the literal 10 exactly: at start and after
-        // each reset. If heartBeadtsInterval stops being 10, no heartbeat is ever sent. The type
-        // argument is not read; the heartBeadtsType field is used at each send.
-        heartTimeCount = heartBeadtsInterval;
+        // each reset. If heartbeatInterval stops being 10, no heartbeat is ever sent. The type
+        // argument is not read; the heartbeatType field is used at each send.
+        heartTimeCount = heartbeatInterval;
         while (heartTimeCount >= 0)
         {
             if (heartTimeCount==10)
             {
-                SubmitHeartBeatsToBackstage(heartBeadtsType, string.Empty);
+                SubmitHeartBeatsToBackstage(heartbeatType, string.Empty);
             }
             heartTimeCount -= Time.deltaTime;
             if (heartTimeCount >= 0)
@@ -333,7 +329,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
             {
                 // After the reset the loop continues without yielding, so the next send happens in
                 // the same frame.
-                heartTimeCount = heartBeadtsInterval;
+                heartTimeCount = heartbeatInterval;
             }
           
         }
@@ -346,7 +342,7 @@ public class BackstageBaseOperation : BackstageInteractionBase
     /// </summary>
     public void ControlHeartBeats(string type,float time=10)
     {
-        heartBeadtsType = type;
+        heartbeatType = type;
 
         if (time == -1)
         {
@@ -356,13 +352,13 @@ public class BackstageBaseOperation : BackstageInteractionBase
         }
         else if (heartTimeCount < 0)
         {
-            heartBeats = HeartBeatsInterval(heartBeadtsType);
+            heartBeats = HeartBeatsInterval(heartbeatType);
             Tool.Instance().StartCustomCoroutine(heartBeats);
         }
         else
         {
             //重置计时
-            heartTimeCount = heartBeadtsInterval;
+            heartTimeCount = heartbeatInterval;
         }
 
 

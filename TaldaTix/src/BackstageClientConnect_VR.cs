@@ -37,10 +37,10 @@ public class BackstageClientConnect_VR
 		{
 			this.uid = int.Parse(GlobalControl.userID);
 			this.apprtc = new AppRTCClient();
-			string str = "factory=" + GlobalControl.factory;
-			string str2 = "carid=" + GlobalControl.CAR_ID;
-			string str3 = "dealer=" + dealerId;
-			this.apprtc.SignalingUri = "ws://app.example/api/rtc?" + str + "&" + str3 + "&" + str2;
+			string factoryParam = "factory=" + GlobalControl.factory;
+			string carParam = "carid=" + GlobalControl.CAR_ID;
+			string dealerParam = "dealer=" + dealerId;
+			this.apprtc.SignalingUri = "ws://app.example/api/rtc?" + factoryParam + "&" + dealerParam + "&" + carParam;
 			Debug.LogError("语音测试网址");
 			this.apprtc.Ello += new AppRTCClient.ElloEventHandler(this.onEllo);
 			this.apprtc.Byebye += new AppRTCClient.ByebyeEventHandler(this.Byebye);
@@ -67,8 +67,8 @@ public class BackstageClientConnect_VR
 
 	public void onEllo(object sender)
 	{
-		string name_ = PlayerPrefs.GetString("userinfo_name");
-		this.apprtc.SayEllo(name_, this.uid);
+		string userName = PlayerPrefs.GetString("userinfo_name");
+		this.apprtc.SayEllo(userName, this.uid);
 	}
 
 	public void Byebye(object sender)
@@ -102,7 +102,7 @@ public class BackstageClientConnect_VR
 		if (www.error == null)
 		{
 			Texture2D rTexture = www.texture;
-			Sprite sprite = Sprite.Create(rTexture, new Rect(0f, 0f, (float)rTexture.width, (float)rTexture.height), new Vector2(0.5f, 0.5f));
+			Sprite sprite = Sprite.Create(rTexture, new Rect(0f, 0f, rTexture.width, rTexture.height), new Vector2(0.5f, 0.5f));
 		}
 		else
 		{

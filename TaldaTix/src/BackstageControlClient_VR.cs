@@ -117,40 +117,40 @@ public class BackstageControlClient_VR
 	{
 	}
 
-	private void ChangeColor_Car(string str)
+	private void ChangeColor_Car(string colorId)
 	{
 		// The colour id must match a child name under the colour window. Otherwise Find returns
 		// null and this throws.
-		this.env.BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(this.env.BtnsDic[ButtonName.BtnColor_VR].window.transform.Find(str).gameObject);
+		this.env.BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(this.env.BtnsDic[ButtonName.BtnColor_VR].window.transform.Find(colorId).gameObject);
 	}
 
-	private void TurnCar(string str)
+	private void TurnCar(string mainPos)
 	{
 		// mainpos is a clock position turned into degrees: 3 gives (12-3)*30 = 270, and 12 gives
 		// 0. Non-numeric text throws.
-		int num = int.Parse(str);
+		int num = int.Parse(mainPos);
 		num = 12 - num;
 		num *= 30;
-		MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateToAnyDegree((float)num);
+		MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateToAnyDegree(num);
 	}
 
-	private void ChangeSeat(string str)
+	private void ChangeSeat(string seat)
 	{
 		// LF, RF and LS are mapped to seat names. Other codes pass through unchanged.
-		switch (str)
+		switch (seat)
 		{
 		case "LF":
-			str = "main";
+			seat = "main";
 			break;
 		case "RF":
-			str = "second";
+			seat = "second";
 			break;
 		case "LS":
-			str = "back";
+			seat = "back";
 			break;
 		}
 
-		this.env.CarInMenuCanvas.GetComponent<ChangeSeat_VR>().ChangeSeatByName(str);
+		this.env.CarInMenuCanvas.GetComponent<ChangeSeat_VR>().ChangeSeatByName(seat);
 	}
 
 	private void InOutCar()

@@ -49,13 +49,13 @@ public class BtnAgency_VR : BtnBase_VR {
         if (isActive && GlobalControl.InCar)
         {
             string _currentSeat = MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().CurrentSeat;
-            string firstStr = string.Empty;
-            firstStr += _currentSeat[0].ToString().ToUpper();
+            string seatCanvasName = string.Empty;
+            seatCanvasName += _currentSeat[0].ToString().ToUpper();
             for (int i = 1; i < _currentSeat.Length; i++)
             {
-                firstStr += _currentSeat[i];
+                seatCanvasName += _currentSeat[i];
             }
-            envManager.CarInMenuCanvas.Find(firstStr).gameObject.SetActive(true);
+            envManager.CarInMenuCanvas.Find(seatCanvasName).gameObject.SetActive(true);
         }
         else
         {

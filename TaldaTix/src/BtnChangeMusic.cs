@@ -25,15 +25,15 @@ public class BtnChangeMusic : MonoBehaviour
         InitAudioSource();
 
         //打开音乐播放列表
-        EventTriggerListener_VR.Get(this.gameObject).onEnter = OnEnableMethod;
+        EventTriggerListener_VR.Get(this.gameObject).onEnter = OnEnterMethod;
         //暂停/开始背景音乐
-        EventTriggerListener_VR.Get(musicBtnGroup.transform.GetChild(0).gameObject).onEnter = OnEnableMethod;
+        EventTriggerListener_VR.Get(musicBtnGroup.transform.GetChild(0).gameObject).onEnter = OnEnterMethod;
 
         // Child 0 is the pause/play switch, so the song buttons start at index 1.
         for (int i = 1; i < musicBtnGroup.transform.childCount; i++)
         {
             //切换背景音乐
-            EventTriggerListener_VR.Get(musicBtnGroup.transform.GetChild(i).gameObject).onEnter = OnEnableMethod;
+            EventTriggerListener_VR.Get(musicBtnGroup.transform.GetChild(i).gameObject).onEnter = OnEnterMethod;
         }
     }
 
@@ -95,7 +95,7 @@ public class BtnChangeMusic : MonoBehaviour
     /// Actions are chosen by object name. Any other name gets temp and onExit set but no click
     /// action, so scene names must match these cases exactly.
     /// </summary>
-    private void OnEnableMethod(GameObject go)
+    private void OnEnterMethod(GameObject go)
     {
         Circle.instance.temp = go;
         EventTriggerListener_VR.Get(go).onExit = Circle.instance.OnExitMethod;
@@ -155,7 +155,7 @@ public class BtnChangeMusic : MonoBehaviour
     /// </summary>
     public void UnPause()
     {
-        if (audio && audio)
+        if (audio)
         {
             audio.UnPause();
         }

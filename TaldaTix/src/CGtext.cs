@@ -101,11 +101,11 @@ public class CGtext : MonoBehaviour
     public void InitAllPPTPics()
     {
         allPPTPics = new List<Sprite>();
-        Texture2D[] temp = Resources.LoadAll<Texture2D>("Sprite/outcar");
-        for (int i = 0; i < temp.Length; i++)
+        Texture2D[] textures = Resources.LoadAll<Texture2D>("Sprite/outcar");
+        for (int i = 0; i < textures.Length; i++)
         {
-            Sprite tempspr = Sprite.Create(temp[i], new Rect(0, 0, temp[i].width, temp[i].height), new Vector2(0.5f, 0.5f));
-            allPPTPics.Add(tempspr);
+            Sprite sprite = Sprite.Create(textures[i], new Rect(0, 0, textures[i].width, textures[i].height), new Vector2(0.5f, 0.5f));
+            allPPTPics.Add(sprite);
         }
 
         // Needs at least one texture in Resources/Sprite/outcar. Only the first slide gets a
@@ -145,12 +145,12 @@ public class CGtext : MonoBehaviour
         if (isSliding) yield break;
         isSliding = true;
         //选择反向的那个ppt
-        int wrongPPTNum = (currentPPTNum + 1) % 2;
+        int otherPPTNum = (currentPPTNum + 1) % 2;
         //反向ppt跳到移动方向的反侧等待
-        ppt.transform.GetChild(wrongPPTNum).GetComponent<RectTransform>().localPosition = new Vector3(sign * -6, 0, 0);
+        ppt.transform.GetChild(otherPPTNum).GetComponent<RectTransform>().localPosition = new Vector3(sign * -6, 0, 0);
         //更新该ppt的图片
-        ChangePic(ppt.transform.GetChild(wrongPPTNum), -1);
-        currentPPTNum = wrongPPTNum;
+        ChangePic(ppt.transform.GetChild(otherPPTNum), -1);
+        currentPPTNum = otherPPTNum;
         // isMove is reset to true after each slide so the next one runs.
         while (isMove)
         {

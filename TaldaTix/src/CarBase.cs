@@ -95,7 +95,7 @@ public abstract class CarBase
         // and returned. Update never ticks that copy.
         if (!componentDictionary.ContainsKey(comp.ComponentType))
         {
-            componentDictionary[comp.ComponentType] = (BaseComponent)comp;
+            componentDictionary[comp.ComponentType] = comp;
         }
         comp.InitComponent();
         return comp;
