@@ -158,18 +158,18 @@ public class CarBase_AR : CarBase
     {
         // Child 0 of Grid is a template: it is copied once per price entry, then destroyed.
         Transform parent = uiManager.windowPrice.transform.Find("Mask/Grid");
-        Transform tst = parent.GetChild(0);
+        Transform template = parent.GetChild(0);
         List<PriceInfo> infos = loadSource.PriceInfo;
         for (int i = 0; i < infos.Count; i++)
         {
-            Transform trans = GameObject.Instantiate(tst.gameObject).transform;
+            Transform trans = GameObject.Instantiate(template.gameObject).transform;
             trans.SetParent(parent);
             trans.Find("Price").GetComponent<UnityEngine.UI.Text>().text = infos[i].price;
             trans.Find("Detail").GetComponent<UnityEngine.UI.Text>().text = infos[i].info;
             trans.name = i.ToString();
             trans.localScale = Vector3.one;
         }
-        GameObject.Destroy(tst.gameObject);
+        GameObject.Destroy(template.gameObject);
         float contentWidth, gridWidth;
         // Each cell takes its width plus spacing, and the mask shows at most three. Cell 200,
         // spacing 20 and five entries: content 220*3-20=640, grid 220*5-20=1080, offset

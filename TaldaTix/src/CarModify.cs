@@ -91,11 +91,11 @@ public class CarModify : MonoBehaviour
         // from the left group only.
         if (go.name.Equals("hub_bg"))
         {
-            bool b = btnHub_l.GetChild(0).gameObject.activeInHierarchy;
-            btnHub_l.GetChild(0).gameObject.SetActive(!b);
-            btnHub_l.GetChild(1).gameObject.SetActive(!b);
-            btnHub_r.GetChild(0).gameObject.SetActive(!b);
-            btnHub_r.GetChild(1).gameObject.SetActive(!b);
+            bool isShown = btnHub_l.GetChild(0).gameObject.activeInHierarchy;
+            btnHub_l.GetChild(0).gameObject.SetActive(!isShown);
+            btnHub_l.GetChild(1).gameObject.SetActive(!isShown);
+            btnHub_r.GetChild(0).gameObject.SetActive(!isShown);
+            btnHub_r.GetChild(1).gameObject.SetActive(!isShown);
         }
         else
         {
@@ -123,9 +123,9 @@ public class CarModify : MonoBehaviour
     {
         if (go.name.Equals("window_bg"))
         {
-            bool b = btnWindow.GetChild(0).gameObject.activeInHierarchy;
-            btnWindow.GetChild(0).gameObject.SetActive(!b);
-            btnWindow.GetChild(1).gameObject.SetActive(!b);
+            bool isShown = btnWindow.GetChild(0).gameObject.activeInHierarchy;
+            btnWindow.GetChild(0).gameObject.SetActive(!isShown);
+            btnWindow.GetChild(1).gameObject.SetActive(!isShown);
         }
         else
         {

@@ -92,10 +92,10 @@ public class CarSelect : MonoBehaviour
 
     IEnumerator DownLoadQueue(string carID)
     {
-        LoadAssets la = GetComponent<LoadAssets>();
-        if (la == null)
+        LoadAssets loadAssets = GetComponent<LoadAssets>();
+        if (loadAssets == null)
         {
-            la = gameObject.AddComponent<LoadAssets>();
+            loadAssets = gameObject.AddComponent<LoadAssets>();
         }
         // Polls every 0.05 s until the current source reports isFinishLoad.
         while (!LoadSourceManager.Instance().CurrentLoadSource.loadState.isFinishLoad)
@@ -103,6 +103,6 @@ public class CarSelect : MonoBehaviour
             yield return new WaitForSeconds(0.05f);
         }
         // The prefab name is the car id plus "Prefab", so "A1" gives "A1Prefab".
-        StartCoroutine(la.StartLoad(GlobalControl.UrlAll, carID, carID + "Prefab"));
+        StartCoroutine(loadAssets.StartLoad(GlobalControl.UrlAll, carID, carID + "Prefab"));
     }
 }

@@ -63,8 +63,8 @@ public class ChangeSeat_VR : MonoBehaviour
     /// <summary>
     /// 根据名字切换座椅
     /// </summary>
-    public void ChangeSeatByName(string str)
+    public void ChangeSeatByName(string seatName)
     {
-        Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(str));
+        Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(seatName));
     }
 }

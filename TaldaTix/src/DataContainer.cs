@@ -18,11 +18,11 @@ public class AgencyBarData
 
     public AgencyBarData() { }
 
-    public AgencyBarData(string n, string dealerId, string dis, string state, float disc, int stock, string add)
+    public AgencyBarData(string dealerName, string dealerId, string dealerDistance, string state, float dealerDiscount, int stock, string dealerAddress)
     {
-        name = n;
+        name = dealerName;
         id = dealerId;
-        distance = dis;
+        distance = dealerDistance;
         // Null or empty state counts as offline ("0"). The parameterless constructor leaves
         // connectState null, and SetData then throws.
         if (string.IsNullOrEmpty(state))
@@ -33,9 +33,9 @@ public class AgencyBarData
         {
             connectState = state;
         }
-        discount = disc;
+        discount = dealerDiscount;
         haveCar = stock;
-        address = add;
+        address = dealerAddress;
     }
 }
 
@@ -160,9 +160,9 @@ public class AgencyButton : MonoBehaviour
 
         if (isConnect)
         {
-            RuntimePlatform PC = Application.platform;
+            RuntimePlatform platform = Application.platform;
             // On iPhone and the macOS editor, online chat only shows a notice.
-            if (PC == RuntimePlatform.IPhonePlayer || PC == RuntimePlatform.OSXEditor)
+            if (platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.OSXEditor)
             {
                 AlertUI.Instance.SetAlert(string.Empty, "敬请期待", string.Empty);
             }

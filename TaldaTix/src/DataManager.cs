@@ -20,7 +20,7 @@ public class DataManager
         return m_Instance;
     }
 
-    public FileInfo CreatOrOpenFile(string path, string name)
+    public FileInfo CreateOrOpenFile(string path, string name)
     {
         FileInfo fi = new FileInfo(path + "//" + name);
         if (!fi.Exists)
@@ -33,7 +33,7 @@ public class DataManager
 
     public void WriteFile(string path, string name)
     {
-        FileInfo fi = CreatOrOpenFile(path, name);
+        FileInfo fi = CreateOrOpenFile(path, name);
         StreamWriter sw = fi.AppendText();
 
         sw.WriteLine(1);

@@ -58,11 +58,11 @@ public class DealerUI : FormUI
 
     }
 
-    private void AgencyCallBack(int a)
+    private void AgencyCallBack(int value)
     {
         // Option 0 is the placeholder. Out-of-range values keep the previous agency.
-        if (a <= 0 || a >= dealerDropdown.allAgency.Length) return;
-        int index = Mathf.Clamp(a, 1, dealerDropdown.allAgency.Length - 1);
+        if (value <= 0 || value >= dealerDropdown.allAgency.Length) return;
+        int index = Mathf.Clamp(value, 1, dealerDropdown.allAgency.Length - 1);
         dealerDropdown.currentAgency = dealerDropdown.allAgency[index];
         GlobalControl.agencyID = dealerDropdown.currentAgency.id;
     }

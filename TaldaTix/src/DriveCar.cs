@@ -30,7 +30,7 @@ public class DriveCar : MonoBehaviour {
     public AnimationCurve tachometer;       //转速曲线
     public AnimationCurve brakeDis;         //刹车距离曲线
 
-    float breakTime;//标识时间
+    float brakeTime;//标识时间
 
     public void Init() {
         road = MyCarManager_AR.Instance().CurrentCar.GetComponent<ModelComponent>().Road;
@@ -70,10 +70,10 @@ public class DriveCar : MonoBehaviour {
         } else {
             transform.Find("MessagePanel/Time").GetComponent<Text>().text = Tool.Instance().LimitFloatDigit(2, 1, currentTime);
         }
-        // A zero time keeps the previous value. Otherwise breakTime is the time past top speed: 7
+        // A zero time keeps the previous value. Otherwise brakeTime is the time past top speed: 7
         // - 5 = 2 is fed to brakeDis in Update.
         if (currentTime != 0) {
-            breakTime = currentTime - maxSpeedTime;
+            brakeTime = currentTime - maxSpeedTime;
         }
     }
 
@@ -119,13 +119,13 @@ public class DriveCar : MonoBehaviour {
     public void TachometerPointer(float currentTime) {
         // Pointer fraction = curve(now) / curve(maxSpeedTime). With startAngle 120, totalTurnAngle
         // 240 and a fraction of 0.5, the pointer sits at 0 degrees.
-        float tem = speed.Evaluate(currentTime) /speed.Evaluate(maxSpeedTime);
-        transform.Find("InstrumentPanel/Pointer").localEulerAngles=new Vector3(0,0, startAngle - tem * totalTurnAngle);
+        float fraction = speed.Evaluate(currentTime) /speed.Evaluate(maxSpeedTime);
+        transform.Find("InstrumentPanel/Pointer").localEulerAngles=new Vector3(0,0, startAngle - fraction * totalTurnAngle);
     }
 
 
     private void Update() {
-        BrakeLine(breakTime);
+        BrakeLine(brakeTime);
     }
     //复位中间标识
     public void ResetMiddlePoint() {

@@ -41,10 +41,10 @@ public class DriveComponent : BaseComponent {
         // The SpeedTestData node sits two levels above CarModel. It is destroyed after reading, so
         // this works once per loaded model.
         Transform node = owner.CarModel.parent.parent.Find("SpeedTestData");
-        SpeedTestData temp = node != null ? node.GetComponent<SpeedTestData>() : null;
+        SpeedTestData speedTestData = node != null ? node.GetComponent<SpeedTestData>() : null;
        
-        if(temp != null){
-            temp.SetUI();
+        if(speedTestData != null){
+            speedTestData.SetUI();
         }else{
             (owner as CarBase_AR).uiManager.BtnsDic[ButtonName.BtnAccSpeed].btnGO.SetActive(false);
             (owner as CarBase_AR).uiManager.BtnsDic[ButtonName.BtnDecSpeed].btnGO.SetActive(false);

@@ -12,7 +12,7 @@ public class ENV_PICOSDK:ENVBase
     public Transform Environment;
     public Transform Canvas2D;
     public Transform ModeCanvas;
-    public Transform CarBoard;
+    public Transform CardboardMain;
     public Transform BG;
     public Transform SkyBox;
     public Transform MainCanvas;
@@ -43,8 +43,8 @@ public class ENV_PICOSDK:ENVBase
         ModeCanvas = Canvas2D.Find("ModeCanvas");
         BG = Canvas2D.Find("BG");
         SkyBox = Environment.Find("SkyBox");
-        CarBoard = Environment.Find("CardboardMain");
-        MainCamera = CarBoard.Find("Head/MainCamera").transform;
+        CardboardMain = Environment.Find("CardboardMain");
+        MainCamera = CardboardMain.Find("Head/MainCamera").transform;
         MainCanvas = GameObject.Find("Canvas").transform;
         SelectCanvas = MainCanvas.Find("SelectCanvas");
         RecenterCanvas = MainCanvas.Find("RecenterCanvas");
@@ -59,8 +59,8 @@ public class ENV_PICOSDK:ENVBase
     public void InitSwitchMode()
     {
         // ModeCanvas and Head are found again by path instead of read from the fields. Canvas2D
-        // and CarBoard must already be set by Init.
-        Canvas2D.Find("ModeCanvas").GetComponent<BtnWatchMode>().Head = CarBoard.Find("Head");
+        // and CardboardMain must already be set by Init.
+        Canvas2D.Find("ModeCanvas").GetComponent<BtnWatchMode>().Head = CardboardMain.Find("Head");
     }
 
     public override void Clear()

@@ -172,21 +172,21 @@ public class ENV_VR : ENVBase
 	/// <summary>
 	/// 设置窗外场景的黑幕开关
 	/// </summary>
-	/// <param name="isOrNot"></param>
-	public void AnBoxActive(bool isOrNot)
+	/// <param name="isActive"></param>
+	public void AnBoxActive(bool isActive)
     {
         // Only DarkBox is checked. The named child under it must exist, or Find returns null.
         if (DarkBox != null)
         {
-            DarkBox.Find("skyboxAn").gameObject.SetActive(isOrNot);
+            DarkBox.Find("skyboxAn").gameObject.SetActive(isActive);
         }
     }
 
-	public void InOutCarBoxActive(bool isOrNot)
+	public void InOutCarBoxActive(bool isActive)
 	{
 		if (DarkBox != null)
 		{
-			DarkBox.Find("InOutCarSkyBox").gameObject.SetActive(isOrNot);
+			DarkBox.Find("InOutCarSkyBox").gameObject.SetActive(isActive);
 		}
 	}
 

@@ -22,14 +22,14 @@ public class HotPimgCanvas : MonoBehaviour {
     public GameObject closeText;
 
     GameObject hotpoint;
-    float offest;
+    float offset;
 
     public Image loding;
 
     public Action OnClick;
 
     private float watchTime; //大于等于0表示正在计时，-1表示停止计时
-    private HotPointInfo currentHotPoin;
+    private HotPointInfo currentHotPoint;
 	void Start () {
         EventTriggerListener.Get(closeText).onClick = ButtonMethod;
         EventTriggerListener.Get(Bg).onClick = ButtonMethod;
@@ -44,7 +44,7 @@ public class HotPimgCanvas : MonoBehaviour {
             if (this.gameObject)
             {
                 // The slide-out takes 0.8 s, but the object is destroyed at 0.7 s.
-                iTween.MoveTo(textHotpoint, iTween.Hash("x", offest, "time", 0.8f, "islocal", false, "easetype", iTween.EaseType.linear));
+                iTween.MoveTo(textHotpoint, iTween.Hash("x", offset, "time", 0.8f, "islocal", false, "easetype", iTween.EaseType.linear));
                 GameObject.Destroy(this.gameObject, 0.7f);
             }
             
@@ -66,13 +66,13 @@ public class HotPimgCanvas : MonoBehaviour {
         Picture.sprite=Sprite.Create(tex, new Rect(0,0,tex.width,tex.height), new Vector2(0,0));
 
         // At least three Text children are needed, in order: car title, hotspot title, content.
-        Text[] textComponet = txtModule.GetComponentsInChildren<Text>();
+        Text[] textComponents = txtModule.GetComponentsInChildren<Text>();
 
-        textComponet[0].text = carTitle;
-        textComponet[1].text = hotPointTitle;
+        textComponents[0].text = carTitle;
+        textComponents[1].text = hotPointTitle;
 
         // Non-breaking spaces stop the text from wrapping at spaces.
-        textComponet[2].text = content.Replace(" ", "\u00A0");//替换空格
+        textComponents[2].text = content.Replace(" ", "\u00A0");//替换空格
     }
 
     public void OpenTextUI(string hotPointTitle,string content)
@@ -84,13 +84,13 @@ public class HotPimgCanvas : MonoBehaviour {
         RectTransform rt_Hotpoint=textHotpoint.GetComponent<RectTransform>();
         // This is the x that puts the panel fully off the left edge. For example, anchored x 100
         // and width 400 give -500.
-        offest = -rt_Hotpoint.anchoredPosition.x - rt_Hotpoint.rect.width;
-        iTween.MoveFrom(textHotpoint, iTween.Hash("x", offest, "time", 1.5f, "islocal", false, "easetype", iTween.EaseType.easeOutQuint));
+        offset = -rt_Hotpoint.anchoredPosition.x - rt_Hotpoint.rect.width;
+        iTween.MoveFrom(textHotpoint, iTween.Hash("x", offset, "time", 1.5f, "islocal", false, "easetype", iTween.EaseType.easeOutQuint));
 
-        Text[] textComponet = textHotpoint.GetComponentsInChildren<Text>();
+        Text[] textComponents = textHotpoint.GetComponentsInChildren<Text>();
 
-        textComponet[0].text = hotPointTitle;
-        textComponet[1].text = content.Replace(" ","\u00A0");//替换空格
+        textComponents[0].text = hotPointTitle;
+        textComponents[1].text = content.Replace(" ","\u00A0");//替换空格
 
     }
 
@@ -100,17 +100,17 @@ public class HotPimgCanvas : MonoBehaviour {
         // Any watchTime of 0 or more keeps CountTime looping. EndWatchHotPoint sets -1, which ends
         // it.
         watchTime = 0;
-        currentHotPoin = info;
+        currentHotPoint = info;
         StartCoroutine(CountTime());
     }
 
     public void EndWatchHotPoint()
     {
-        NetInteractionManager.Instance().GetComponent<BackstageBehaviorLog_AR>().HotPoint(currentHotPoin.name, watchTime);
+        NetInteractionManager.Instance().GetComponent<BackstageBehaviorLog_AR>().HotPoint(currentHotPoint.name, watchTime);
         watchTime = -1;
         // Restores whichever button Click hid: the back button for Appearance, otherwise the
         // seat-switch out button.
-        if (currentHotPoin.part == "Appearance") {
+        if (currentHotPoint.part == "Appearance") {
             BackToApp.Instance.BackBtnHideShow(true);
         } else {
             GameObject.FindObjectOfType<SwitchSeatsInAndOut>().btn_out.SetActive(true);
