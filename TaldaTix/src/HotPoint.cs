@@ -13,7 +13,7 @@ public class HotPoint : MonoBehaviour
     private Image hotPointIcon;
     public Transform followObj;
     float waitTime = 1.5f;
-    float angle = 0.1f;
+    float pulsePhase = 0.1f;
     /// <summary>
     /// Static, so it is shared by every HotPoint. Init adds the Appearance points to it.
     /// </summary>
@@ -130,20 +130,20 @@ public class HotPoint : MonoBehaviour
         Texture2D tex = www.texture;
         www.Dispose();
         HotPointImgCanvas.OpenPictureUI(tex, table.carTitle, table.hotPointTitle, table.content);
-        HotPointImgCanvas.GetComponent<HotPimgCanvas>().StartWatchHotPoint(table);
+        HotPointImgCanvas.StartWatchHotPoint(table);
     }
 
     void OpenHotPoint()
     {
         GetHotPointImgCanvas();
         HotPointImgCanvas.OpenTextUI(table.hotPointTitle,table.content);
-        HotPointImgCanvas.GetComponent<HotPimgCanvas>().StartWatchHotPoint(table);
+        HotPointImgCanvas.StartWatchHotPoint(table);
     }
 
     void GetHotPointImgCanvas()
     {
         // Every call instantiates a new canvas.
-        HotPointImgCanvas = (GameObject.Instantiate(ENV_AR.Instance().carPrefab.GetComponent<AllResources>().imgCanvas) as GameObject).GetComponent<HotPimgCanvas>();
+        HotPointImgCanvas = GameObject.Instantiate(ENV_AR.Instance().carPrefab.GetComponent<AllResources>().imgCanvas).GetComponent<HotPimgCanvas>();
     }
 
     void Animate(float speed)
@@ -152,9 +152,9 @@ public class HotPoint : MonoBehaviour
         Color c = hotPointIcon.color;
         // The phase advances speed radians a second. With speed 1, one |sin| pulse takes about
         // 3.14 s.
-        c.a = Mathf.Abs(Mathf.Sin(angle)) + 0.1f;
+        c.a = Mathf.Abs(Mathf.Sin(pulsePhase)) + 0.1f;
         hotPointIcon.color = c;
-        angle = angle + Time.deltaTime * speed;
+        pulsePhase = pulsePhase + Time.deltaTime * speed;
     }
 
 

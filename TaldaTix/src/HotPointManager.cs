@@ -60,7 +60,7 @@ public class HotPointManager
     public void ShowCG(string hotName)
     {
         HotPointContext context = NameToContext[hotName];
-        IdToModel[(int)context.ID].ShowCG();
+        IdToModel[context.ID].ShowCG();
         current = context;
     }
 
@@ -71,7 +71,7 @@ public class HotPointManager
     public void OffCG(string hotName)
     {
         HotPointContext context = NameToContext[hotName];
-        IdToModel[(int)context.ID].OffCG();
+        IdToModel[context.ID].OffCG();
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ public class HotPointManager
     /// </summary>
     public void OffCG()
     {
-        IdToModel[(int)current.ID].OffCG();
+        IdToModel[current.ID].OffCG();
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class HotPointManager
             {
                 if (item.Value.part == part)
                 {
-                    ls.Add(idToModel[(int)item.Value.ID]);
+                    ls.Add(idToModel[item.Value.ID]);
                 }
             }
             idToPart[part] = ls;

@@ -30,7 +30,7 @@ public class IncarCGtexture : MonoBehaviour, IPointerExitHandler
     /// </summary>
     /// <param name="_spriteName">Sprite name.</param>
     /// <param name="target">目标点</param>
-    public void ShowCGtextureInfo(string _spriteName, Transform target, string info, string des)
+    public void ShowCGtextureInfo(string _spriteName, Transform target, string title, string description)
     {
         ENV_VR.Instance().AnBoxActive(true);
         Tool.Instance().ChangeHotSpotScale(transform.Find("Image_CG"), 1f, null);
@@ -42,9 +42,8 @@ public class IncarCGtexture : MonoBehaviour, IPointerExitHandler
             textureImage.enabled = true;
 
             Texture2D texture = Resources.Load(path_localsprite + _spriteName) as Texture2D;
-            Sprite sprite = new Sprite();
             // The sprite spans the whole texture, with its pivot at the bottom-left corner.
-            sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             textureImage.sprite = sprite;
         }
         else
@@ -53,8 +52,8 @@ public class IncarCGtexture : MonoBehaviour, IPointerExitHandler
         }
 
         gameObject.transform.position = target.position;
-        CGtext.text = info;
-        Description.text = des;
+        CGtext.text = title;
+        Description.text = description;
 
         // LookAt points +Z at the camera, and adding 180 on Y turns +Z away, which is how UI is
         // read from the front. Negating X keeps the tilt toward the viewer after that flip, and

@@ -29,7 +29,6 @@ public abstract class LoadSourceBase : DoNetCheck
     protected override IEnumerator GetBaseData()
     {
         yield return 0;
-        string path = string.Empty;
         // The AppMode + AppModeNote key must exist in SceneUsageDic, or the indexer throws.
         bool isDownLoad = TableManager.Instance().SceneUsageDic[GlobalControl.AppMode + GlobalControl.AppModeNote].Equals("0");
 

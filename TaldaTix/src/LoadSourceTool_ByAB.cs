@@ -225,13 +225,13 @@ public class LoadSourceTool_ByAB
         // Equals (SourceIndex + 1) / SourceMax, e.g. the second of 3 bundles gives 0.667.
         loadSource.loadState.SingleProgress = SourceIndex / (float)SourceMax + 1 * (1f / SourceMax);
 
-        // Incremented before the callback, so nameTem is the bundle just loaded.
+        // Incremented before the callback, so loadedBundleName is the bundle just loaded.
         ++SourceIndex;
-        string nameTem = bundlePathName[SourceIndex - 1];         
+        string loadedBundleName = bundlePathName[SourceIndex - 1];         
          
         if (callBack != null)
         {
-            if (load.error != null) { Debug.LogError(nameTem + " null"); }
+            if (load.error != null) { Debug.LogError(loadedBundleName + " null"); }
             else { callBack(load, loadSource.SourceManager.IsCheckedSourceDic[GlobalControl.AppMode + GlobalControl.AppModeNote]); }
         }
 

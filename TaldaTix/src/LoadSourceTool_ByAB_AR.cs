@@ -5,8 +5,8 @@ using AssetBundles;
 
 public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
 {
-    private bool isCarNeedRefesh = true;
-    private bool isSceneNeedRefesh = false;
+    private bool isCarNeedRefresh = true;
+    private bool isSceneNeedRefresh = false;
 
     public Dictionary<string, string> carVersion;
     private string newCurrentVersion;
@@ -37,18 +37,18 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                     {
                         if (loadSource.IsAllowRefresh == 1)
                         {
-                            isCarNeedRefesh = true;
+                            isCarNeedRefresh = true;
                         }
                         else if (loadSource.IsAllowRefresh == 0)
                         {
-                            isCarNeedRefesh = false;
+                            isCarNeedRefresh = false;
                         }
 
                         EventManager.Instance().TriggerListener<CheckSourceEvent>("CheckSource", new CheckSourceEvent("Car"));
                     }
                     else
                     {
-                        isCarNeedRefesh = false;
+                        isCarNeedRefresh = false;
 
                         EventManager.Instance().TriggerListener<CheckSourceEvent>("CheckSource", new CheckSourceEvent("Car"));
                     }
@@ -57,7 +57,7 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                 {
                     //版本不相同或者当前车型第一次使用的积累
                     loadSource.IsNeedRefresh = 1;
-                    isCarNeedRefesh = true;
+                    isCarNeedRefresh = true;
 
                     if (loadSource.IsAllowRefresh == 1)
                     {
@@ -121,7 +121,7 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
             {
                 if (loadSource.IsNeedRefresh == 0)
                 {
-                    isSceneNeedRefesh = false;
+                    isSceneNeedRefresh = false;
                     loadSource.IsNeedRefresh = -1;
                     load = WWW.LoadFromCacheOrDownload(url + "/" + bundlePathName, hash);
                     Tool.Instance().StartCustomCoroutine(SourceExistOrWaitAllowDownload(load));
@@ -144,7 +144,7 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                     if (loadSource.IsAllowRefresh == 0)
                     {
                         loadSource.IsNeedRefresh = 0;
-                        isSceneNeedRefesh = false;
+                        isSceneNeedRefresh = false;
 
                         //直接进入界面
                         Tool.Instance().StartCustomCoroutine(LoadResource_car(callBack, bundlePathName));
@@ -152,13 +152,13 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                     }
                     else
                     {
-                        isSceneNeedRefesh = true;
+                        isSceneNeedRefresh = true;
                     }
                 }
 
                 if (loadSource.IsNeedRefresh == 1)
                 {
-                    isSceneNeedRefesh = true;
+                    isSceneNeedRefresh = true;
 
                     while (loadSource.IsAllowRefresh == -1)
                     {
@@ -176,20 +176,20 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
                 }
                 else if (loadSource.IsNeedRefresh == 0)
                 {
-                    if (isSceneNeedRefesh)
+                    if (isSceneNeedRefresh)
                     {
                         if (loadSource.IsAllowRefresh == 1)
                         {
-                            isSceneNeedRefesh = true;
+                            isSceneNeedRefresh = true;
                         }
                         else if (loadSource.IsAllowRefresh == 0)
                         {
-                            isSceneNeedRefesh = false;
+                            isSceneNeedRefresh = false;
                         }
                     }
                     else
                     {
-                        isSceneNeedRefesh = false;
+                        isSceneNeedRefresh = false;
                     }
                     EventManager.Instance().TriggerListener<CheckSourceEvent>("CheckSource", new CheckSourceEvent("Scene"));
                 }
@@ -338,10 +338,10 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
             return;
 
         string str = load.assetBundle.LoadAsset("PriceInfo").ToString();
-        var tfd = XmlToObj.XmlToPriceListInfo(str).priceList;
-        for (int i = 0; i < tfd.Length; i++)
+        var priceList = XmlToObj.XmlToPriceListInfo(str).priceList;
+        for (int i = 0; i < priceList.Length; i++)
         {
-            ls_ar.PriceInfo.Add(new global::PriceInfo(tfd[i].price, tfd[i].info));
+            ls_ar.PriceInfo.Add(new global::PriceInfo(priceList[i].price, priceList[i].info));
         }
     }
 
@@ -351,10 +351,10 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
             return;
 
         string str = load.assetBundle.LoadAsset("EvaluateInfo").ToString();
-        var tfd= XmlToObj.XmlToEvaluateListInfo(str).evaluateList;
-        for (int i = 0; i < tfd.Length; i++)
+        var evaluateList= XmlToObj.XmlToEvaluateListInfo(str).evaluateList;
+        for (int i = 0; i < evaluateList.Length; i++)
         {
-            ls_ar.EvaluateInfo.Add(new global::EvaluateInfo(tfd[i].info, tfd[i].text));
+            ls_ar.EvaluateInfo.Add(new global::EvaluateInfo(evaluateList[i].info, evaluateList[i].text));
         }
     }
 
@@ -364,10 +364,10 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
             return;
 
         string str = load.assetBundle.LoadAsset("AdvertiseInfo").ToString();
-        var tfd = XmlToObj.XmlToAdvertiseListInfo(str).advertiseList;
-        for (int i = 0; i < tfd.Length; i++)
+        var advertiseList = XmlToObj.XmlToAdvertiseListInfo(str).advertiseList;
+        for (int i = 0; i < advertiseList.Length; i++)
         {
-            ls_ar.AdvertiseInfo.Add(new global::AdvertiseInfo(tfd[i].info, tfd[i].url));
+            ls_ar.AdvertiseInfo.Add(new global::AdvertiseInfo(advertiseList[i].info, advertiseList[i].url));
         }
     }
 
@@ -391,7 +391,7 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
     IEnumerator downloadByte(string bundleName)
     {
         string path = string.Empty;
-        if(isCarNeedRefesh == false)
+        if(isCarNeedRefresh == false)
         {
             path = "file:///" + Application.persistentDataPath + "/" +GlobalControl.AppMode+"/"+ GlobalControl.CAR_ID + ".bytes";
 
@@ -434,12 +434,12 @@ public class LoadSourceTool_ByAB_AR : LoadSourceTool_ByAB
         {
             //解密失败 重新下载
             request = null;
-            if (isCarNeedRefesh)
+            if (isCarNeedRefresh)
             {
                 AlertUI.Instance.SetAlert(GlobalControl.DocumentDic["NoSource"].Head, GlobalControl.DocumentDic["NoSource"].Content, "GoBack");
                 yield break;
             }
-            isCarNeedRefesh = true;
+            isCarNeedRefresh = true;
             CarBundleDownload(GlobalControl.CAR_ID);
         }
         else

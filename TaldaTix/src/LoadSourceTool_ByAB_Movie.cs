@@ -23,13 +23,13 @@ public class LoadSourceTool_ByAB_Movie : LoadSourceTool_ByAB
         if (loadSource.IsNeedRefresh == 1 || !File.Exists(localpath))
         {
             string[] names = load.assetBundle.GetAllAssetNames();
-            TextAsset AudioFile = load.assetBundle.LoadAsset<TextAsset>(GlobalControl.DriveMovieName);
+            TextAsset movieFile = load.assetBundle.LoadAsset<TextAsset>(GlobalControl.DriveMovieName);
             // File.WriteAllBytes does not create folders, so the folder is made first.
             if (!Directory.Exists(Application.persistentDataPath + "/" + GlobalControl.DriveMovieBundlePath))
             {
                 Directory.CreateDirectory(Application.persistentDataPath + "/" + GlobalControl.DriveMovieBundlePath);
             }
-            File.WriteAllBytes(localpath + ".mp4", AudioFile.bytes);
+            File.WriteAllBytes(localpath + ".mp4", movieFile.bytes);
 
         }
         // Stored even when nothing was written. VideoPlayerControl appends the ".mp4" extension.

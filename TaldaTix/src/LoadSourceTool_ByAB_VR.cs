@@ -135,7 +135,7 @@ public class LoadSourceTool_ByAB_VR : LoadSourceTool_ByAB {
         if (loadSource.IsNeedRefresh == 1 || !File.Exists(moviePath + ".mp4"))
         {
             string[] name = load.assetBundle.GetAllAssetNames();
-            TextAsset ta = load.assetBundle.LoadAsset<TextAsset>(GlobalControl.DriveMovieName);
+            TextAsset movieFile = load.assetBundle.LoadAsset<TextAsset>(GlobalControl.DriveMovieName);
 
             // File.WriteAllBytes does not create missing folders, so the directory must exist
             // first.
@@ -143,7 +143,7 @@ public class LoadSourceTool_ByAB_VR : LoadSourceTool_ByAB {
             {
                 Directory.CreateDirectory(Application.persistentDataPath + "/" + GlobalControl.DriveMovieBundlePath);
             }
-            File.WriteAllBytes(moviePath + ".mp4", ta.bytes);
+            File.WriteAllBytes(moviePath + ".mp4", movieFile.bytes);
         }
 
         // Consumers must add ".mp4" to this path themselves.

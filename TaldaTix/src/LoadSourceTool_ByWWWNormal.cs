@@ -12,10 +12,10 @@ public class LoadSourceTool_ByWWWNormal
 
     public void GetMapInfoFromNet()
     {
-        string province = Resources.Load("Map").ToString();
+        string mapText = Resources.Load("Map").ToString();
 
-        loadSource.DicTxt["province"] = province;
-        loadSource.DicTxt["city"] = province;
+        loadSource.DicTxt["province"] = mapText;
+        loadSource.DicTxt["city"] = mapText;
         EventManager.Instance().TriggerListener<CheckSourceEvent>("CheckSource", new CheckSourceEvent("Form"));
        
     }

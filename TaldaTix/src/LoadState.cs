@@ -61,7 +61,7 @@ public class LoadState
             }
             // SourceMax must be positive. With index 2, max 4 and single 0.5, this gives 0.5 + 0.5
             // * 0.25 = 0.625.
-            Progress = SourceIndex / (float)SourceMax + SingleProgress * (1.0f / (float)SourceMax);
+            Progress = SourceIndex / (float)SourceMax + SingleProgress * (1.0f / SourceMax);
             Progress = Progress > 1 ? 1 : Progress;
             yield return null;
         }

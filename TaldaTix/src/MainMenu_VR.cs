@@ -9,14 +9,14 @@ public class MainMenu_VR : MonoBehaviour
     /// <summary>
     /// VR管理脚本
     /// </summary>
-    private ENV_VR evnManager;
+    private ENV_VR envManager;
 
     /// <summary>
     /// 注册
     /// </summary>
     public void Init()
     {
-        evnManager = ENV_VR.Instance();
+        envManager = ENV_VR.Instance();
         for (int i = 0; i < transform.childCount; i++)
         {
             EventTriggerListener_VR.Get(transform.GetChild(i).gameObject).onEnter = OnEnterMethod;
@@ -35,8 +35,8 @@ public class MainMenu_VR : MonoBehaviour
     {
         // The outgoing current button is kept before it is replaced. BtnsDic must hold every
         // child's name, or the lookup throws KeyNotFoundException.
-        evnManager.LastButton = evnManager.CurrentButton;
-        evnManager.CurrentButton = go;
-        evnManager.BtnsDic[go.name].ButtonMethod(go);
+        envManager.LastButton = envManager.CurrentButton;
+        envManager.CurrentButton = go;
+        envManager.BtnsDic[go.name].ButtonMethod(go);
     }
 }

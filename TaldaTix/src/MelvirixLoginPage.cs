@@ -203,7 +203,7 @@ public class MelvirixLoginPage : MonoBehaviour
         SetActive(false);
         GlobalControl.isOnLine = true;
     }
-    private void SetScreenOroentationPortrait()
+    private void SetScreenOrientationPortrait()
     {
         Screen.orientation = ScreenOrientation.Portrait;
         Screen.autorotateToLandscapeLeft = false;
@@ -211,7 +211,7 @@ public class MelvirixLoginPage : MonoBehaviour
         Screen.autorotateToPortrait = true;
         Screen.autorotateToPortraitUpsideDown = false;
     }
-    private void SetScreenOroentationLandscape()
+    private void SetScreenOrientationLandscape()
     {
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         Invoke("ScreenRot", 0.2f);
@@ -231,14 +231,14 @@ public class MelvirixLoginPage : MonoBehaviour
     {
         ENV_SDK.Instance().SelectCanvas.localScale = Vector3.zero;
         ENV_SDK.Instance().Canvas2D.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1242f, 2208f);
-        SetScreenOroentationPortrait();
+        SetScreenOrientationPortrait();
         gameObject.SetActive(true);
     }
     private void Close()
     {
         gameObject.SetActive(false);
         ENV_SDK.Instance().SelectCanvas.localScale = Vector3.one;
-        SetScreenOroentationLandscape();
+        SetScreenOrientationLandscape();
         ENV_SDK.Instance().Canvas2D.GetComponent<CanvasScaler>().referenceResolution = new Vector2(2208f, 1242f);
     }
     private void KeepTime()

@@ -116,9 +116,7 @@ public class MicrophoneInput : MonoBehaviour
 
 			 	// int.Parse throws if the user id is not numeric.
 			 	int[] userid = {0};
-				int temp = 0;
-				temp = int.Parse(GlobalControl.userID);
-				userid[0] = temp;
+				userid[0] = int.Parse(GlobalControl.userID);
 
 				
 				// The buffer holds 1604 shorts, or 3208 bytes.

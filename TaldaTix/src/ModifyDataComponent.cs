@@ -46,12 +46,12 @@ public class ModifyDataComponent : BaseComponent {
 
             // The child name selects the window. InstantiateData splits it on '/': part 0 is the
             // key (containing "Color" or "Hub"), part 1 the button label.
-            Transform tempWindow = uiManager.GetModifyWindowByName(windowGOName);//播放动画的窗口对应的列表U
-            dataList.Add(new ModifyData(tempWindow.name, tempWindow));
+            Transform modifyWindow = uiManager.GetModifyWindowByName(windowGOName);//播放动画的窗口对应的列表U
+            dataList.Add(new ModifyData(modifyWindow.name, modifyWindow));
 
             // InstantiateData reads dataParent.GetChild(modifyCount) and dataList[modifyCount]. The
             // Add above and the increment after must stay in this order.
-            InstantiateData(tempWindow);
+            InstantiateData(modifyWindow);
             modifyCount++;
         }
         GameObject.Destroy(uiManager.modifyMenu.transform.GetChild(0).gameObject);
@@ -84,9 +84,9 @@ public class ModifyDataComponent : BaseComponent {
 
     private void InstantiateData(Transform window){
         Transform itemOriginal, itemTemporary;
-        Transform temp = dataParent.GetChild(modifyCount);
+        Transform dataNode = dataParent.GetChild(modifyCount);
 
-        string[] title = temp.name.Split('/');
+        string[] title = dataNode.name.Split('/');
 
         window.GetComponent<GridLayoutGroup>().enabled = true;
         // The template option item sits four levels deep. It is cloned once per option and
@@ -96,14 +96,14 @@ public class ModifyDataComponent : BaseComponent {
        
         // Option names are "name/label": part 0 names the item, part 1 is the shown text. A sprite
         // is copied only when the key contains "Color" or "Hub".
-        for (int i = 0; i < temp.childCount; i++){
+        for (int i = 0; i < dataNode.childCount; i++){
             itemTemporary = GameObject.Instantiate<Transform>(itemOriginal);
             itemTemporary.SetParent(window.GetChild(0).GetChild(0).GetChild(0));
-            string[] content = temp.GetChild(i).name.Split('/');
+            string[] content = dataNode.GetChild(i).name.Split('/');
             if (title[0].Contains("Color")){
-                ColorData(content[0], itemTemporary, temp.GetChild(i));
+                ColorData(content[0], itemTemporary, dataNode.GetChild(i));
             }else if (title[0].Contains("Hub")){
-                HubData(content[0], itemTemporary, temp.GetChild(i));
+                HubData(content[0], itemTemporary, dataNode.GetChild(i));
             }
 
             // The first option starts selected.
@@ -114,30 +114,30 @@ public class ModifyDataComponent : BaseComponent {
         }
 
 
-        float wid, W, itemWid;
+        float viewportWidth, contentWidth, itemWid;
         float itemsWidth_OnePage = 0;
         itemWid = itemOriginal.parent.GetComponent<GridLayoutGroup>().cellSize.x;
         itemWid += itemOriginal.parent.GetComponent<GridLayoutGroup>().spacing.x;
-        int count = temp.childCount;
+        int count = dataNode.childCount;
         // Above five options, the viewport is capped at five items plus 140 for the arrow, and the
         // arrow is shown.
         itemsWidth_OnePage = count > 5 ? 140 : 0;
 
         window.GetChild(0).GetChild(0).Find("Arrow").GetComponent<Image>().enabled = count > 5 ? true : false;
-        // E.g. cell 100, spacing 10 and 7 options: itemWid 110, wid = 110*5 - 10 + 140 = 680, W =
-        // 110*7 - 10 = 760, offset (760-680)/2 = 40. With 3 options, wid = W = 320 and the offset
-        // is 0.
-        wid = itemWid * (count > 5 ? 5 : count) - itemOriginal.parent.GetComponent<GridLayoutGroup>().spacing.x + itemsWidth_OnePage;
+        // E.g. cell 100, spacing 10 and 7 options: itemWid 110, viewportWidth = 110*5 - 10 + 140 =
+        // 680, contentWidth = 110*7 - 10 = 760, offset (760-680)/2 = 40. With 3 options,
+        // viewportWidth = contentWidth = 320 and the offset is 0.
+        viewportWidth = itemWid * (count > 5 ? 5 : count) - itemOriginal.parent.GetComponent<GridLayoutGroup>().spacing.x + itemsWidth_OnePage;
 
         itemOriginal.parent.parent.localPosition = new Vector3 (0, 0, 0);
-        itemOriginal.parent.parent.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, wid);
+        itemOriginal.parent.parent.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, viewportWidth);
 
-        W = itemWid * count - itemOriginal.parent.GetComponent<GridLayoutGroup>().spacing.x;
-        itemOriginal.parent.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, W);
-        itemOriginal.parent.localPosition = new Vector3(W / 2 - wid / 2, 0, 0);
-        window.GetComponent<GridLayoutGroup>().cellSize = new Vector2(wid, window.GetComponent<GridLayoutGroup>().cellSize.y);
+        contentWidth = itemWid * count - itemOriginal.parent.GetComponent<GridLayoutGroup>().spacing.x;
+        itemOriginal.parent.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, contentWidth);
+        itemOriginal.parent.localPosition = new Vector3(contentWidth / 2 - viewportWidth / 2, 0, 0);
+        window.GetComponent<GridLayoutGroup>().cellSize = new Vector2(viewportWidth, window.GetComponent<GridLayoutGroup>().cellSize.y);
         arrowShowTimeList.Add(0);
-        (uiManager.BtnsDic["btnSecond" + title[0]] as BtnModifyBase).SetData((W - wid) / 2, count);
+        (uiManager.BtnsDic["btnSecond" + title[0]] as BtnModifyBase).SetData((contentWidth - viewportWidth) / 2, count);
 
         GameObject.Destroy(itemOriginal.gameObject);
 
@@ -153,7 +153,7 @@ public class ModifyDataComponent : BaseComponent {
         itemTemporary.Find("Text").GetComponent<Text>().text = title[1];
         itemTemporary.Find("Text").GetComponent<Text>().color = new Color(1f, 1f, 1f, 0.5f);
         itemTemporary.Find("Text").GetComponent<Text>().enabled = true;
-        itemTemporary.Find("Icon").GetComponent<Image>().sprite = temp.GetComponent<Image>().sprite;
+        itemTemporary.Find("Icon").GetComponent<Image>().sprite = dataNode.GetComponent<Image>().sprite;
         itemTemporary.Find("Icon").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
         itemTemporary.Find("Icon").GetComponent<Image>().enabled = true;
 
@@ -165,7 +165,7 @@ public class ModifyDataComponent : BaseComponent {
         itemTemporary.GetComponent<UIElasticityEffect>().Init();
 
         EventTriggerListener.Get(itemTemporary.gameObject).onClick = uiManager.mainMenu.GetComponent<MainMenu>().ClickMethod;
-        dataList[modifyCount].btn = itemTemporary.gameObject.transform;
+        dataList[modifyCount].btn = itemTemporary;
 
         uiManager.mainMenu.GetComponent<MainMenu>().SetModifyBtnObj(itemTemporary.gameObject);
 
