@@ -98,9 +98,8 @@ public class OutcarCG :MonoBehaviour
         {
             lastOutCGtype = _outCGtype;
             Texture2D tex = Resources.Load<Texture2D>(path_localsprite + _outCGtype);
-            Sprite sp = new Sprite();
             // The rect covers the whole texture and the pivot is the bottom-left corner.
-            sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
             textureImage_own.sprite = sp;
 
             // The second picture is optional. The SwitchCGown buttons and img_1 are shown only
@@ -111,8 +110,7 @@ public class OutcarCG :MonoBehaviour
                 textureImage_own.GetComponent<SwitchCGown>().btn_second.SetActive(true);
                 textureImage_own.GetComponent<SwitchCGown>().img_1.gameObject.SetActive(true);
                 Texture2D tex_own_second = Resources.Load<Texture2D>(path_localsprite + _outCGtype+"_second");
-                Sprite sp_own_second = new Sprite();
-                sp_own_second = Sprite.Create(tex_own_second, new Rect(0, 0, tex_own_second.width, tex_own_second.height), new Vector2(0, 0));
+                Sprite sp_own_second = Sprite.Create(tex_own_second, new Rect(0, 0, tex_own_second.width, tex_own_second.height), new Vector2(0, 0));
                 textureImage_own.GetComponent<SwitchCGown>().img_1.sprite = sp_own_second;
             }
             else
@@ -124,8 +122,7 @@ public class OutcarCG :MonoBehaviour
 
             Texture2D tex_other = Resources.Load<Texture2D>(path_localsprite + _outCGtype + "_" + OTHERnumber);
             Debug.Log("other_Tex="+path_localsprite + _outCGtype + "_" + OTHERnumber);
-            Sprite sp_other = new Sprite();
-            sp_other = Sprite.Create(tex_other, new Rect(0, 0, tex_other.width, tex_other.height), new Vector2(0, 0));
+            Sprite sp_other = Sprite.Create(tex_other, new Rect(0, 0, tex_other.width, tex_other.height), new Vector2(0, 0));
             textureImage_other.sprite = sp_other;
             UIanimation ua = new UIanimation(textureImage_other.gameObject, 10);
 

@@ -6,16 +6,16 @@ public class STMyCam : MonoBehaviour
 {
     private WebCamTexture camTexture;
     private CanvasScaler CanScaler;
-    Camera ca;
+    Camera cam;
     public GameObject img;
     // Use this for initialization
     void Start()
     {
-        ca = GetComponentInChildren<Camera>();
+        cam = GetComponentInChildren<Camera>();
         // Half the screen height as orthographic size makes one world unit one pixel, so the quad
         // scaled to Screen.width by Screen.height fills the view; a 1080-pixel-high screen gives
         // 540.
-        ca.orthographicSize = Screen.height / 2f;
+        cam.orthographicSize = Screen.height / 2f;
         img.transform.localEulerAngles = new Vector3(0, 0, 0);
         StartCoroutine(CallCamera());
         img.transform.localScale=new Vector3(Screen.width, Screen.height, 1);
@@ -49,7 +49,7 @@ public class STMyCam : MonoBehaviour
         // Size and rotation are redone every frame, so a new resolution or a switch of landscape
         // side keeps the feed covering the screen the right way up.
         img.transform.localScale = new Vector3(Screen.width, Screen.height, 1);
-        ca.orthographicSize = Screen.height / 2f;
+        cam.orthographicSize = Screen.height / 2f;
         if (Screen.orientation == ScreenOrientation.LandscapeLeft)  img.transform.localEulerAngles = new Vector3(0, 0, 0);
         else  if (Screen.orientation == ScreenOrientation.LandscapeRight) img.transform.localEulerAngles = new Vector3(0, 0, 180);
     }

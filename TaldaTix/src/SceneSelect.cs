@@ -36,16 +36,16 @@ public class SceneSelect : MonoBehaviour
 
     IEnumerator DownLoadQueue()
     {
-        LoadScenes la = GetComponent<LoadScenes>();
-        if (la == null)
+        LoadScenes loadScenes = GetComponent<LoadScenes>();
+        if (loadScenes == null)
         {
-            la = gameObject.AddComponent<LoadScenes>();
+            loadScenes = gameObject.AddComponent<LoadScenes>();
         }
         // Polls every 0.05 s so that scenes load only after the current source finishes.
         while (!LoadSourceManager.Instance().CurrentLoadSource.loadState.isFinishLoad)
         {
             yield return new WaitForSeconds(0.05f);
         }
-        StartCoroutine(la.StartLoad());
+        StartCoroutine(loadScenes.StartLoad());
     }
 }

@@ -25,10 +25,10 @@ public class SliderChangeColor : MonoBehaviour
     public IEnumerator OnChangeHandleValue()
     {
         Texture t = ENV_VR.Instance().CarTexColor.GetComponent<MeshRenderer>().material.mainTexture;
-        Texture2D bla = t as Texture2D;
-        // The current car colour texture must be a Texture2D; otherwise bla is null and this
-        // throws.
-        ColorImg.sprite = Sprite.Create(bla, new Rect(0f, 0f, bla.width, bla.height), new Vector2(0.0f, 0.0f));
+        Texture2D colorTexture = t as Texture2D;
+        // The current car colour texture must be a Texture2D; otherwise colorTexture is null and
+        // this throws.
+        ColorImg.sprite = Sprite.Create(colorTexture, new Rect(0f, 0f, colorTexture.width, colorTexture.height), new Vector2(0.0f, 0.0f));
         ColorImg.type = Image.Type.Filled;
         ColorImg.fillOrigin = 0;
         ColorImg.fillMethod = Image.FillMethod.Vertical;

@@ -61,8 +61,8 @@ public class SpeedTestData : MonoBehaviour
     public virtual void SetUI()
     {
         BtnBase btn = ENV_AR.Instance().BtnsDic[ButtonName.BtnAccSpeed];
-        btn.btnName = "btnSecondAccelerateSpeedTest";
-        btn.btnGO.name = "btnSecondAccelerateSpeedTest";
+        btn.btnName = ButtonName.BtnAccSpeed;
+        btn.btnGO.name = ButtonName.BtnAccSpeed;
         btn.btnGO.transform.Find("Text").GetComponent<Text>().text = "加速测试";
 
         // Both test buttons are shown here; the range variant hides the brake button.

@@ -199,7 +199,7 @@ public class SwitchSeatsInAndOut : MonoBehaviour
         {
             Camera.main.fieldOfView = 60;
 
-            if (ENV_AR.Instance().CurrentFirstButton != null && ENV_AR.Instance().CurrentFirstButton.name.Equals("btnModify"))
+            if (ENV_AR.Instance().CurrentFirstButton != null && ENV_AR.Instance().CurrentFirstButton.name.Equals(ButtonName.BtnModify))
             {
                 ENV_AR.Instance().mainMenu.GetComponent<MainMenu>().ClickMethod(ENV_AR.Instance().CurrentFirstButton);
             }

@@ -28,7 +28,7 @@ public static class ToggleGroupExtensions
         // toggles.
         return toggles[0];
     }
-    public static Toggle GetToggle(this ToggleGroup group,int name)
+    public static Toggle GetToggle(this ToggleGroup group,int index)
     {
         return null;
     }

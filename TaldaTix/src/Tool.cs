@@ -131,7 +131,8 @@ public class Tool : MonoBehaviour
     /// <summary>
     /// 截取某位数后面的小数显示
     /// </summary>
-    /// <param name="digit"></param>
+    /// <param name="digitInt"></param>
+    /// <param name="digitFloat"></param>
     /// <param name="value"></param>
     /// <returns></returns>
     public string LimitFloatDigit(int digitInt, int digitFloat, float value)
@@ -139,17 +140,17 @@ public class Tool : MonoBehaviour
         string strInt = string.Empty;
         string strFloat = string.Empty;
 
-        int digitTemp;
+        int partLength;
 
-        string[] temp = value.ToString(CultureInfo.InvariantCulture).Split('.');
+        string[] parts = value.ToString(CultureInfo.InvariantCulture).Split('.');
 
-        digitTemp = temp[0].Length;
+        partLength = parts[0].Length;
 
         for (int i = 0; i < digitInt; i++)
         {
-            if (i < digitTemp)
+            if (i < partLength)
             {
-                strInt = temp[0][digitTemp - i - 1] + strInt;
+                strInt = parts[0][partLength - i - 1] + strInt;
             }
             else
             {
@@ -159,15 +160,15 @@ public class Tool : MonoBehaviour
 
 
         // Whole-number floats print without '.', so ".0" is added to get a decimal part.
-        if (temp.Length == 1) { temp = (value.ToString(CultureInfo.InvariantCulture) + ".0").Split('.'); }
+        if (parts.Length == 1) { parts = (value.ToString(CultureInfo.InvariantCulture) + ".0").Split('.'); }
 
-        digitTemp = temp[1].Length;
+        partLength = parts[1].Length;
 
         for (int i = 0; i < digitFloat; i++)
         {
-            if (i < digitTemp)
+            if (i < partLength)
             {
-                strFloat += temp[1][i];
+                strFloat += parts[1][i];
             }
             else
             {
@@ -253,31 +254,31 @@ public class Tool : MonoBehaviour
     /// 特定顺序来转动自身的
     /// </summary>
     /// <param name="go"></param>
-    /// <param name="angel"></param>
-    public void TurnAround(Transform go, float angel) { StartCoroutine(Turn(go, angel)); }
+    /// <param name="angle"></param>
+    public void TurnAround(Transform go, float angle) { StartCoroutine(Turn(go, angle)); }
 
     /// <summary>
     /// Rotates 10 degrees per frame until the angle is reached. A positive angle fades the Image
     /// out and a negative one fades it in. For example 90 takes 9 frames with alpha 1, 0.89 and so
     /// on, then snaps to 0. The object needs an Image component.
     /// </summary>
-    private IEnumerator Turn(Transform go, float angel)
+    private IEnumerator Turn(Transform go, float angle)
     {
         float deltaAngle = 0;
         float currentAngle = 0;
 
-        if (angel > 0)
+        if (angle > 0)
         {
             deltaAngle = 10.0f;
 
             do
             {
                 go.localEulerAngles += new Vector3(0, 0, deltaAngle);
-                go.GetComponent<Image>().color = new Color(1,1,1, 1 - (currentAngle / angel));
+                go.GetComponent<Image>().color = new Color(1,1,1, 1 - (currentAngle / angle));
                 currentAngle += deltaAngle;
                 yield return 0;
             }
-            while (currentAngle < angel);
+            while (currentAngle < angle);
 
             go.GetComponent<Image>().color = new Color(1, 1, 1, 0);
         }
@@ -288,11 +289,11 @@ public class Tool : MonoBehaviour
             do
             {
                 go.localEulerAngles += new Vector3(0, 0, deltaAngle);
-                go.GetComponent<Image>().color = new Color(1,1,1, currentAngle / angel);
+                go.GetComponent<Image>().color = new Color(1,1,1, currentAngle / angle);
                 currentAngle += deltaAngle;
                 yield return 0;
             }
-            while (currentAngle > angel);
+            while (currentAngle > angle);
 
             go.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         }

@@ -12,8 +12,8 @@ internal class TransformHelper
         // is.
         if (targetDirection != Vector3.zero)
         {
-            Quaternion SpawnRotation = Quaternion.LookRotation(targetDirection, Vector3.up);
-            transform.rotation = Quaternion.Lerp(transform.rotation, SpawnRotation, rotationSpeed);
+            Quaternion targetRotation = Quaternion.LookRotation(targetDirection, Vector3.up);
+            transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, rotationSpeed);
         }
     }
 
@@ -26,13 +26,13 @@ internal class TransformHelper
         Transform child = trans.Find(goName);
         if (child != null)
             return child;
-        Transform somego = null;
+        Transform found = null;
         for (int i = 0; i < trans.childCount; i++)
         {
             child = trans.GetChild(i);
-            somego = FindChild(child, goName);
-            if (somego != null)
-                return somego;
+            found = FindChild(child, goName);
+            if (found != null)
+                return found;
         }
         return null;
     }
@@ -43,8 +43,7 @@ internal class TransformHelper
     /// </summary>
     public static T FindComponent<T>(Transform trans)
     {
-        T somecomponent = default(T);
-        somecomponent = trans.GetComponent<T>();
+        T somecomponent = trans.GetComponent<T>();
         if (somecomponent != null)
             return somecomponent;
         for (int i = 0; i < trans.childCount; i++)

@@ -15,7 +15,7 @@ public class UIfollowModel : MonoBehaviour {
 
     private Transform RotAxis;
     private float dis_Head_UI;
-    private float an;
+    private float angle;
 
 
 	// Use this for initialization
@@ -28,10 +28,10 @@ public class UIfollowModel : MonoBehaviour {
         {
             if (Head.transform.Find("UITarget") == null)
             {
-                GameObject tempDri = new GameObject();
-                tempDri.transform.SetParent(Head, false);
-                tempDri.name = "UITarget";
-                UItarget = tempDri.transform;
+                GameObject targetObject = new GameObject();
+                targetObject.transform.SetParent(Head, false);
+                targetObject.name = "UITarget";
+                UItarget = targetObject.transform;
             }
             else
                 UItarget = Head.transform.Find("UITarget");
@@ -53,8 +53,8 @@ public class UIfollowModel : MonoBehaviour {
         // units above the gaze point still measures 0 degrees.
         Vector3 V_tar = new Vector3(UItarget.position.x, Head.position.y, UItarget.position.z);
         Vector3 V_UI = new Vector3(transform.position.x, Head.position.y, transform.position.z);
-        an = Vector3.Angle(V_UI - Head.position, V_tar - Head.position);
-        if (an > MaxAngle)
+        angle = Vector3.Angle(V_UI - Head.position, V_tar - Head.position);
+        if (angle > MaxAngle)
         {
             StopCoroutine("EngleFollow");
             StartCoroutine("EngleFollow");
@@ -71,11 +71,11 @@ public class UIfollowModel : MonoBehaviour {
             // down axis, which moves it leftward.
             float fangxiang = Vector3.Cross(Head.forward,V_UI - Head.position).y;
             if (fangxiang>0)
-                transform.RotateAround(RotAxis.position, Vector3.down,  an * Time.deltaTime);
+                transform.RotateAround(RotAxis.position, Vector3.down,  angle * Time.deltaTime);
             else
-                transform.RotateAround(RotAxis.position, Vector3.up, an * Time.deltaTime);
+                transform.RotateAround(RotAxis.position, Vector3.up, angle * Time.deltaTime);
             // Stops orbiting once the angle is below 5 degrees.
-            if (an < 5f)
+            if (angle < 5f)
                 break;
             yield return null;
         }

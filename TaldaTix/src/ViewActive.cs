@@ -16,10 +16,10 @@ public class ViewActive : MonoBehaviour
     public bool isChange;
 
     /// <summary>
-    /// temp is 1 or 2 and records the last crossing: 2 after entering view, 1 after leaving. This
-    /// makes each fade method run once per crossing.
+    /// fadeState is 1 or 2 and records the last crossing: 2 after entering view, 1 after leaving.
+    /// This makes each fade method run once per crossing.
     /// </summary>
-    int temp = 1;
+    int fadeState = 1;
 
     void Start()
     {
@@ -31,11 +31,11 @@ public class ViewActive : MonoBehaviour
     void Update()
     {
         CheckUpInSight();
-        if (!isChange && temp == 2)
+        if (!isChange && fadeState == 2)
         {
             ColorFadeOut();
         }
-        else if (isChange && temp == 1)
+        else if (isChange && fadeState == 1)
         {
             ColorFadeIn();
         }
@@ -63,12 +63,12 @@ public class ViewActive : MonoBehaviour
 
     void ColorFadeOut()
     {
-        temp = 1;
+        fadeState = 1;
     }
 
     void ColorFadeIn()
     {
-        temp = 2;
+        fadeState = 2;
     }
 
     void OnDisable()

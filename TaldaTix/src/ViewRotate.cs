@@ -129,9 +129,9 @@ public class ViewRotate : MonoBehaviour {
         this.gameObject.GetComponent<CardboardHead>().trackRotation = isHeadRotate;
         if (!isHeadRotate)
         {
-            var temp = this.transform.eulerAngles;
-            temp.z = 0;
-            this.transform.eulerAngles = temp;
+            var angles = this.transform.eulerAngles;
+            angles.z = 0;
+            this.transform.eulerAngles = angles;
         }
     }
 }

@@ -148,10 +148,9 @@ public class VoiceManager : MonoBehaviour {
         for (int i = 0; i < f.Length; i++)
         {
             short val = (short)(f[i] * rescaleFactor);
-            byte[] byteArr = new byte[2];
             // BitConverter writes the machine's byte order, low byte first on little-endian
             // targets.
-            byteArr = BitConverter.GetBytes(val);
+            byte[] byteArr = BitConverter.GetBytes(val);
             outData[i * 2] = byteArr[0];
             outData[i * 2 + 1] = byteArr[1];
         }

@@ -39,16 +39,16 @@ public class VoiceRec : MonoBehaviour
     }
 
     /// <summary>
-    /// _i is the intent and _o the object. Most actions call the same ButtonMethod a tap on that
-    /// button would call.
+    /// intent is the intent and voiceObject the object. Most actions call the same ButtonMethod a
+    /// tap on that button would call.
     /// </summary>
-    public void VoiceMethod(string _o, string _i)
+    public void VoiceMethod(string voiceObject, string intent)
     {
         //用于 改变座位
-        if (_i == "carPos")
+        if (intent == "carPos")
         {
             //上车
-            if (_o == "enter")
+            if (voiceObject == "enter")
             {
                 if (!GlobalControl.InCar)
                 {
@@ -58,7 +58,7 @@ public class VoiceRec : MonoBehaviour
                     Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().InCar());
                 }
             }
-            else if (_o == "exit")
+            else if (voiceObject == "exit")
             {
                 //下车
                 if (GlobalControl.InCar)
@@ -67,200 +67,200 @@ public class VoiceRec : MonoBehaviour
                 }
             }
 
-        }else if (_i=="open"){
+        }else if (intent=="open"){
             /****大厅语音交互**************/
-            if (_o == "MainScene")
+            if (voiceObject == "MainScene")
             {
                 ENV_VR.Instance().BtnsDic[ButtonName.BtnHome_VR].ButtonMethod(null);
             }
-            else if (_o == "CarPaint")
+            else if (voiceObject == "CarPaint")
             {
                 ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].btnGO);
             }
-            else if (_o == "4S")
+            else if (voiceObject == "4S")
             {
             }
-            else if (_o == "ChangeWheel")
+            else if (voiceObject == "ChangeWheel")
             {
                 // Either rim panel's background toggles both panels, so the left one is pressed only
                 // when the right one is not shown.
-                GameObject _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_r/hub_bg").gameObject;
-                bool _r = _v.activeInHierarchy;
-                if (_r)
+                GameObject go=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_r/hub_bg").gameObject;
+                bool rightShown = go.activeInHierarchy;
+                if (rightShown)
                 {
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);   
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);   
                 }
 
-                 _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_l/hub_bg").gameObject;
-                if (!_r && _v.activeInHierarchy)
+                 go=ENV_VR.Instance().ModifyCanvas.Find("ModifyHub_l/hub_bg").gameObject;
+                if (!rightShown && go.activeInHierarchy)
                 {
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
                 }
             }
-            else if (_o == "ChangePrivacyWindow")
+            else if (voiceObject == "ChangePrivacyWindow")
             {
-                GameObject _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyWindow/window_bg").gameObject;
-                ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                GameObject go=ENV_VR.Instance().ModifyCanvas.Find("ModifyWindow/window_bg").gameObject;
+                ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
             }
-            else if (_o=="OtherStyles")
+            else if (voiceObject=="OtherStyles")
             {
                 ENV_VR.Instance().BtnsDic[ButtonName.BtnPrice_VR].ButtonMethod(null);
             }
-            else if (_o == "ParameterList")
+            else if (voiceObject == "ParameterList")
             {
-			    GameObject _v=GameObject.Find("GameCanvas/mask");
-                _v.GetComponent<CGtext>().ButtonMethod(_v.transform.Find("text/Button/Button_down").gameObject);
+			    GameObject go=GameObject.Find("GameCanvas/mask");
+                go.GetComponent<CGtext>().ButtonMethod(go.transform.Find("text/Button/Button_down").gameObject);
             }
-            else if (_o == "ScreenRegulation")
+            else if (voiceObject == "ScreenRegulation")
             {
                 GameObject.Find("All/Canvas/BtnRecenter").GetComponent<Resent>().ButtonMethod(null);
             }
-            else if (_o == "LeaveMsg")
+            else if (voiceObject == "LeaveMsg")
             {
             }
-            else if (_o == "ReLogin")
+            else if (voiceObject == "ReLogin")
             {
             }
 
             /*******车内语音交互***********/
-            if (_o=="Engine"){
+            if (voiceObject=="Engine"){
 				// The engine button is only reached while inside the car.
 				if (GlobalControl.InCar){
 				 	GameObject.Find("Car/InCar/MenuCanvas/Main/start").GetComponent<Carkey>().ButtonMethod(null);
 				}
 			}
-			else if(_o=="PrivacyWindow"){
-					GameObject _v=ENV_VR.Instance().ModifyCanvas.Find("ModifyWindow/black").gameObject;
-					ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+			else if(voiceObject=="PrivacyWindow"){
+					GameObject go=ENV_VR.Instance().ModifyCanvas.Find("ModifyWindow/black").gameObject;
+					ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
 			}
 
         }
-        else if (_i == "change")
+        else if (intent == "change")
         {
-            if (_o == "Music")
+            if (voiceObject == "Music")
             {
-                GameObject _v=ENV_VR.Instance().InCar.Find("Music/OpenMusicList").gameObject;
-                _v.GetComponent<BtnChangeMusic>().BtnOpenMusicMethod(_v);
+                GameObject go=ENV_VR.Instance().InCar.Find("Music/OpenMusicList").gameObject;
+                go.GetComponent<BtnChangeMusic>().BtnOpenMusicMethod(go);
             }
         }
         //关闭
-        else if (_i == "close"){
-            if (_o == "CarPaint")
+        else if (intent == "close"){
+            if (voiceObject == "CarPaint")
             {
-                GameObject _v=ENV_VR.Instance().ModifyColorCanvas.Find("back").gameObject;
-                ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(_v);
+                GameObject go=ENV_VR.Instance().ModifyColorCanvas.Find("back").gameObject;
+                ENV_VR.Instance().BtnsDic[ButtonName.BtnColor_VR].ButtonMethod(go);
             }
-            else if (_o == "ChangePrivacyWindow")
+            else if (voiceObject == "ChangePrivacyWindow")
             {
-                GameObject _v = ENV_VR.Instance().ModifyWindowCanvas.Find("window_bg").gameObject;
-                ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                GameObject go = ENV_VR.Instance().ModifyWindowCanvas.Find("window_bg").gameObject;
+                ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
             }
-             if (_o=="OtherStyles")
+             if (voiceObject=="OtherStyles")
             {
                 ENV_VR.Instance().BtnsDic[ButtonName.BtnPrice_VR].ButtonMethod(null);
             }
-            else if(_o=="ParameterList")
+            else if(voiceObject=="ParameterList")
             {
 
-               GameObject _v=GameObject.Find("GameCanvas/mask");
+               GameObject go=GameObject.Find("GameCanvas/mask");
               // Closing the parameter list presses Button_up, while opening presses Button_down.
-              _v.GetComponent<CGtext>().ButtonMethod(_v.transform.Find("text/Button/Button_up").gameObject);
+              go.GetComponent<CGtext>().ButtonMethod(go.transform.Find("text/Button/Button_up").gameObject);
             }
-            else if (_o=="Engine"){
+            else if (voiceObject=="Engine"){
 				if (GlobalControl.InCar){
 				   // Inside the car, closing the engine stops the drive video sphere.
 				   GameObject.Find("videoSpheredrive").GetComponent<VideoManager>().ButtonMethod(null);
 				}
-			}else if(_o=="LeaveMsg"){
+			}else if(voiceObject=="LeaveMsg"){
 			
-			}else if(_o=="Communicate"){
+			}else if(voiceObject=="Communicate"){
 
-			}else if(_o=="PrivacyWindow"){
-				GameObject _v=ENV_VR.Instance().ModifyWindowCanvas.Find("transparent").gameObject;
-				ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+			}else if(voiceObject=="PrivacyWindow"){
+				GameObject go=ENV_VR.Instance().ModifyWindowCanvas.Find("transparent").gameObject;
+				ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
 			}
         }
         //改变轮毂
-        else if (_i == "wheel"){
-            if (_o == "A")
+        else if (intent == "wheel"){
+            if (voiceObject == "A")
             {
-                GameObject _v=ENV_VR.Instance().ModifyHubCanvas_R.Find("null").gameObject;
-                if(_v.activeInHierarchy){
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                GameObject go=ENV_VR.Instance().ModifyHubCanvas_R.Find("null").gameObject;
+                if(go.activeInHierarchy){
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
                 }
-                _v = ENV_VR.Instance().ModifyHubCanvas_L.Find("null").gameObject;
-                if (_v.activeInHierarchy)
+                go = ENV_VR.Instance().ModifyHubCanvas_L.Find("null").gameObject;
+                if (go.activeInHierarchy)
                 {
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
                 }
-            }else if(_o=="B"){
-                GameObject _v = ENV_VR.Instance().ModifyHubCanvas_R.Find("white").gameObject;
-             	if (_v.activeInHierarchy)
+            }else if(voiceObject=="B"){
+                GameObject go = ENV_VR.Instance().ModifyHubCanvas_R.Find("white").gameObject;
+             	if (go.activeInHierarchy)
                 {
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
                 }
-                _v = ENV_VR.Instance().ModifyHubCanvas_L.Find("white").gameObject;
-                if (_v.activeInHierarchy)
+                go = ENV_VR.Instance().ModifyHubCanvas_L.Find("white").gameObject;
+                if (go.activeInHierarchy)
                 {
-                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(_v);
+                    ENV_VR.Instance().ModifyCanvas.GetComponent<CarModify>().ButtonMethod(go);
                 }
             }
         }
         //旋转车辆
-        else if (_i == "carRot"){
+        else if (intent == "carRot"){
             // 1 turns right, -1 turns left and 0 stops the rotation.
-            if (_o =="turnRight")
+            if (voiceObject =="turnRight")
             {
                 MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateCarByTime(1);
-            }else if(_o=="turnLeft"){
+            }else if(voiceObject=="turnLeft"){
                 MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateCarByTime(-1);
-            }else if(_o=="stop"){
+            }else if(voiceObject=="stop"){
                 MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().RotateCarByTime(0);
             }
         }
-        else if (_i == "seatPos"){
-            if (_o =="main")
+        else if (intent == "seatPos"){
+            if (voiceObject =="main")
             {
                 // "main" from outside the car gets the full enter sequence. "second" and "back"
                 // change seat without checking InCar.
                 if(GlobalControl.InCar){
-                    Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(_o));
+                    Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(voiceObject));
                 }else{
                     MyCarManager_VR.Instance().CurrentCar.GetComponent<CarRotateComponent>().AutoRotateToDoor();
                     Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().InCar());
                 }
-            }else if(_o=="second"){
-                Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(_o));
+            }else if(voiceObject=="second"){
+                Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(voiceObject));
             }
-            else if(_o=="back"){
-                Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(_o));
+            else if(voiceObject=="back"){
+                Tool.Instance().StartCustomCoroutine(MyCarManager_VR.Instance().CurrentCar.GetComponent<CarInOutChangeSeatComponent>().ChangeSeat(voiceObject));
             }
         }
-        else if (_i == "carPaint")
+        else if (intent == "carPaint")
         {
           
         }
 
         /***打开视频播放 两个视频 介绍车辆。试驾车辆视频*******/
-        if (_i=="open"){
-            GameObject _v = GameObject.Find("All/MovieCanvas/Movies");
+        if (intent=="open"){
+            GameObject go = GameObject.Find("All/MovieCanvas/Movies");
             // GameObject.Find returns null for inactive or absent objects, so the movie buttons
             // are pressed only while the canvas is active.
-            if (_v!=null){
-                if (_o=="PlayIntroduceCar"){
-                    _v.GetComponent<BtnPlayMovie>().ButtonMethod(_v.transform.Find("humu_drive/play_drive").gameObject);
-                }else if(_o=="PlayTestDrive"){
-                    _v.GetComponent<BtnPlayMovie>().ButtonMethod(_v.transform.Find("humu_left/play_drive").gameObject);
+            if (go!=null){
+                if (voiceObject=="PlayIntroduceCar"){
+                    go.GetComponent<BtnPlayMovie>().ButtonMethod(go.transform.Find("humu_drive/play_drive").gameObject);
+                }else if(voiceObject=="PlayTestDrive"){
+                    go.GetComponent<BtnPlayMovie>().ButtonMethod(go.transform.Find("humu_left/play_drive").gameObject);
                 }
             }
-        }else if (_i=="close"){
-            if (_o == "PlayIntroduceCar")
+        }else if (intent=="close"){
+            if (voiceObject == "PlayIntroduceCar")
             {
                 if (GameObject.Find("VideoObjects") != null)
                 {
                     GameObject.Find("VideoObjects").GetComponent<VideoManager>().ButtonMethod(null);
                 }
-            }else if (_o=="PlayTestDrive"){
+            }else if (voiceObject=="PlayTestDrive"){
                 if (GameObject.Find("videoSpheredrive") != null)
                 {
                     GameObject.Find("videoSpheredrive").GetComponent<VideoManager>().ButtonMethod(null);

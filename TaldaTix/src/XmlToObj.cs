@@ -479,7 +479,6 @@ public class XmlToObj {
         xmlNodeList = xmlDoc.SelectSingleNode("root").ChildNodes;
         for (int i = 0; i < xmlNodeList.Count; i++)
         {
-            XmlNode xe = xmlNodeList[i];
             permission.testDrive = xmlNodeList[i].SelectSingleNode("testDrive").InnerText;
             permission.agency = xmlNodeList[i].SelectSingleNode("agency").InnerText;
         }

@@ -1,7 +1,7 @@
 namespace TaldaTix.ConfigIT.client.VRShowRoom
 {
     /// <summary>
-    /// Members take values 0 to 3 in declaration order; reordering changes them.
+    /// Members take values 0 to 4 in declaration order; reordering changes them.
     /// </summary>
     public enum TextureTypeEnum
     {
