@@ -113,7 +113,7 @@ public class VoiceRec : MonoBehaviour
             }
             else if (voiceObject == "ScreenRegulation")
             {
-                GameObject.Find("All/Canvas/BtnRecenter").GetComponent<Resent>().ButtonMethod(null);
+                GameObject.Find("All/Canvas/BtnRecenter").GetComponent<Recenter>().ButtonMethod(null);
             }
             else if (voiceObject == "LeaveMsg")
             {

@@ -82,7 +82,7 @@ namespace Player
             Options(modify.Find("ModifyHub_r"), "null", "white", "hub_bg");
             canvas.Find("RotateCanvas").gameObject.AddComponent<BtnRotCar>();
             canvas.Find("RotateCanvas").gameObject.AddComponent<BtnTrunk>();
-            canvas.Find("RecenterCanvas").gameObject.AddComponent<Resent>();
+            canvas.Find("RecenterCanvas").gameObject.AddComponent<Recenter>();
             canvas.Find("RecenterCanvas/btnHelp").gameObject.AddComponent<BtnHelp>().window_help = canvas.Find("RecenterCanvas/HelpWindow").gameObject;
             canvas.Find("PriceCanvas").localScale = new Vector3(0, 1, 1);
             canvas.Find("PriceCanvas/Quotation").gameObject.AddComponent<Quotation>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class Resent : MonoBehaviour {
+public class Recenter : MonoBehaviour {
 
     public GameObject btn_recenter;
 
